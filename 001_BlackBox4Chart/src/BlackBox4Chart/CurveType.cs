@@ -1,0 +1,11 @@
+using System.Windows.Forms;
+using C1.Win.C1Chart;
+using BBDao;
+
+namespace BlackBox4Chart
+{
+    /// <summary>
+    /// Curve kinds a chart can plot; screen code selects the curve by this value.
+    /// </summary>
+    internal enum CurveType { RPM, ETA, POWER, SOUND, WP, AREA };
+}

@@ -1,0 +1,140 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Linq;
+using System.IO;
+using System.Runtime.Serialization;
+using System.Runtime.Serialization.Formatters.Binary;
+using BlackBox4Library;
+
+internal sealed class BinarySerialization
+{
+    private static RepositoryInfo GetRepositoryInfo(ref BBDataSet data, string productVersion)
+    {
+        RepositoryInfo repositoryInfo = new RepositoryInfo();
+        repositoryInfo.Data = data;
+        repositoryInfo.Data.RemotingFormat = SerializationFormat.Binary;
+        repositoryInfo.Timestamp = DateTime.Now;
+        repositoryInfo.Version = productVersion;
+
+        return repositoryInfo;
+    }
+
+    public static void ExportToBinary(ref BBDataSet data, string productVersion, string fullFileName)
+    {
+        FileStream fs;
+        RepositoryInfo repositoryInfo = GetRepositoryInfo(ref data, productVersion);
+        fs = new FileStream(fullFileName, FileMode.Create);
+        BinaryFormatter bf = new BinaryFormatter();
+        bf.Serialize(fs, repositoryInfo);
+        fs.Close(); 
+    }
+
+    public static RepositoryInfo ImportFromBinary(string fullFileName)
+    {
+        FileStream fs = null;
+        RepositoryInfo repositoryInfo = new RepositoryInfo();
+        try
+        {
+            fs = new FileStream(fullFileName, FileMode.Open, FileAccess.Read, FileShare.Read);
+            BinaryFormatter bf = new BinaryFormatter();
+            repositoryInfo = (RepositoryInfo)bf.Deserialize(fs);               
+        }
+        catch (Exception)
+        {
+            throw;
+        }
+        finally
+        {
+            if (fs != null)
+            {
+                fs.Close();
+                fs.Dispose();
+            }
+        }
+        return repositoryInfo;
+    }
+
+    public class AssemblyNameBinder : SerializationBinder
+    {
+        public override Type BindToType(string assemblyName, string typeName)
+        {
+            Type result = null;
+            string assmeblyName = assemblyName.Split(',')[0];
+            foreach (System.Reflection.Assembly a in AppDomain.CurrentDomain.GetAssemblies())
+            {
+                if (assmeblyName == a.FullName.Split(',')[0])
+                {
+                    result = a.GetType(typeName);
+                    break;
+                }
+            }
+            return result;
+        }
+    }
+
+    public class TypeMappingBinder : SerializationBinder
+    {
+        List<TypeMapping> TypeMappings;
+
+        public TypeMappingBinder()
+        {
+            TypeMappings = new List<TypeMapping>();
+        }
+
+        public void AddTypeMapping(string oldAssemblyName, string oldTypeName, string newAssemblyName, string newTypeName)
+        {
+            TypeMappings.Add(new TypeMapping() { OldAssemblyName = oldAssemblyName, OldTypeName = oldTypeName, NewAssemblyName= newAssemblyName, NewTypeName=newTypeName});
+        }
+
+        public override Type BindToType(string assemblyName, string typeName)
+        {
+            string newAssemblyName = null;
+            string newTypeName = null;
+
+            bool found = false;
+            foreach (TypeMapping tm in TypeMappings)
+            {
+                if (typeName.Contains(tm.OldTypeName))
+                {
+                    newAssemblyName = tm.NewAssemblyName;
+                    newTypeName = tm.NewTypeName;
+                    found = true;
+                    break;
+                }
+            }
+
+            if (found)
+            {
+                bool isList = false;
+                if (typeName.Contains("List`1"))
+                {
+                    isList = true;
+                }
+
+                if (isList)
+                {
+                    return Type.GetType(string.Format("System.Collections.Generic.List`1[[{0}, {1}]]", newTypeName, newAssemblyName));
+                }
+                else
+                {
+                    return Type.GetType(string.Format("{0}, {1}", newTypeName, newAssemblyName));
+                }
+                
+            }
+            else
+            {
+                return null;
+            }
+        }
+
+        internal class TypeMapping
+        {
+            public string OldAssemblyName { get; set; }
+            public string OldTypeName { get; set; }
+            public string NewAssemblyName { get; set; }
+            public string NewTypeName { get; set; }
+        }
+
+    }
+}

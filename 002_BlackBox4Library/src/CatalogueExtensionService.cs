@@ -1,0 +1,44 @@
+using System.Linq;
+using System.Text;
+using BlackBox4Library;
+
+internal class CatalogueExtensionService
+{
+    /// <summary>
+    /// The data set is passed by ref but is not reassigned here.
+    /// </summary>
+    public static GetCatalogueExtensionResponse GetCatalogueExtension(ref BBDataSet data, string FanCode, string Password)
+    {
+        StringBuilder s = new StringBuilder();
+        s.Append("CATALOGUE_EXTENSION_PASSWORD");
+        if (Password != s.ToString())
+        {
+            // A wrong password reports InvalidFanCode, the same code as an unknown fan.
+            return new GetCatalogueExtensionResponse(ErrorCode.InvalidFanCode);
+        }
+
+        double[] OutData = new double[7];
+
+        string Msg = string.Format("FanCode = '{0}'", FanCode);
+        // FanCode goes straight into the filter expression, so a quote in it breaks the expression
+        // and throws. Nothing catches that exception in this method.
+        BBDataSet.FanDataRow[] Fan = (BBDataSet.FanDataRow[])data.FanData.Select(Msg);
+        if (Fan.Length == 0)
+        {
+            return new GetCatalogueExtensionResponse(ErrorCode.InvalidFanCode);
+        }
+
+        // Only the first matching row is used. The seven outputs are pot000 to pot006, in that
+        // order.
+        BBDataSet.FanDataRow F = Fan[0];
+        OutData[0] = F.pot000;
+        OutData[1] = F.pot001;
+        OutData[2] = F.pot002;
+        OutData[3] = F.pot003;
+        OutData[4] = F.pot004;
+        OutData[5] = F.pot005;
+        OutData[6] = F.pot006;
+
+        return new GetCatalogueExtensionResponse(OutData);
+    }
+}

@@ -1,0 +1,9 @@
+using System;
+
+internal static class DecimalFormatter
+{
+    public static string FormatDecimals(string text)
+    {
+        return text.Replace(",", ".");
+    }
+}

@@ -1,0 +1,133 @@
+using System;
+using System.Linq;
+using System.Collections.Generic;
+using BlackBox4Library;
+
+internal class DrawingCatalogueService
+{
+    /// <summary>
+    /// Gets the drawing catalogue.
+    /// </summary>
+    /// <param name="data">The data.</param>
+    /// <param name="args">The arguments withFanCode (i.e. SKZ37/24M-EC), Unit (EU/US) and CatalogSize (i.e. 1/1 or *).</param>
+    /// <returns>0 success
+    /// error.Description 'non valid fancode'
+    /// </returns>
+    public static GetDrawingCatalogueResponse GetDrawingCatalogue(ref BBDataSet data, GetDrawingArgs args)
+    {
+        string Msg;
+        GetDrawingCatalogueData drawingData = new GetDrawingCatalogueData();
+        try
+        {
+            Msg = string.Format("FanCode = '{0}'", args.FanCode);
+
+            BBDataSet.FanDataRow[] Fan = (BBDataSet.FanDataRow[])data.FanData.Select(Msg);
+            if (Fan.Length == 0)
+            {
+                return new GetDrawingCatalogueResponse(ErrorCode.InvalidFanCode);
+            }
+
+
+            // SerieCode is read but not used afterwards.
+            string SerieCode = Fan[0].SerieCode; // HGZ, SAZ etc.
+            Msg += string.Format(" AND Unit='{0}'", args.Unit);
+
+            BBDataSet.DimensionRow[] Dimension = (BBDataSet.DimensionRow[])data.Dimension.Select(Msg, "MeasureCode");
+            List<Measure> measures = new List<Measure>();
+            List<TextMeasure> textMeasures = new List<TextMeasure>();
+            foreach (var m in Dimension)
+            {
+                drawingData.CommonDrawingData.DrawingCode = m.FileName;
+                if (!string.IsNullOrEmpty(m.StringValue))
+                {
+                    TextMeasure meas = new TextMeasure();
+                    meas.Tag = m.MeasureCode;
+                    meas.Value = m.StringValue;
+                    textMeasures.Add(meas);
+                }
+                else
+                {
+                    Measure meas = new Measure();
+                    meas.Tag = m.MeasureCode;
+                    meas.Value = m.NumericValue;
+                    measures.Add(meas);
+                }
+            }
+            // The base drawing data is complete before motor rows are grouped, because the lists
+            // are reassigned below.
+            drawingData.CommonDrawingData.Measures = measures.ToArray();
+            drawingData.CommonDrawingData.TextMeasures = textMeasures.ToArray();
+
+            // "-" or an empty value means no motor data. "*" means every catalogue size of the
+            // fan.
+            if (!string.IsNullOrEmpty(args.CatalogSize) && !args.CatalogSize.Equals("-"))
+            {
+                if (args.CatalogSize.Equals("*"))
+                    Msg = string.Format("FanCode='{0}'", args.FanCode);
+                else
+                    Msg = string.Format("FanCode='{0}' and CatalogueSize='{1}'", args.FanCode, args.CatalogSize);
+
+                // Rows are sorted by CatalogueSize first, so each size comes as one contiguous
+                // run. The grouping below depends on that order.
+                BBDataSet.DimensionWithMotorRow[] DimensionMot = (BBDataSet.DimensionWithMotorRow[])data.DimensionWithMotor.Select(Msg, "CatalogueSize, MeasureCode");
+                List<GetDrawingMotorData> draws = new List<GetDrawingMotorData>();
+                GetDrawingMotorData v= new GetDrawingMotorData();
+                foreach (var m in DimensionMot)
+                {
+                    // The first row opens the first group. A row with an empty CatalogueSize keeps
+                    // restarting the current group and discards what it had collected.
+                    if (string.IsNullOrEmpty(v.CatalogSize))
+                    {
+                        v.CatalogSize = m.CatalogueSize;
+                        measures = new List<Measure>();
+                        textMeasures = new List<TextMeasure>();
+                    }
+                    else if (v.CatalogSize != m.CatalogueSize)
+                    {
+                        v.DrawingData.Measures = measures.ToArray();
+                        v.DrawingData.TextMeasures = textMeasures.ToArray();
+                        draws.Add(v);
+
+                        v = new GetDrawingMotorData();
+                        v.CatalogSize = m.CatalogueSize;
+                        measures = new List<Measure>();
+                        textMeasures = new List<TextMeasure>();
+                    }
+                    if (!string.IsNullOrEmpty(m.FileName))
+                    {
+                        v.DrawingData.DrawingCode = m.FileName;
+                    }
+                    if (!string.IsNullOrEmpty(m.StringValue))
+                    {
+                        TextMeasure meas = new TextMeasure();
+                        meas.Tag = m.MeasureCode;
+                        meas.Value = m.StringValue;
+                        textMeasures.Add(meas);
+                    }
+                    else
+                    {
+                        Measure meas = new Measure();
+                        meas.Tag = m.MeasureCode;
+                        meas.Value = m.NumericValue;
+                        measures.Add(meas);
+                    }
+
+                }
+                // The last group is flushed here. With no motor rows, MotorDrawingData keeps its
+                // default value.
+                if (DimensionMot.Count()>0)
+                {
+                    v.DrawingData.Measures = measures.ToArray();
+                    v.DrawingData.TextMeasures = textMeasures.ToArray();
+                    draws.Add(v);
+                    drawingData.MotorDrawingData = draws.ToArray();
+                }
+            }
+        }
+        catch (Exception ex)
+        {
+            return new GetDrawingCatalogueResponse(ex);
+        }
+        return new GetDrawingCatalogueResponse(drawingData);
+    }
+}

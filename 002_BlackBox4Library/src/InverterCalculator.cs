@@ -1,0 +1,190 @@
+using System;
+using System.Data;
+using BlackBox4Library;
+
+/// <summary>
+/// Computes the inverter frequency, the speed and power limits, and whether the derated motor
+/// covers the working power.
+/// </summary>
+internal class InverterCalculator
+    {
+        public static GetInverterDataResponse GetInverterData(ref BBDataSet data, GetInverterDataArgs args)
+        {
+            string filterExpression;
+            double d;
+            double e;
+
+            double k;
+
+            GetInverterOutputData outputData = new GetInverterOutputData();
+
+            try 
+	        {	  
+
+                int maxMotorRPM;
+                // A zero RPMmax means no motor limit, so 9999 stands in for it.
+                if (args.MotorRPMMax == 0)
+                {
+                    maxMotorRPM = 9999;
+                }
+                else
+                {
+                    maxMotorRPM = args.MotorRPMMax;
+                }
+
+                if (args.MotorRPMMin > maxMotorRPM)
+                {
+                    return new GetInverterDataResponse(ErrorCode.InvalidMotorRPM);
+                }
+
+                if (string.IsNullOrEmpty(args.FanCode))
+                {
+                    return new GetInverterDataResponse(ErrorCode.InvalidFanCode);
+                }
+        
+                filterExpression = string.Format("FanCode = '{0}'", args.FanCode);
+                BBDataSet.FanDataRow[] fanDataRows = (BBDataSet.FanDataRow[])data.FanData.Select(filterExpression);
+                if (fanDataRows.Length == 0)
+                {
+                    return new GetInverterDataResponse(ErrorCode.InvalidFanCode);
+                }
+                BBDataSet.FanDataRow fanDataRow = fanDataRows[0];
+
+
+
+                BBDataSet.SerieRow[] serieRows = (BBDataSet.SerieRow[])data.Serie.Select(string.Format("Code='{0}'", fanDataRow.SerieCode));
+
+                // This indexes the first series row without checking that one exists. A missing
+                // series raises an exception, which is returned as an error.
+                if (args.AISIDowngrade && !serieRows[0].AisiAllowed)
+                {
+                    return new GetInverterDataResponse(ErrorCode.NoResults);
+                }
+
+
+
+                e = args.WorkingPower;
+
+
+
+                filterExpression = string.Format("Coupling = 'I' and MinLimit<= {0} AND MaxLimit>{0} and SerieCode='{1}' AND GroupPowerCoeff = '{2}' ", args.WorkingPower, fanDataRow.SerieCode, fanDataRow.GroupPowerCoeff);
+                filterExpression = DecimalFormatter.FormatDecimals(filterExpression);
+
+
+
+
+
+
+                BBDataSet.SafetyPowerRow[] safetyPowerRows = (BBDataSet.SafetyPowerRow[])data.SafetyPower.Select(filterExpression);
+                if (safetyPowerRows.Length != 0)
+                {
+                    // e is the working power that must be covered, multiplied by the matching
+                    // safety coefficient.
+                    e = (safetyPowerRows[0].Coefficient * args.WorkingPower);
+                }
+
+                if (args.MotorRPM > 0)
+                {
+                    // The frequency is scaled by the speed ratio. For example, 50 Hz × 1200 / 1450
+                    // ≈ 41.4 Hz.
+                    outputData.InverterFrequency = (double)args.Frequency * (double)args.WorkingRPM / args.MotorRPM;
+                }
+                else
+                {
+                    outputData.InverterFrequency = 0;
+
+                }
+
+
+
+                // This reverses the formula above, so the result equals WorkingRPM whenever
+                // MotorRPM is greater than 0, and 0 otherwise.
+                outputData.WorkingRPM = (double)outputData.InverterFrequency * args.MotorRPM / args.Frequency;
+                if (outputData.WorkingRPM > 0 && outputData.WorkingRPM < args.MotorRPMMin)
+                {
+                    return new GetInverterDataResponse(ErrorCode.InvalidMotorRPM);
+                }
+          
+
+                // Derating by DRF percent: a DRF of 10 on 15 kW gives 13.5 kW.
+                outputData.DeclassedPower = args.MotorPower * (1 - args.DRFCoefficient / 100.0);
+                k = outputData.DeclassedPower;
+
+                // d is the speed at which the cube law makes the fan absorb the whole derated
+                // power.
+                d = ((double)args.WorkingRPM) * Math.Pow((outputData.DeclassedPower / e), (1.0 / 3));
+
+
+                // When d is at or above the nominal speed, the maximum frequency follows d.
+                // Otherwise the motor runs below nominal speed, where its power is taken to scale
+                // linearly with frequency, giving the square-root form.
+                if (d >= (double)args.MotorRPM)
+                {
+                    outputData.MaxFrequency = (float)args.Frequency  * (double)d / (float)args.MotorRPM;
+                    outputData.RPMMaxFrequency = d;
+                    outputData.PowerMaxFrequency = k;
+
+                }
+                else
+                {
+                    outputData.MaxFrequency = Math.Pow(k * Math.Pow((double)args.WorkingRPM, 3) / (args.MotorRPM * e), 0.5) * ((double)args.Frequency / args.MotorRPM);
+                    outputData.RPMMaxFrequency = (double)args.MotorRPM / args.Frequency * outputData.MaxFrequency;
+                    outputData.PowerMaxFrequency = (double)outputData.MaxFrequency / args.Frequency * k;
+                }
+
+
+
+                // Below the nominal motor speed, the available power is reduced in proportion to
+                // the inverter frequency.
+                if (args.WorkingRPM >= args.MotorRPM)
+                {
+                    outputData.DeclassedPower = k;
+                }
+                else
+                {
+                    outputData.DeclassedPower = k / args.Frequency * outputData.InverterFrequency;
+                }
+                
+                double num4 = fanDataRow.MaxRPM;
+
+
+                // The fan's speed limit is corrected only for AISI derating or temperatures above
+                // 100.
+                if (args.AISIDowngrade || args.Temperature > 100)
+                {
+                    num4 = FanCalculator.GetCorrectedMaxRpm(Convert.ToDouble(fanDataRow.MaxRPM), args.AISIDowngrade, args.Temperature);
+                }
+
+                // The maximum speed is clamped to the lower of the motor limit and the fan limit,
+                // and the frequency and power are then recomputed at that speed.
+                int num5 = Math.Min(maxMotorRPM, Convert.ToInt32(num4));
+                if (outputData.RPMMaxFrequency > num5)
+                {
+                    outputData.RPMMaxFrequency = num5;
+                    outputData.MaxFrequency =(float) args.Frequency * (double)outputData.RPMMaxFrequency / (float)args.MotorRPM;
+                    if (outputData.MaxFrequency >= args.Frequency)
+                    {
+                        outputData.PowerMaxFrequency = k;
+                    }
+                    else
+                    {
+                        outputData.PowerMaxFrequency = (double)outputData.MaxFrequency / args.Frequency * k;
+                    }
+                }
+
+                outputData.PowerIsSufficient = true;
+                if (outputData.DeclassedPower < e)
+                {
+                    outputData.PowerIsSufficient = false;
+                }
+                outputData.InverterAvailable = fanDataRow.InverterFlag;
+
+
+	        }
+	        catch (Exception exception)
+	        {
+		        return new GetInverterDataResponse(exception);
+	        }
+            return new GetInverterDataResponse(outputData);
+        }
+    }
