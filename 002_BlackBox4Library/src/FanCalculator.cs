@@ -1114,46 +1114,46 @@ internal class FanCalculator
 
             if (flagLw3)
             {
-                output.Sounds.L3w006 = output.Sounds.WorkingLw3 - spectrum[0].Value006;
-                output.Sounds.L3w012 = output.Sounds.WorkingLw3 - spectrum[0].Value012;
-                output.Sounds.L3w025 = output.Sounds.WorkingLw3 - spectrum[0].Value025;
-                output.Sounds.L3w050 = output.Sounds.WorkingLw3 - spectrum[0].Value050;
-                output.Sounds.L3w100 = output.Sounds.WorkingLw3 - spectrum[0].Value100;
-                output.Sounds.L3w200 = output.Sounds.WorkingLw3 - spectrum[0].Value200;
-                output.Sounds.L3w400 = output.Sounds.WorkingLw3 - spectrum[0].Value400;
-                output.Sounds.L3w800 = output.Sounds.WorkingLw3 - spectrum[0].Value800;
-                output.Sounds.L3A006 = output.Sounds.WorkingLw3 - spectrum[0].Value006 - 26.2;
-                output.Sounds.L3A012 = output.Sounds.WorkingLw3 - spectrum[0].Value012 - 16.1;
-                output.Sounds.L3A025 = output.Sounds.WorkingLw3 - spectrum[0].Value025 - 8.6;
-                output.Sounds.L3A050 = output.Sounds.WorkingLw3 - spectrum[0].Value050 - 3.2;
-                output.Sounds.L3A100 = output.Sounds.WorkingLw3 - spectrum[0].Value100 - 0d;
-                output.Sounds.L3A200 = output.Sounds.WorkingLw3 - spectrum[0].Value200 - -1.2;
-                output.Sounds.L3A400 = output.Sounds.WorkingLw3 - spectrum[0].Value400 - -1d;
-                output.Sounds.L3A800 = output.Sounds.WorkingLw3 - spectrum[0].Value800 - 1.1;
+                output.Sounds.Level3Unweighted006 = output.Sounds.WorkingLw3 - spectrum[0].Value006;
+                output.Sounds.Level3Unweighted012 = output.Sounds.WorkingLw3 - spectrum[0].Value012;
+                output.Sounds.Level3Unweighted025 = output.Sounds.WorkingLw3 - spectrum[0].Value025;
+                output.Sounds.Level3Unweighted050 = output.Sounds.WorkingLw3 - spectrum[0].Value050;
+                output.Sounds.Level3Unweighted100 = output.Sounds.WorkingLw3 - spectrum[0].Value100;
+                output.Sounds.Level3Unweighted200 = output.Sounds.WorkingLw3 - spectrum[0].Value200;
+                output.Sounds.Level3Unweighted400 = output.Sounds.WorkingLw3 - spectrum[0].Value400;
+                output.Sounds.Level3Unweighted800 = output.Sounds.WorkingLw3 - spectrum[0].Value800;
+                output.Sounds.Level3AWeighted006 = output.Sounds.WorkingLw3 - spectrum[0].Value006 - 26.2;
+                output.Sounds.Level3AWeighted012 = output.Sounds.WorkingLw3 - spectrum[0].Value012 - 16.1;
+                output.Sounds.Level3AWeighted025 = output.Sounds.WorkingLw3 - spectrum[0].Value025 - 8.6;
+                output.Sounds.Level3AWeighted050 = output.Sounds.WorkingLw3 - spectrum[0].Value050 - 3.2;
+                output.Sounds.Level3AWeighted100 = output.Sounds.WorkingLw3 - spectrum[0].Value100 - 0d;
+                output.Sounds.Level3AWeighted200 = output.Sounds.WorkingLw3 - spectrum[0].Value200 - -1.2;
+                output.Sounds.Level3AWeighted400 = output.Sounds.WorkingLw3 - spectrum[0].Value400 - -1d;
+                output.Sounds.Level3AWeighted800 = output.Sounds.WorkingLw3 - spectrum[0].Value800 - 1.1;
                 // Energy sum: 10*log10(sum 10^(L/10)). Example: two bands at 80 dB(A) each give
                 // 83.01 dB(A), and all other bands add almost nothing when far lower.
-                energySum = Math.Pow(10d, output.Sounds.L3A006 / 10d) + Math.Pow(10d, output.Sounds.L3A012 / 10d) + Math.Pow(10d, output.Sounds.L3A025 / 10d) + Math.Pow(10d, output.Sounds.L3A050 / 10d) + Math.Pow(10d, output.Sounds.L3A100 / 10d) + Math.Pow(10d, output.Sounds.L3A200 / 10d) + Math.Pow(10d, output.Sounds.L3A400 / 10d) + Math.Pow(10d, output.Sounds.L3A800 / 10d);
+                energySum = Math.Pow(10d, output.Sounds.Level3AWeighted006 / 10d) + Math.Pow(10d, output.Sounds.Level3AWeighted012 / 10d) + Math.Pow(10d, output.Sounds.Level3AWeighted025 / 10d) + Math.Pow(10d, output.Sounds.Level3AWeighted050 / 10d) + Math.Pow(10d, output.Sounds.Level3AWeighted100 / 10d) + Math.Pow(10d, output.Sounds.Level3AWeighted200 / 10d) + Math.Pow(10d, output.Sounds.Level3AWeighted400 / 10d) + Math.Pow(10d, output.Sounds.Level3AWeighted800 / 10d);
                 output.Sounds.WorkingLwA3 = 10d * Math.Log10(energySum);
             }
             else
             {
-                output.Sounds.L7w006 = output.Sounds.WorkingLw7 - spectrum[0].Value006;
-                output.Sounds.L7w012 = output.Sounds.WorkingLw7 - spectrum[0].Value012;
-                output.Sounds.L7w025 = output.Sounds.WorkingLw7 - spectrum[0].Value025;
-                output.Sounds.L7w050 = output.Sounds.WorkingLw7 - spectrum[0].Value050;
-                output.Sounds.L7w100 = output.Sounds.WorkingLw7 - spectrum[0].Value100;
-                output.Sounds.L7w200 = output.Sounds.WorkingLw7 - spectrum[0].Value200;
-                output.Sounds.L7w400 = output.Sounds.WorkingLw7 - spectrum[0].Value400;
-                output.Sounds.L7w800 = output.Sounds.WorkingLw7 - spectrum[0].Value800;
-                output.Sounds.L7A006 = output.Sounds.WorkingLw7 - spectrum[0].Value006 - 26.2;
-                output.Sounds.L7A012 = output.Sounds.WorkingLw7 - spectrum[0].Value012 - 16.1;
-                output.Sounds.L7A025 = output.Sounds.WorkingLw7 - spectrum[0].Value025 - 8.6;
-                output.Sounds.L7A050 = output.Sounds.WorkingLw7 - spectrum[0].Value050 - 3.2;
-                output.Sounds.L7A100 = output.Sounds.WorkingLw7 - spectrum[0].Value100 - 0d;
-                output.Sounds.L7A200 = output.Sounds.WorkingLw7 - spectrum[0].Value200 - -1.2;
-                output.Sounds.L7A400 = output.Sounds.WorkingLw7 - spectrum[0].Value400 - -1d;
-                output.Sounds.L7A800 = output.Sounds.WorkingLw7 - spectrum[0].Value800 - 1.1;
-                energySum = Math.Pow(10d, output.Sounds.L7A006 / 10d) + Math.Pow(10d, output.Sounds.L7A012 / 10d) + Math.Pow(10d, output.Sounds.L7A025 / 10d) + Math.Pow(10d, output.Sounds.L7A050 / 10d) + Math.Pow(10d, output.Sounds.L7A100 / 10d) + Math.Pow(10d, output.Sounds.L7A200 / 10d) + Math.Pow(10d, output.Sounds.L7A400 / 10d) + Math.Pow(10d, output.Sounds.L7A800 / 10d);
+                output.Sounds.Level7Unweighted006 = output.Sounds.WorkingLw7 - spectrum[0].Value006;
+                output.Sounds.Level7Unweighted012 = output.Sounds.WorkingLw7 - spectrum[0].Value012;
+                output.Sounds.Level7Unweighted025 = output.Sounds.WorkingLw7 - spectrum[0].Value025;
+                output.Sounds.Level7Unweighted050 = output.Sounds.WorkingLw7 - spectrum[0].Value050;
+                output.Sounds.Level7Unweighted100 = output.Sounds.WorkingLw7 - spectrum[0].Value100;
+                output.Sounds.Level7Unweighted200 = output.Sounds.WorkingLw7 - spectrum[0].Value200;
+                output.Sounds.Level7Unweighted400 = output.Sounds.WorkingLw7 - spectrum[0].Value400;
+                output.Sounds.Level7Unweighted800 = output.Sounds.WorkingLw7 - spectrum[0].Value800;
+                output.Sounds.Level7AWeighted006 = output.Sounds.WorkingLw7 - spectrum[0].Value006 - 26.2;
+                output.Sounds.Level7AWeighted012 = output.Sounds.WorkingLw7 - spectrum[0].Value012 - 16.1;
+                output.Sounds.Level7AWeighted025 = output.Sounds.WorkingLw7 - spectrum[0].Value025 - 8.6;
+                output.Sounds.Level7AWeighted050 = output.Sounds.WorkingLw7 - spectrum[0].Value050 - 3.2;
+                output.Sounds.Level7AWeighted100 = output.Sounds.WorkingLw7 - spectrum[0].Value100 - 0d;
+                output.Sounds.Level7AWeighted200 = output.Sounds.WorkingLw7 - spectrum[0].Value200 - -1.2;
+                output.Sounds.Level7AWeighted400 = output.Sounds.WorkingLw7 - spectrum[0].Value400 - -1d;
+                output.Sounds.Level7AWeighted800 = output.Sounds.WorkingLw7 - spectrum[0].Value800 - 1.1;
+                energySum = Math.Pow(10d, output.Sounds.Level7AWeighted006 / 10d) + Math.Pow(10d, output.Sounds.Level7AWeighted012 / 10d) + Math.Pow(10d, output.Sounds.Level7AWeighted025 / 10d) + Math.Pow(10d, output.Sounds.Level7AWeighted050 / 10d) + Math.Pow(10d, output.Sounds.Level7AWeighted100 / 10d) + Math.Pow(10d, output.Sounds.Level7AWeighted200 / 10d) + Math.Pow(10d, output.Sounds.Level7AWeighted400 / 10d) + Math.Pow(10d, output.Sounds.Level7AWeighted800 / 10d);
                 output.Sounds.WorkingLwA7 = 10d * Math.Log10(energySum);
             }
         }
@@ -1192,44 +1192,44 @@ internal class FanCalculator
 
             if (flagLw3)
             {
-                output.Sounds.L3w006 = output.Sounds.WorkingLwA3 + spectrum[0].Value006;
-                output.Sounds.L3w012 = output.Sounds.WorkingLwA3 + spectrum[0].Value012;
-                output.Sounds.L3w025 = output.Sounds.WorkingLwA3 + spectrum[0].Value025;
-                output.Sounds.L3w050 = output.Sounds.WorkingLwA3 + spectrum[0].Value050;
-                output.Sounds.L3w100 = output.Sounds.WorkingLwA3 + spectrum[0].Value100;
-                output.Sounds.L3w200 = output.Sounds.WorkingLwA3 + spectrum[0].Value200;
-                output.Sounds.L3w400 = output.Sounds.WorkingLwA3 + spectrum[0].Value400;
-                output.Sounds.L3w800 = output.Sounds.WorkingLwA3 + spectrum[0].Value800;
-                output.Sounds.L3A006 = output.Sounds.WorkingLwA3 + spectrum[0].Value006 - 26.2;
-                output.Sounds.L3A012 = output.Sounds.WorkingLwA3 + spectrum[0].Value012 - 16.1;
-                output.Sounds.L3A025 = output.Sounds.WorkingLwA3 + spectrum[0].Value025 - 8.6;
-                output.Sounds.L3A050 = output.Sounds.WorkingLwA3 + spectrum[0].Value050 - 3.2;
-                output.Sounds.L3A100 = output.Sounds.WorkingLwA3 + spectrum[0].Value100 - 0d;
-                output.Sounds.L3A200 = output.Sounds.WorkingLwA3 + spectrum[0].Value200 - -1.2;
-                output.Sounds.L3A400 = output.Sounds.WorkingLwA3 + spectrum[0].Value400 - -1d;
-                output.Sounds.L3A800 = output.Sounds.WorkingLwA3 + spectrum[0].Value800 - 1.1;
-                energySum = Math.Pow(10d, output.Sounds.L3w006 / 10d) + Math.Pow(10d, output.Sounds.L3w012 / 10d) + Math.Pow(10d, output.Sounds.L3w025 / 10d) + Math.Pow(10d, output.Sounds.L3w050 / 10d) + Math.Pow(10d, output.Sounds.L3w100 / 10d) + Math.Pow(10d, output.Sounds.L3w200 / 10d) + Math.Pow(10d, output.Sounds.L3w400 / 10d) + Math.Pow(10d, output.Sounds.L3w800 / 10d);
+                output.Sounds.Level3Unweighted006 = output.Sounds.WorkingLwA3 + spectrum[0].Value006;
+                output.Sounds.Level3Unweighted012 = output.Sounds.WorkingLwA3 + spectrum[0].Value012;
+                output.Sounds.Level3Unweighted025 = output.Sounds.WorkingLwA3 + spectrum[0].Value025;
+                output.Sounds.Level3Unweighted050 = output.Sounds.WorkingLwA3 + spectrum[0].Value050;
+                output.Sounds.Level3Unweighted100 = output.Sounds.WorkingLwA3 + spectrum[0].Value100;
+                output.Sounds.Level3Unweighted200 = output.Sounds.WorkingLwA3 + spectrum[0].Value200;
+                output.Sounds.Level3Unweighted400 = output.Sounds.WorkingLwA3 + spectrum[0].Value400;
+                output.Sounds.Level3Unweighted800 = output.Sounds.WorkingLwA3 + spectrum[0].Value800;
+                output.Sounds.Level3AWeighted006 = output.Sounds.WorkingLwA3 + spectrum[0].Value006 - 26.2;
+                output.Sounds.Level3AWeighted012 = output.Sounds.WorkingLwA3 + spectrum[0].Value012 - 16.1;
+                output.Sounds.Level3AWeighted025 = output.Sounds.WorkingLwA3 + spectrum[0].Value025 - 8.6;
+                output.Sounds.Level3AWeighted050 = output.Sounds.WorkingLwA3 + spectrum[0].Value050 - 3.2;
+                output.Sounds.Level3AWeighted100 = output.Sounds.WorkingLwA3 + spectrum[0].Value100 - 0d;
+                output.Sounds.Level3AWeighted200 = output.Sounds.WorkingLwA3 + spectrum[0].Value200 - -1.2;
+                output.Sounds.Level3AWeighted400 = output.Sounds.WorkingLwA3 + spectrum[0].Value400 - -1d;
+                output.Sounds.Level3AWeighted800 = output.Sounds.WorkingLwA3 + spectrum[0].Value800 - 1.1;
+                energySum = Math.Pow(10d, output.Sounds.Level3Unweighted006 / 10d) + Math.Pow(10d, output.Sounds.Level3Unweighted012 / 10d) + Math.Pow(10d, output.Sounds.Level3Unweighted025 / 10d) + Math.Pow(10d, output.Sounds.Level3Unweighted050 / 10d) + Math.Pow(10d, output.Sounds.Level3Unweighted100 / 10d) + Math.Pow(10d, output.Sounds.Level3Unweighted200 / 10d) + Math.Pow(10d, output.Sounds.Level3Unweighted400 / 10d) + Math.Pow(10d, output.Sounds.Level3Unweighted800 / 10d);
                 output.Sounds.WorkingLw3 = 10d * Math.Log10(energySum);
             }
             else
             {
-                output.Sounds.L7w006 = output.Sounds.WorkingLwA7 + spectrum[0].Value006;
-                output.Sounds.L7w012 = output.Sounds.WorkingLwA7 + spectrum[0].Value012;
-                output.Sounds.L7w025 = output.Sounds.WorkingLwA7 + spectrum[0].Value025;
-                output.Sounds.L7w050 = output.Sounds.WorkingLwA7 + spectrum[0].Value050;
-                output.Sounds.L7w100 = output.Sounds.WorkingLwA7 + spectrum[0].Value100;
-                output.Sounds.L7w200 = output.Sounds.WorkingLwA7 + spectrum[0].Value200;
-                output.Sounds.L7w400 = output.Sounds.WorkingLwA7 + spectrum[0].Value400;
-                output.Sounds.L7w800 = output.Sounds.WorkingLwA7 + spectrum[0].Value800;
-                output.Sounds.L7A006 = output.Sounds.WorkingLwA7 + spectrum[0].Value006 - 26.2;
-                output.Sounds.L7A012 = output.Sounds.WorkingLwA7 + spectrum[0].Value012 - 16.1;
-                output.Sounds.L7A025 = output.Sounds.WorkingLwA7 + spectrum[0].Value025 - 8.6;
-                output.Sounds.L7A050 = output.Sounds.WorkingLwA7 + spectrum[0].Value050 - 3.2;
-                output.Sounds.L7A100 = output.Sounds.WorkingLwA7 + spectrum[0].Value100 - 0d;
-                output.Sounds.L7A200 = output.Sounds.WorkingLwA7 + spectrum[0].Value200 - -1.2;
-                output.Sounds.L7A400 = output.Sounds.WorkingLwA7 + spectrum[0].Value400 - -1d;
-                output.Sounds.L7A800 = output.Sounds.WorkingLwA7 + spectrum[0].Value800 - 1.1;
-                energySum = Math.Pow(10d, output.Sounds.L7w006 / 10d) + Math.Pow(10d, output.Sounds.L7w012 / 10d) + Math.Pow(10d, output.Sounds.L7w025 / 10d) + Math.Pow(10d, output.Sounds.L7w050 / 10d) + Math.Pow(10d, output.Sounds.L7w100 / 10d) + Math.Pow(10d, output.Sounds.L7w200 / 10d) + Math.Pow(10d, output.Sounds.L7w400 / 10d) + Math.Pow(10d, output.Sounds.L7w800 / 10d);
+                output.Sounds.Level7Unweighted006 = output.Sounds.WorkingLwA7 + spectrum[0].Value006;
+                output.Sounds.Level7Unweighted012 = output.Sounds.WorkingLwA7 + spectrum[0].Value012;
+                output.Sounds.Level7Unweighted025 = output.Sounds.WorkingLwA7 + spectrum[0].Value025;
+                output.Sounds.Level7Unweighted050 = output.Sounds.WorkingLwA7 + spectrum[0].Value050;
+                output.Sounds.Level7Unweighted100 = output.Sounds.WorkingLwA7 + spectrum[0].Value100;
+                output.Sounds.Level7Unweighted200 = output.Sounds.WorkingLwA7 + spectrum[0].Value200;
+                output.Sounds.Level7Unweighted400 = output.Sounds.WorkingLwA7 + spectrum[0].Value400;
+                output.Sounds.Level7Unweighted800 = output.Sounds.WorkingLwA7 + spectrum[0].Value800;
+                output.Sounds.Level7AWeighted006 = output.Sounds.WorkingLwA7 + spectrum[0].Value006 - 26.2;
+                output.Sounds.Level7AWeighted012 = output.Sounds.WorkingLwA7 + spectrum[0].Value012 - 16.1;
+                output.Sounds.Level7AWeighted025 = output.Sounds.WorkingLwA7 + spectrum[0].Value025 - 8.6;
+                output.Sounds.Level7AWeighted050 = output.Sounds.WorkingLwA7 + spectrum[0].Value050 - 3.2;
+                output.Sounds.Level7AWeighted100 = output.Sounds.WorkingLwA7 + spectrum[0].Value100 - 0d;
+                output.Sounds.Level7AWeighted200 = output.Sounds.WorkingLwA7 + spectrum[0].Value200 - -1.2;
+                output.Sounds.Level7AWeighted400 = output.Sounds.WorkingLwA7 + spectrum[0].Value400 - -1d;
+                output.Sounds.Level7AWeighted800 = output.Sounds.WorkingLwA7 + spectrum[0].Value800 - 1.1;
+                energySum = Math.Pow(10d, output.Sounds.Level7Unweighted006 / 10d) + Math.Pow(10d, output.Sounds.Level7Unweighted012 / 10d) + Math.Pow(10d, output.Sounds.Level7Unweighted025 / 10d) + Math.Pow(10d, output.Sounds.Level7Unweighted050 / 10d) + Math.Pow(10d, output.Sounds.Level7Unweighted100 / 10d) + Math.Pow(10d, output.Sounds.Level7Unweighted200 / 10d) + Math.Pow(10d, output.Sounds.Level7Unweighted400 / 10d) + Math.Pow(10d, output.Sounds.Level7Unweighted800 / 10d);
                 output.Sounds.WorkingLw7 = 10d * Math.Log10(energySum);
             }
         }
@@ -1263,23 +1263,23 @@ internal class FanCalculator
                 spectrum = spectrumResponse.Data;
             }
 
-            output.Sounds.L4w006 = output.Sounds.WorkingLw4 - spectrum[0].Value006;
-            output.Sounds.L4w012 = output.Sounds.WorkingLw4 - spectrum[0].Value012;
-            output.Sounds.L4w025 = output.Sounds.WorkingLw4 - spectrum[0].Value025;
-            output.Sounds.L4w050 = output.Sounds.WorkingLw4 - spectrum[0].Value050;
-            output.Sounds.L4w100 = output.Sounds.WorkingLw4 - spectrum[0].Value100;
-            output.Sounds.L4w200 = output.Sounds.WorkingLw4 - spectrum[0].Value200;
-            output.Sounds.L4w400 = output.Sounds.WorkingLw4 - spectrum[0].Value400;
-            output.Sounds.L4w800 = output.Sounds.WorkingLw4 - spectrum[0].Value800;
-            output.Sounds.L4A006 = output.Sounds.L4w006 - 26.2;
-            output.Sounds.L4A012 = output.Sounds.L4w012 - 16.1;
-            output.Sounds.L4A025 = output.Sounds.L4w025 - 8.6;
-            output.Sounds.L4A050 = output.Sounds.L4w050 - 3.2;
-            output.Sounds.L4A100 = output.Sounds.L4w100 - 0d;
-            output.Sounds.L4A200 = output.Sounds.L4w200 - -1.2;
-            output.Sounds.L4A400 = output.Sounds.L4w400 - -1d;
-            output.Sounds.L4A800 = output.Sounds.L4w800 - 1.1;
-            energySum = Math.Pow(10d, output.Sounds.L4A006 / 10d) + Math.Pow(10d, output.Sounds.L4A012 / 10d) + Math.Pow(10d, output.Sounds.L4A025 / 10d) + Math.Pow(10d, output.Sounds.L4A050 / 10d) + Math.Pow(10d, output.Sounds.L4A100 / 10d) + Math.Pow(10d, output.Sounds.L4A200 / 10d) + Math.Pow(10d, output.Sounds.L4A400 / 10d) + Math.Pow(10d, output.Sounds.L4A800 / 10d);
+            output.Sounds.Level4Unweighted006 = output.Sounds.WorkingLw4 - spectrum[0].Value006;
+            output.Sounds.Level4Unweighted012 = output.Sounds.WorkingLw4 - spectrum[0].Value012;
+            output.Sounds.Level4Unweighted025 = output.Sounds.WorkingLw4 - spectrum[0].Value025;
+            output.Sounds.Level4Unweighted050 = output.Sounds.WorkingLw4 - spectrum[0].Value050;
+            output.Sounds.Level4Unweighted100 = output.Sounds.WorkingLw4 - spectrum[0].Value100;
+            output.Sounds.Level4Unweighted200 = output.Sounds.WorkingLw4 - spectrum[0].Value200;
+            output.Sounds.Level4Unweighted400 = output.Sounds.WorkingLw4 - spectrum[0].Value400;
+            output.Sounds.Level4Unweighted800 = output.Sounds.WorkingLw4 - spectrum[0].Value800;
+            output.Sounds.Level4AWeighted006 = output.Sounds.Level4Unweighted006 - 26.2;
+            output.Sounds.Level4AWeighted012 = output.Sounds.Level4Unweighted012 - 16.1;
+            output.Sounds.Level4AWeighted025 = output.Sounds.Level4Unweighted025 - 8.6;
+            output.Sounds.Level4AWeighted050 = output.Sounds.Level4Unweighted050 - 3.2;
+            output.Sounds.Level4AWeighted100 = output.Sounds.Level4Unweighted100 - 0d;
+            output.Sounds.Level4AWeighted200 = output.Sounds.Level4Unweighted200 - -1.2;
+            output.Sounds.Level4AWeighted400 = output.Sounds.Level4Unweighted400 - -1d;
+            output.Sounds.Level4AWeighted800 = output.Sounds.Level4Unweighted800 - 1.1;
+            energySum = Math.Pow(10d, output.Sounds.Level4AWeighted006 / 10d) + Math.Pow(10d, output.Sounds.Level4AWeighted012 / 10d) + Math.Pow(10d, output.Sounds.Level4AWeighted025 / 10d) + Math.Pow(10d, output.Sounds.Level4AWeighted050 / 10d) + Math.Pow(10d, output.Sounds.Level4AWeighted100 / 10d) + Math.Pow(10d, output.Sounds.Level4AWeighted200 / 10d) + Math.Pow(10d, output.Sounds.Level4AWeighted400 / 10d) + Math.Pow(10d, output.Sounds.Level4AWeighted800 / 10d);
             output.Sounds.WorkingLwA4 = 10d * Math.Log10(energySum);
 
             // Calcolo livello sonoro a valle della ventola
@@ -1291,23 +1291,23 @@ internal class FanCalculator
                     era = eraResponse.Data;
                     if (args.OutletType == BlackBox4Library.OutletType.Ducted)
                     {
-                        output.Sounds.L6dw06 = output.Sounds.L4w006 + era[0].Cor006;
-                        output.Sounds.L6dw12 = output.Sounds.L4w012 + era[0].Cor012;
-                        output.Sounds.L6dw25 = output.Sounds.L4w025 + era[0].Cor025;
-                        output.Sounds.L6dw50 = output.Sounds.L4w050 + era[0].Cor050;
-                        output.Sounds.L6dw10 = output.Sounds.L4w100 + era[0].Cor100;
-                        output.Sounds.L6dw20 = output.Sounds.L4w200 + era[0].Cor200;
-                        output.Sounds.L6dw40 = output.Sounds.L4w400 + era[0].Cor400;
-                        output.Sounds.L6dw80 = output.Sounds.L4w800 + era[0].Cor800;
-                        output.Sounds.L6dA06 = output.Sounds.L6dw06 - 26.2;
-                        output.Sounds.L6dA12 = output.Sounds.L6dw12 - 16.1;
-                        output.Sounds.L6dA25 = output.Sounds.L6dw25 - 8.6;
-                        output.Sounds.L6dA50 = output.Sounds.L6dw50 - 3.2;
-                        output.Sounds.L6dA10 = output.Sounds.L6dw10 - 0d;
-                        output.Sounds.L6dA20 = output.Sounds.L6dw20 - -1.2;
-                        output.Sounds.L6dA40 = output.Sounds.L6dw40 - -1d;
-                        output.Sounds.L6dA80 = output.Sounds.L6dw80 - 1.1;
-                        energySum = Math.Pow(10d, output.Sounds.L6dw06 / 10d) + Math.Pow(10d, output.Sounds.L6dw12 / 10d) + Math.Pow(10d, output.Sounds.L6dw25 / 10d) + Math.Pow(10d, output.Sounds.L6dw50 / 10d) + Math.Pow(10d, output.Sounds.L6dw10 / 10d) + Math.Pow(10d, output.Sounds.L6dw20 / 10d) + Math.Pow(10d, output.Sounds.L6dw40 / 10d) + Math.Pow(10d, output.Sounds.L6dw80 / 10d);
+                        output.Sounds.Level6dUnweighted06 = output.Sounds.Level4Unweighted006 + era[0].Cor006;
+                        output.Sounds.Level6dUnweighted12 = output.Sounds.Level4Unweighted012 + era[0].Cor012;
+                        output.Sounds.Level6dUnweighted25 = output.Sounds.Level4Unweighted025 + era[0].Cor025;
+                        output.Sounds.Level6dUnweighted50 = output.Sounds.Level4Unweighted050 + era[0].Cor050;
+                        output.Sounds.Level6dUnweighted10 = output.Sounds.Level4Unweighted100 + era[0].Cor100;
+                        output.Sounds.Level6dUnweighted20 = output.Sounds.Level4Unweighted200 + era[0].Cor200;
+                        output.Sounds.Level6dUnweighted40 = output.Sounds.Level4Unweighted400 + era[0].Cor400;
+                        output.Sounds.Level6dUnweighted80 = output.Sounds.Level4Unweighted800 + era[0].Cor800;
+                        output.Sounds.Level6dAWeighted06 = output.Sounds.Level6dUnweighted06 - 26.2;
+                        output.Sounds.Level6dAWeighted12 = output.Sounds.Level6dUnweighted12 - 16.1;
+                        output.Sounds.Level6dAWeighted25 = output.Sounds.Level6dUnweighted25 - 8.6;
+                        output.Sounds.Level6dAWeighted50 = output.Sounds.Level6dUnweighted50 - 3.2;
+                        output.Sounds.Level6dAWeighted10 = output.Sounds.Level6dUnweighted10 - 0d;
+                        output.Sounds.Level6dAWeighted20 = output.Sounds.Level6dUnweighted20 - -1.2;
+                        output.Sounds.Level6dAWeighted40 = output.Sounds.Level6dUnweighted40 - -1d;
+                        output.Sounds.Level6dAWeighted80 = output.Sounds.Level6dUnweighted80 - 1.1;
+                        energySum = Math.Pow(10d, output.Sounds.Level6dUnweighted06 / 10d) + Math.Pow(10d, output.Sounds.Level6dUnweighted12 / 10d) + Math.Pow(10d, output.Sounds.Level6dUnweighted25 / 10d) + Math.Pow(10d, output.Sounds.Level6dUnweighted50 / 10d) + Math.Pow(10d, output.Sounds.Level6dUnweighted10 / 10d) + Math.Pow(10d, output.Sounds.Level6dUnweighted20 / 10d) + Math.Pow(10d, output.Sounds.Level6dUnweighted40 / 10d) + Math.Pow(10d, output.Sounds.Level6dUnweighted80 / 10d);
                         output.Sounds.WorkingLw6d = 10d * Math.Log10(energySum);
                         // A single fan reports the A level of Lw4 unchanged as Lw6 A. Only twin
                         // fans recompute it from the corrected bands.
@@ -1317,7 +1317,7 @@ internal class FanCalculator
                         }
                         else
                         {
-                            energySum = Math.Pow(10d, output.Sounds.L6dA06 / 10d) + Math.Pow(10d, output.Sounds.L6dA12 / 10d) + Math.Pow(10d, output.Sounds.L6dA25 / 10d) + Math.Pow(10d, output.Sounds.L6dA50 / 10d) + Math.Pow(10d, output.Sounds.L6dA10 / 10d) + Math.Pow(10d, output.Sounds.L6dA20 / 10d) + Math.Pow(10d, output.Sounds.L6dA40 / 10d) + Math.Pow(10d, output.Sounds.L6dA80 / 10d);
+                            energySum = Math.Pow(10d, output.Sounds.Level6dAWeighted06 / 10d) + Math.Pow(10d, output.Sounds.Level6dAWeighted12 / 10d) + Math.Pow(10d, output.Sounds.Level6dAWeighted25 / 10d) + Math.Pow(10d, output.Sounds.Level6dAWeighted50 / 10d) + Math.Pow(10d, output.Sounds.Level6dAWeighted10 / 10d) + Math.Pow(10d, output.Sounds.Level6dAWeighted20 / 10d) + Math.Pow(10d, output.Sounds.Level6dAWeighted40 / 10d) + Math.Pow(10d, output.Sounds.Level6dAWeighted80 / 10d);
                             output.Sounds.WorkingLwA6d = 10d * Math.Log10(energySum);
                         }
 
@@ -1325,44 +1325,44 @@ internal class FanCalculator
                         if (fan.IsOnlyLw6Ok)
                         {
                             output.Sounds.WorkingLwA4 = 0d;
-                            output.Sounds.L4w006 = 0d;
-                            output.Sounds.L4w012 = 0d;
-                            output.Sounds.L4w025 = 0d;
-                            output.Sounds.L4w050 = 0d;
-                            output.Sounds.L4w100 = 0d;
-                            output.Sounds.L4w200 = 0d;
-                            output.Sounds.L4w400 = 0d;
-                            output.Sounds.L4w800 = 0d;
+                            output.Sounds.Level4Unweighted006 = 0d;
+                            output.Sounds.Level4Unweighted012 = 0d;
+                            output.Sounds.Level4Unweighted025 = 0d;
+                            output.Sounds.Level4Unweighted050 = 0d;
+                            output.Sounds.Level4Unweighted100 = 0d;
+                            output.Sounds.Level4Unweighted200 = 0d;
+                            output.Sounds.Level4Unweighted400 = 0d;
+                            output.Sounds.Level4Unweighted800 = 0d;
                             output.Sounds.WorkingLw4 = 0d;
-                            output.Sounds.L4A006 = 0d;
-                            output.Sounds.L4A012 = 0d;
-                            output.Sounds.L4A025 = 0d;
-                            output.Sounds.L4A050 = 0d;
-                            output.Sounds.L4A100 = 0d;
-                            output.Sounds.L4A200 = 0d;
-                            output.Sounds.L4A400 = 0d;
-                            output.Sounds.L4A800 = 0d;
+                            output.Sounds.Level4AWeighted006 = 0d;
+                            output.Sounds.Level4AWeighted012 = 0d;
+                            output.Sounds.Level4AWeighted025 = 0d;
+                            output.Sounds.Level4AWeighted050 = 0d;
+                            output.Sounds.Level4AWeighted100 = 0d;
+                            output.Sounds.Level4AWeighted200 = 0d;
+                            output.Sounds.Level4AWeighted400 = 0d;
+                            output.Sounds.Level4AWeighted800 = 0d;
                         }
                     }
                     else
                     {
-                        output.Sounds.L6w006 = output.Sounds.L4w006 + era[0].Cor006;
-                        output.Sounds.L6w012 = output.Sounds.L4w012 + era[0].Cor012;
-                        output.Sounds.L6w025 = output.Sounds.L4w025 + era[0].Cor025;
-                        output.Sounds.L6w050 = output.Sounds.L4w050 + era[0].Cor050;
-                        output.Sounds.L6w100 = output.Sounds.L4w100 + era[0].Cor100;
-                        output.Sounds.L6w200 = output.Sounds.L4w200 + era[0].Cor200;
-                        output.Sounds.L6w400 = output.Sounds.L4w400 + era[0].Cor400;
-                        output.Sounds.L6w800 = output.Sounds.L4w800 + era[0].Cor800;
-                        output.Sounds.L6A006 = output.Sounds.L6w006 - 26.2;
-                        output.Sounds.L6A012 = output.Sounds.L6w012 - 16.1;
-                        output.Sounds.L6A025 = output.Sounds.L6w025 - 8.6;
-                        output.Sounds.L6A050 = output.Sounds.L6w050 - 3.2;
-                        output.Sounds.L6A100 = output.Sounds.L6w100 - 0d;
-                        output.Sounds.L6A200 = output.Sounds.L6w200 - -1.2;
-                        output.Sounds.L6A400 = output.Sounds.L6w400 - -1d;
-                        output.Sounds.L6A800 = output.Sounds.L6w800 - 1.1;
-                        energySum = Math.Pow(10d, output.Sounds.L6w006 / 10d) + Math.Pow(10d, output.Sounds.L6w012 / 10d) + Math.Pow(10d, output.Sounds.L6w025 / 10d) + Math.Pow(10d, output.Sounds.L6w050 / 10d) + Math.Pow(10d, output.Sounds.L6w100 / 10d) + Math.Pow(10d, output.Sounds.L6w200 / 10d) + Math.Pow(10d, output.Sounds.L6w400 / 10d) + Math.Pow(10d, output.Sounds.L6w800 / 10d);
+                        output.Sounds.Level6Unweighted006 = output.Sounds.Level4Unweighted006 + era[0].Cor006;
+                        output.Sounds.Level6Unweighted012 = output.Sounds.Level4Unweighted012 + era[0].Cor012;
+                        output.Sounds.Level6Unweighted025 = output.Sounds.Level4Unweighted025 + era[0].Cor025;
+                        output.Sounds.Level6Unweighted050 = output.Sounds.Level4Unweighted050 + era[0].Cor050;
+                        output.Sounds.Level6Unweighted100 = output.Sounds.Level4Unweighted100 + era[0].Cor100;
+                        output.Sounds.Level6Unweighted200 = output.Sounds.Level4Unweighted200 + era[0].Cor200;
+                        output.Sounds.Level6Unweighted400 = output.Sounds.Level4Unweighted400 + era[0].Cor400;
+                        output.Sounds.Level6Unweighted800 = output.Sounds.Level4Unweighted800 + era[0].Cor800;
+                        output.Sounds.Level6AWeighted006 = output.Sounds.Level6Unweighted006 - 26.2;
+                        output.Sounds.Level6AWeighted012 = output.Sounds.Level6Unweighted012 - 16.1;
+                        output.Sounds.Level6AWeighted025 = output.Sounds.Level6Unweighted025 - 8.6;
+                        output.Sounds.Level6AWeighted050 = output.Sounds.Level6Unweighted050 - 3.2;
+                        output.Sounds.Level6AWeighted100 = output.Sounds.Level6Unweighted100 - 0d;
+                        output.Sounds.Level6AWeighted200 = output.Sounds.Level6Unweighted200 - -1.2;
+                        output.Sounds.Level6AWeighted400 = output.Sounds.Level6Unweighted400 - -1d;
+                        output.Sounds.Level6AWeighted800 = output.Sounds.Level6Unweighted800 - 1.1;
+                        energySum = Math.Pow(10d, output.Sounds.Level6Unweighted006 / 10d) + Math.Pow(10d, output.Sounds.Level6Unweighted012 / 10d) + Math.Pow(10d, output.Sounds.Level6Unweighted025 / 10d) + Math.Pow(10d, output.Sounds.Level6Unweighted050 / 10d) + Math.Pow(10d, output.Sounds.Level6Unweighted100 / 10d) + Math.Pow(10d, output.Sounds.Level6Unweighted200 / 10d) + Math.Pow(10d, output.Sounds.Level6Unweighted400 / 10d) + Math.Pow(10d, output.Sounds.Level6Unweighted800 / 10d);
                         output.Sounds.WorkingLw6 = 10d * Math.Log10(energySum);
                         if (!fan.IsTwinFan)
                         {
@@ -1370,30 +1370,30 @@ internal class FanCalculator
                         }
                         else
                         {
-                            energySum = Math.Pow(10d, output.Sounds.L6A006 / 10d) + Math.Pow(10d, output.Sounds.L6A012 / 10d) + Math.Pow(10d, output.Sounds.L6A025 / 10d) + Math.Pow(10d, output.Sounds.L6A050 / 10d) + Math.Pow(10d, output.Sounds.L6A100 / 10d) + Math.Pow(10d, output.Sounds.L6A200 / 10d) + Math.Pow(10d, output.Sounds.L6A400 / 10d) + Math.Pow(10d, output.Sounds.L6A800 / 10d);
+                            energySum = Math.Pow(10d, output.Sounds.Level6AWeighted006 / 10d) + Math.Pow(10d, output.Sounds.Level6AWeighted012 / 10d) + Math.Pow(10d, output.Sounds.Level6AWeighted025 / 10d) + Math.Pow(10d, output.Sounds.Level6AWeighted050 / 10d) + Math.Pow(10d, output.Sounds.Level6AWeighted100 / 10d) + Math.Pow(10d, output.Sounds.Level6AWeighted200 / 10d) + Math.Pow(10d, output.Sounds.Level6AWeighted400 / 10d) + Math.Pow(10d, output.Sounds.Level6AWeighted800 / 10d);
                             output.Sounds.WorkingLwA6 = 10d * Math.Log10(energySum);
                         }
 
                         // For free outlets Lw4 is always cleared once Lw6 exists. Only Lw6 is then
                         // reported.
                         output.Sounds.WorkingLwA4 = 0d;
-                        output.Sounds.L4w006 = 0d;
-                        output.Sounds.L4w012 = 0d;
-                        output.Sounds.L4w025 = 0d;
-                        output.Sounds.L4w050 = 0d;
-                        output.Sounds.L4w100 = 0d;
-                        output.Sounds.L4w200 = 0d;
-                        output.Sounds.L4w400 = 0d;
-                        output.Sounds.L4w800 = 0d;
+                        output.Sounds.Level4Unweighted006 = 0d;
+                        output.Sounds.Level4Unweighted012 = 0d;
+                        output.Sounds.Level4Unweighted025 = 0d;
+                        output.Sounds.Level4Unweighted050 = 0d;
+                        output.Sounds.Level4Unweighted100 = 0d;
+                        output.Sounds.Level4Unweighted200 = 0d;
+                        output.Sounds.Level4Unweighted400 = 0d;
+                        output.Sounds.Level4Unweighted800 = 0d;
                         output.Sounds.WorkingLw4 = 0d;
-                        output.Sounds.L4A006 = 0d;
-                        output.Sounds.L4A012 = 0d;
-                        output.Sounds.L4A025 = 0d;
-                        output.Sounds.L4A050 = 0d;
-                        output.Sounds.L4A100 = 0d;
-                        output.Sounds.L4A200 = 0d;
-                        output.Sounds.L4A400 = 0d;
-                        output.Sounds.L4A800 = 0d;
+                        output.Sounds.Level4AWeighted006 = 0d;
+                        output.Sounds.Level4AWeighted012 = 0d;
+                        output.Sounds.Level4AWeighted025 = 0d;
+                        output.Sounds.Level4AWeighted050 = 0d;
+                        output.Sounds.Level4AWeighted100 = 0d;
+                        output.Sounds.Level4AWeighted200 = 0d;
+                        output.Sounds.Level4AWeighted400 = 0d;
+                        output.Sounds.Level4AWeighted800 = 0d;
                     }
                 }
                 else if (spectrumResponse.ErrorCode.Code < -1)
@@ -1433,23 +1433,23 @@ internal class FanCalculator
                 spectrum = spectrumResponse.Data;
             }
 
-            output.Sounds.L4w006 = output.Sounds.WorkingLwA4 + spectrum[0].Value006;
-            output.Sounds.L4w012 = output.Sounds.WorkingLwA4 + spectrum[0].Value012;
-            output.Sounds.L4w025 = output.Sounds.WorkingLwA4 + spectrum[0].Value025;
-            output.Sounds.L4w050 = output.Sounds.WorkingLwA4 + spectrum[0].Value050;
-            output.Sounds.L4w100 = output.Sounds.WorkingLwA4 + spectrum[0].Value100;
-            output.Sounds.L4w200 = output.Sounds.WorkingLwA4 + spectrum[0].Value200;
-            output.Sounds.L4w400 = output.Sounds.WorkingLwA4 + spectrum[0].Value400;
-            output.Sounds.L4w800 = output.Sounds.WorkingLwA4 + spectrum[0].Value800;
-            output.Sounds.L4A006 = output.Sounds.L4w006 - 26.2;
-            output.Sounds.L4A012 = output.Sounds.L4w012 - 16.1;
-            output.Sounds.L4A025 = output.Sounds.L4w025 - 8.6;
-            output.Sounds.L4A050 = output.Sounds.L4w050 - 3.2;
-            output.Sounds.L4A100 = output.Sounds.L4w100 - 0d;
-            output.Sounds.L4A200 = output.Sounds.L4w200 - -1.2;
-            output.Sounds.L4A400 = output.Sounds.L4w400 - -1d;
-            output.Sounds.L4A800 = output.Sounds.L4w800 - 1.1;
-            energySum = Math.Pow(10d, output.Sounds.L4w006 / 10d) + Math.Pow(10d, output.Sounds.L4w012 / 10d) + Math.Pow(10d, output.Sounds.L4w025 / 10d) + Math.Pow(10d, output.Sounds.L4w050 / 10d) + Math.Pow(10d, output.Sounds.L4w100 / 10d) + Math.Pow(10d, output.Sounds.L4w200 / 10d) + Math.Pow(10d, output.Sounds.L4w400 / 10d) + Math.Pow(10d, output.Sounds.L4w800 / 10d);
+            output.Sounds.Level4Unweighted006 = output.Sounds.WorkingLwA4 + spectrum[0].Value006;
+            output.Sounds.Level4Unweighted012 = output.Sounds.WorkingLwA4 + spectrum[0].Value012;
+            output.Sounds.Level4Unweighted025 = output.Sounds.WorkingLwA4 + spectrum[0].Value025;
+            output.Sounds.Level4Unweighted050 = output.Sounds.WorkingLwA4 + spectrum[0].Value050;
+            output.Sounds.Level4Unweighted100 = output.Sounds.WorkingLwA4 + spectrum[0].Value100;
+            output.Sounds.Level4Unweighted200 = output.Sounds.WorkingLwA4 + spectrum[0].Value200;
+            output.Sounds.Level4Unweighted400 = output.Sounds.WorkingLwA4 + spectrum[0].Value400;
+            output.Sounds.Level4Unweighted800 = output.Sounds.WorkingLwA4 + spectrum[0].Value800;
+            output.Sounds.Level4AWeighted006 = output.Sounds.Level4Unweighted006 - 26.2;
+            output.Sounds.Level4AWeighted012 = output.Sounds.Level4Unweighted012 - 16.1;
+            output.Sounds.Level4AWeighted025 = output.Sounds.Level4Unweighted025 - 8.6;
+            output.Sounds.Level4AWeighted050 = output.Sounds.Level4Unweighted050 - 3.2;
+            output.Sounds.Level4AWeighted100 = output.Sounds.Level4Unweighted100 - 0d;
+            output.Sounds.Level4AWeighted200 = output.Sounds.Level4Unweighted200 - -1.2;
+            output.Sounds.Level4AWeighted400 = output.Sounds.Level4Unweighted400 - -1d;
+            output.Sounds.Level4AWeighted800 = output.Sounds.Level4Unweighted800 - 1.1;
+            energySum = Math.Pow(10d, output.Sounds.Level4Unweighted006 / 10d) + Math.Pow(10d, output.Sounds.Level4Unweighted012 / 10d) + Math.Pow(10d, output.Sounds.Level4Unweighted025 / 10d) + Math.Pow(10d, output.Sounds.Level4Unweighted050 / 10d) + Math.Pow(10d, output.Sounds.Level4Unweighted100 / 10d) + Math.Pow(10d, output.Sounds.Level4Unweighted200 / 10d) + Math.Pow(10d, output.Sounds.Level4Unweighted400 / 10d) + Math.Pow(10d, output.Sounds.Level4Unweighted800 / 10d);
             output.Sounds.WorkingLw4 = 10d * Math.Log10(energySum);
 
             // Calcolo livello sonoro a valle della ventola
@@ -1461,23 +1461,23 @@ internal class FanCalculator
                     era = eraResponse.Data;
                     if (args.OutletType == BlackBox4Library.OutletType.Ducted)
                     {
-                        output.Sounds.L6dw06 = output.Sounds.L4w006 + era[0].Cor006;
-                        output.Sounds.L6dw12 = output.Sounds.L4w012 + era[0].Cor012;
-                        output.Sounds.L6dw25 = output.Sounds.L4w025 + era[0].Cor025;
-                        output.Sounds.L6dw50 = output.Sounds.L4w050 + era[0].Cor050;
-                        output.Sounds.L6dw10 = output.Sounds.L4w100 + era[0].Cor100;
-                        output.Sounds.L6dw20 = output.Sounds.L4w200 + era[0].Cor200;
-                        output.Sounds.L6dw40 = output.Sounds.L4w400 + era[0].Cor400;
-                        output.Sounds.L6dw80 = output.Sounds.L4w800 + era[0].Cor800;
-                        output.Sounds.L6dA06 = output.Sounds.L6dw06 - 26.2;
-                        output.Sounds.L6dA12 = output.Sounds.L6dw12 - 16.1;
-                        output.Sounds.L6dA25 = output.Sounds.L6dw25 - 8.6;
-                        output.Sounds.L6dA50 = output.Sounds.L6dw50 - 3.2;
-                        output.Sounds.L6dA10 = output.Sounds.L6dw10 - 0d;
-                        output.Sounds.L6dA20 = output.Sounds.L6dw20 - -1.2;
-                        output.Sounds.L6dA40 = output.Sounds.L6dw40 - -1d;
-                        output.Sounds.L6dA80 = output.Sounds.L6dw80 - 1.1;
-                        energySum = Math.Pow(10d, output.Sounds.L6dw06 / 10d) + Math.Pow(10d, output.Sounds.L6dw12 / 10d) + Math.Pow(10d, output.Sounds.L6dw25 / 10d) + Math.Pow(10d, output.Sounds.L6dw50 / 10d) + Math.Pow(10d, output.Sounds.L6dw10 / 10d) + Math.Pow(10d, output.Sounds.L6dw20 / 10d) + Math.Pow(10d, output.Sounds.L6dw40 / 10d) + Math.Pow(10d, output.Sounds.L6dw80 / 10d);
+                        output.Sounds.Level6dUnweighted06 = output.Sounds.Level4Unweighted006 + era[0].Cor006;
+                        output.Sounds.Level6dUnweighted12 = output.Sounds.Level4Unweighted012 + era[0].Cor012;
+                        output.Sounds.Level6dUnweighted25 = output.Sounds.Level4Unweighted025 + era[0].Cor025;
+                        output.Sounds.Level6dUnweighted50 = output.Sounds.Level4Unweighted050 + era[0].Cor050;
+                        output.Sounds.Level6dUnweighted10 = output.Sounds.Level4Unweighted100 + era[0].Cor100;
+                        output.Sounds.Level6dUnweighted20 = output.Sounds.Level4Unweighted200 + era[0].Cor200;
+                        output.Sounds.Level6dUnweighted40 = output.Sounds.Level4Unweighted400 + era[0].Cor400;
+                        output.Sounds.Level6dUnweighted80 = output.Sounds.Level4Unweighted800 + era[0].Cor800;
+                        output.Sounds.Level6dAWeighted06 = output.Sounds.Level6dUnweighted06 - 26.2;
+                        output.Sounds.Level6dAWeighted12 = output.Sounds.Level6dUnweighted12 - 16.1;
+                        output.Sounds.Level6dAWeighted25 = output.Sounds.Level6dUnweighted25 - 8.6;
+                        output.Sounds.Level6dAWeighted50 = output.Sounds.Level6dUnweighted50 - 3.2;
+                        output.Sounds.Level6dAWeighted10 = output.Sounds.Level6dUnweighted10 - 0d;
+                        output.Sounds.Level6dAWeighted20 = output.Sounds.Level6dUnweighted20 - -1.2;
+                        output.Sounds.Level6dAWeighted40 = output.Sounds.Level6dUnweighted40 - -1d;
+                        output.Sounds.Level6dAWeighted80 = output.Sounds.Level6dUnweighted80 - 1.1;
+                        energySum = Math.Pow(10d, output.Sounds.Level6dUnweighted06 / 10d) + Math.Pow(10d, output.Sounds.Level6dUnweighted12 / 10d) + Math.Pow(10d, output.Sounds.Level6dUnweighted25 / 10d) + Math.Pow(10d, output.Sounds.Level6dUnweighted50 / 10d) + Math.Pow(10d, output.Sounds.Level6dUnweighted10 / 10d) + Math.Pow(10d, output.Sounds.Level6dUnweighted20 / 10d) + Math.Pow(10d, output.Sounds.Level6dUnweighted40 / 10d) + Math.Pow(10d, output.Sounds.Level6dUnweighted80 / 10d);
                         output.Sounds.WorkingLw6d = 10d * Math.Log10(energySum);
                         if (!fan.IsTwinFan)
                         {
@@ -1485,51 +1485,51 @@ internal class FanCalculator
                         }
                         else
                         {
-                            energySum = Math.Pow(10d, output.Sounds.L6dA06 / 10d) + Math.Pow(10d, output.Sounds.L6dA12 / 10d) + Math.Pow(10d, output.Sounds.L6dA25 / 10d) + Math.Pow(10d, output.Sounds.L6dA50 / 10d) + Math.Pow(10d, output.Sounds.L6dA10 / 10d) + Math.Pow(10d, output.Sounds.L6dA20 / 10d) + Math.Pow(10d, output.Sounds.L6dA40 / 10d) + Math.Pow(10d, output.Sounds.L6dA80 / 10d);
+                            energySum = Math.Pow(10d, output.Sounds.Level6dAWeighted06 / 10d) + Math.Pow(10d, output.Sounds.Level6dAWeighted12 / 10d) + Math.Pow(10d, output.Sounds.Level6dAWeighted25 / 10d) + Math.Pow(10d, output.Sounds.Level6dAWeighted50 / 10d) + Math.Pow(10d, output.Sounds.Level6dAWeighted10 / 10d) + Math.Pow(10d, output.Sounds.Level6dAWeighted20 / 10d) + Math.Pow(10d, output.Sounds.Level6dAWeighted40 / 10d) + Math.Pow(10d, output.Sounds.Level6dAWeighted80 / 10d);
                             output.Sounds.WorkingLwA6d = 10d * Math.Log10(energySum);
                         }
 
                         if (fan.IsOnlyLw6Ok)
                         {
                             output.Sounds.WorkingLwA4 = 0d;
-                            output.Sounds.L4w006 = 0d;
-                            output.Sounds.L4w012 = 0d;
-                            output.Sounds.L4w025 = 0d;
-                            output.Sounds.L4w050 = 0d;
-                            output.Sounds.L4w100 = 0d;
-                            output.Sounds.L4w200 = 0d;
-                            output.Sounds.L4w400 = 0d;
-                            output.Sounds.L4w800 = 0d;
+                            output.Sounds.Level4Unweighted006 = 0d;
+                            output.Sounds.Level4Unweighted012 = 0d;
+                            output.Sounds.Level4Unweighted025 = 0d;
+                            output.Sounds.Level4Unweighted050 = 0d;
+                            output.Sounds.Level4Unweighted100 = 0d;
+                            output.Sounds.Level4Unweighted200 = 0d;
+                            output.Sounds.Level4Unweighted400 = 0d;
+                            output.Sounds.Level4Unweighted800 = 0d;
                             output.Sounds.WorkingLw4 = 0d;
-                            output.Sounds.L4A006 = 0d;
-                            output.Sounds.L4A012 = 0d;
-                            output.Sounds.L4A025 = 0d;
-                            output.Sounds.L4A050 = 0d;
-                            output.Sounds.L4A100 = 0d;
-                            output.Sounds.L4A200 = 0d;
-                            output.Sounds.L4A400 = 0d;
-                            output.Sounds.L4A800 = 0d;
+                            output.Sounds.Level4AWeighted006 = 0d;
+                            output.Sounds.Level4AWeighted012 = 0d;
+                            output.Sounds.Level4AWeighted025 = 0d;
+                            output.Sounds.Level4AWeighted050 = 0d;
+                            output.Sounds.Level4AWeighted100 = 0d;
+                            output.Sounds.Level4AWeighted200 = 0d;
+                            output.Sounds.Level4AWeighted400 = 0d;
+                            output.Sounds.Level4AWeighted800 = 0d;
                         }
                     }
                     else
                     {
-                        output.Sounds.L6w006 = output.Sounds.L4w006 + era[0].Cor006;
-                        output.Sounds.L6w012 = output.Sounds.L4w012 + era[0].Cor012;
-                        output.Sounds.L6w025 = output.Sounds.L4w025 + era[0].Cor025;
-                        output.Sounds.L6w050 = output.Sounds.L4w050 + era[0].Cor050;
-                        output.Sounds.L6w100 = output.Sounds.L4w100 + era[0].Cor100;
-                        output.Sounds.L6w200 = output.Sounds.L4w200 + era[0].Cor200;
-                        output.Sounds.L6w400 = output.Sounds.L4w400 + era[0].Cor400;
-                        output.Sounds.L6w800 = output.Sounds.L4w800 + era[0].Cor800;
-                        output.Sounds.L6A006 = output.Sounds.L6w006 - 26.2;
-                        output.Sounds.L6A012 = output.Sounds.L6w012 - 16.1;
-                        output.Sounds.L6A025 = output.Sounds.L6w025 - 8.6;
-                        output.Sounds.L6A050 = output.Sounds.L6w050 - 3.2;
-                        output.Sounds.L6A100 = output.Sounds.L6w100 - 0d;
-                        output.Sounds.L6A200 = output.Sounds.L6w200 - -1.2;
-                        output.Sounds.L6A400 = output.Sounds.L6w400 - -1d;
-                        output.Sounds.L6A800 = output.Sounds.L6w800 - 1.1;
-                        energySum = Math.Pow(10d, output.Sounds.L6w006 / 10d) + Math.Pow(10d, output.Sounds.L6w012 / 10d) + Math.Pow(10d, output.Sounds.L6w025 / 10d) + Math.Pow(10d, output.Sounds.L6w050 / 10d) + Math.Pow(10d, output.Sounds.L6w100 / 10d) + Math.Pow(10d, output.Sounds.L6w200 / 10d) + Math.Pow(10d, output.Sounds.L6w400 / 10d) + Math.Pow(10d, output.Sounds.L6w800 / 10d);
+                        output.Sounds.Level6Unweighted006 = output.Sounds.Level4Unweighted006 + era[0].Cor006;
+                        output.Sounds.Level6Unweighted012 = output.Sounds.Level4Unweighted012 + era[0].Cor012;
+                        output.Sounds.Level6Unweighted025 = output.Sounds.Level4Unweighted025 + era[0].Cor025;
+                        output.Sounds.Level6Unweighted050 = output.Sounds.Level4Unweighted050 + era[0].Cor050;
+                        output.Sounds.Level6Unweighted100 = output.Sounds.Level4Unweighted100 + era[0].Cor100;
+                        output.Sounds.Level6Unweighted200 = output.Sounds.Level4Unweighted200 + era[0].Cor200;
+                        output.Sounds.Level6Unweighted400 = output.Sounds.Level4Unweighted400 + era[0].Cor400;
+                        output.Sounds.Level6Unweighted800 = output.Sounds.Level4Unweighted800 + era[0].Cor800;
+                        output.Sounds.Level6AWeighted006 = output.Sounds.Level6Unweighted006 - 26.2;
+                        output.Sounds.Level6AWeighted012 = output.Sounds.Level6Unweighted012 - 16.1;
+                        output.Sounds.Level6AWeighted025 = output.Sounds.Level6Unweighted025 - 8.6;
+                        output.Sounds.Level6AWeighted050 = output.Sounds.Level6Unweighted050 - 3.2;
+                        output.Sounds.Level6AWeighted100 = output.Sounds.Level6Unweighted100 - 0d;
+                        output.Sounds.Level6AWeighted200 = output.Sounds.Level6Unweighted200 - -1.2;
+                        output.Sounds.Level6AWeighted400 = output.Sounds.Level6Unweighted400 - -1d;
+                        output.Sounds.Level6AWeighted800 = output.Sounds.Level6Unweighted800 - 1.1;
+                        energySum = Math.Pow(10d, output.Sounds.Level6Unweighted006 / 10d) + Math.Pow(10d, output.Sounds.Level6Unweighted012 / 10d) + Math.Pow(10d, output.Sounds.Level6Unweighted025 / 10d) + Math.Pow(10d, output.Sounds.Level6Unweighted050 / 10d) + Math.Pow(10d, output.Sounds.Level6Unweighted100 / 10d) + Math.Pow(10d, output.Sounds.Level6Unweighted200 / 10d) + Math.Pow(10d, output.Sounds.Level6Unweighted400 / 10d) + Math.Pow(10d, output.Sounds.Level6Unweighted800 / 10d);
                         output.Sounds.WorkingLw6 = 10d * Math.Log10(energySum);
                         if (!fan.IsTwinFan)
                         {
@@ -1537,28 +1537,28 @@ internal class FanCalculator
                         }
                         else
                         {
-                            energySum = Math.Pow(10d, output.Sounds.L6A006 / 10d) + Math.Pow(10d, output.Sounds.L6A012 / 10d) + Math.Pow(10d, output.Sounds.L6A025 / 10d) + Math.Pow(10d, output.Sounds.L6A050 / 10d) + Math.Pow(10d, output.Sounds.L6A100 / 10d) + Math.Pow(10d, output.Sounds.L6A200 / 10d) + Math.Pow(10d, output.Sounds.L6A400 / 10d) + Math.Pow(10d, output.Sounds.L6A800 / 10d);
+                            energySum = Math.Pow(10d, output.Sounds.Level6AWeighted006 / 10d) + Math.Pow(10d, output.Sounds.Level6AWeighted012 / 10d) + Math.Pow(10d, output.Sounds.Level6AWeighted025 / 10d) + Math.Pow(10d, output.Sounds.Level6AWeighted050 / 10d) + Math.Pow(10d, output.Sounds.Level6AWeighted100 / 10d) + Math.Pow(10d, output.Sounds.Level6AWeighted200 / 10d) + Math.Pow(10d, output.Sounds.Level6AWeighted400 / 10d) + Math.Pow(10d, output.Sounds.Level6AWeighted800 / 10d);
                             output.Sounds.WorkingLwA6 = 10d * Math.Log10(energySum);
                         }
 
                         output.Sounds.WorkingLwA4 = 0d;
-                        output.Sounds.L4w006 = 0d;
-                        output.Sounds.L4w012 = 0d;
-                        output.Sounds.L4w025 = 0d;
-                        output.Sounds.L4w050 = 0d;
-                        output.Sounds.L4w100 = 0d;
-                        output.Sounds.L4w200 = 0d;
-                        output.Sounds.L4w400 = 0d;
-                        output.Sounds.L4w800 = 0d;
+                        output.Sounds.Level4Unweighted006 = 0d;
+                        output.Sounds.Level4Unweighted012 = 0d;
+                        output.Sounds.Level4Unweighted025 = 0d;
+                        output.Sounds.Level4Unweighted050 = 0d;
+                        output.Sounds.Level4Unweighted100 = 0d;
+                        output.Sounds.Level4Unweighted200 = 0d;
+                        output.Sounds.Level4Unweighted400 = 0d;
+                        output.Sounds.Level4Unweighted800 = 0d;
                         output.Sounds.WorkingLw4 = 0d;
-                        output.Sounds.L4A006 = 0d;
-                        output.Sounds.L4A012 = 0d;
-                        output.Sounds.L4A025 = 0d;
-                        output.Sounds.L4A050 = 0d;
-                        output.Sounds.L4A100 = 0d;
-                        output.Sounds.L4A200 = 0d;
-                        output.Sounds.L4A400 = 0d;
-                        output.Sounds.L4A800 = 0d;
+                        output.Sounds.Level4AWeighted006 = 0d;
+                        output.Sounds.Level4AWeighted012 = 0d;
+                        output.Sounds.Level4AWeighted025 = 0d;
+                        output.Sounds.Level4AWeighted050 = 0d;
+                        output.Sounds.Level4AWeighted100 = 0d;
+                        output.Sounds.Level4AWeighted200 = 0d;
+                        output.Sounds.Level4AWeighted400 = 0d;
+                        output.Sounds.Level4AWeighted800 = 0d;
                     }
                 }
                 else if (eraResponse.ErrorCode.Code < -1)
@@ -1609,23 +1609,23 @@ internal class FanCalculator
 
             spectrum = spectrumResponse.Data;
 
-            output.Sounds.L5w006 = output.Sounds.WorkingLw5 - spectrum[0].Value006;
-            output.Sounds.L5w012 = output.Sounds.WorkingLw5 - spectrum[0].Value012;
-            output.Sounds.L5w025 = output.Sounds.WorkingLw5 - spectrum[0].Value025;
-            output.Sounds.L5w050 = output.Sounds.WorkingLw5 - spectrum[0].Value050;
-            output.Sounds.L5w100 = output.Sounds.WorkingLw5 - spectrum[0].Value100;
-            output.Sounds.L5w200 = output.Sounds.WorkingLw5 - spectrum[0].Value200;
-            output.Sounds.L5w400 = output.Sounds.WorkingLw5 - spectrum[0].Value400;
-            output.Sounds.L5w800 = output.Sounds.WorkingLw5 - spectrum[0].Value800;
-            output.Sounds.L5A006 = output.Sounds.WorkingLw5 - spectrum[0].Value006 - 26.2;
-            output.Sounds.L5A012 = output.Sounds.WorkingLw5 - spectrum[0].Value012 - 16.1;
-            output.Sounds.L5A025 = output.Sounds.WorkingLw5 - spectrum[0].Value025 - 8.6;
-            output.Sounds.L5A050 = output.Sounds.WorkingLw5 - spectrum[0].Value050 - 3.2;
-            output.Sounds.L5A100 = output.Sounds.WorkingLw5 - spectrum[0].Value100 - 0d;
-            output.Sounds.L5A200 = output.Sounds.WorkingLw5 - spectrum[0].Value200 - -1.2;
-            output.Sounds.L5A400 = output.Sounds.WorkingLw5 - spectrum[0].Value400 - -1d;
-            output.Sounds.L5A800 = output.Sounds.WorkingLw5 - spectrum[0].Value800 - 1.1;
-            energySum = Math.Pow(10d, output.Sounds.L5A006 / 10d) + Math.Pow(10d, output.Sounds.L5A012 / 10d) + Math.Pow(10d, output.Sounds.L5A025 / 10d) + Math.Pow(10d, output.Sounds.L5A050 / 10d) + Math.Pow(10d, output.Sounds.L5A100 / 10d) + Math.Pow(10d, output.Sounds.L5A200 / 10d) + Math.Pow(10d, output.Sounds.L5A400 / 10d) + Math.Pow(10d, output.Sounds.L5A800 / 10d);
+            output.Sounds.Level5Unweighted006 = output.Sounds.WorkingLw5 - spectrum[0].Value006;
+            output.Sounds.Level5Unweighted012 = output.Sounds.WorkingLw5 - spectrum[0].Value012;
+            output.Sounds.Level5Unweighted025 = output.Sounds.WorkingLw5 - spectrum[0].Value025;
+            output.Sounds.Level5Unweighted050 = output.Sounds.WorkingLw5 - spectrum[0].Value050;
+            output.Sounds.Level5Unweighted100 = output.Sounds.WorkingLw5 - spectrum[0].Value100;
+            output.Sounds.Level5Unweighted200 = output.Sounds.WorkingLw5 - spectrum[0].Value200;
+            output.Sounds.Level5Unweighted400 = output.Sounds.WorkingLw5 - spectrum[0].Value400;
+            output.Sounds.Level5Unweighted800 = output.Sounds.WorkingLw5 - spectrum[0].Value800;
+            output.Sounds.Level5AWeighted006 = output.Sounds.WorkingLw5 - spectrum[0].Value006 - 26.2;
+            output.Sounds.Level5AWeighted012 = output.Sounds.WorkingLw5 - spectrum[0].Value012 - 16.1;
+            output.Sounds.Level5AWeighted025 = output.Sounds.WorkingLw5 - spectrum[0].Value025 - 8.6;
+            output.Sounds.Level5AWeighted050 = output.Sounds.WorkingLw5 - spectrum[0].Value050 - 3.2;
+            output.Sounds.Level5AWeighted100 = output.Sounds.WorkingLw5 - spectrum[0].Value100 - 0d;
+            output.Sounds.Level5AWeighted200 = output.Sounds.WorkingLw5 - spectrum[0].Value200 - -1.2;
+            output.Sounds.Level5AWeighted400 = output.Sounds.WorkingLw5 - spectrum[0].Value400 - -1d;
+            output.Sounds.Level5AWeighted800 = output.Sounds.WorkingLw5 - spectrum[0].Value800 - 1.1;
+            energySum = Math.Pow(10d, output.Sounds.Level5AWeighted006 / 10d) + Math.Pow(10d, output.Sounds.Level5AWeighted012 / 10d) + Math.Pow(10d, output.Sounds.Level5AWeighted025 / 10d) + Math.Pow(10d, output.Sounds.Level5AWeighted050 / 10d) + Math.Pow(10d, output.Sounds.Level5AWeighted100 / 10d) + Math.Pow(10d, output.Sounds.Level5AWeighted200 / 10d) + Math.Pow(10d, output.Sounds.Level5AWeighted400 / 10d) + Math.Pow(10d, output.Sounds.Level5AWeighted800 / 10d);
             output.Sounds.WorkingLwA5 = 10d * Math.Log10(energySum);
         }
 
@@ -1652,23 +1652,23 @@ internal class FanCalculator
 
             spectrum = spectrumResponse.Data;
 
-            output.Sounds.L5w006 = output.Sounds.WorkingLwA5 + spectrum[0].Value006;
-            output.Sounds.L5w012 = output.Sounds.WorkingLwA5 + spectrum[0].Value012;
-            output.Sounds.L5w025 = output.Sounds.WorkingLwA5 + spectrum[0].Value025;
-            output.Sounds.L5w050 = output.Sounds.WorkingLwA5 + spectrum[0].Value050;
-            output.Sounds.L5w100 = output.Sounds.WorkingLwA5 + spectrum[0].Value100;
-            output.Sounds.L5w200 = output.Sounds.WorkingLwA5 + spectrum[0].Value200;
-            output.Sounds.L5w400 = output.Sounds.WorkingLwA5 + spectrum[0].Value400;
-            output.Sounds.L5w800 = output.Sounds.WorkingLwA5 + spectrum[0].Value800;
-            output.Sounds.L5A006 = output.Sounds.WorkingLwA5 + spectrum[0].Value006 - 26.2;
-            output.Sounds.L5A012 = output.Sounds.WorkingLwA5 + spectrum[0].Value012 - 16.1;
-            output.Sounds.L5A025 = output.Sounds.WorkingLwA5 + spectrum[0].Value025 - 8.6;
-            output.Sounds.L5A050 = output.Sounds.WorkingLwA5 + spectrum[0].Value050 - 3.2;
-            output.Sounds.L5A100 = output.Sounds.WorkingLwA5 + spectrum[0].Value100 - 0d;
-            output.Sounds.L5A200 = output.Sounds.WorkingLwA5 + spectrum[0].Value200 - -1.2;
-            output.Sounds.L5A400 = output.Sounds.WorkingLwA5 + spectrum[0].Value400 - -1d;
-            output.Sounds.L5A800 = output.Sounds.WorkingLwA5 + spectrum[0].Value800 - 1.1;
-            energySum = Math.Pow(10d, output.Sounds.L5w006 / 10d) + Math.Pow(10d, output.Sounds.L5w012 / 10d) + Math.Pow(10d, output.Sounds.L5w025 / 10d) + Math.Pow(10d, output.Sounds.L5w050 / 10d) + Math.Pow(10d, output.Sounds.L5w100 / 10d) + Math.Pow(10d, output.Sounds.L5w200 / 10d) + Math.Pow(10d, output.Sounds.L5w400 / 10d) + Math.Pow(10d, output.Sounds.L5w800 / 10d);
+            output.Sounds.Level5Unweighted006 = output.Sounds.WorkingLwA5 + spectrum[0].Value006;
+            output.Sounds.Level5Unweighted012 = output.Sounds.WorkingLwA5 + spectrum[0].Value012;
+            output.Sounds.Level5Unweighted025 = output.Sounds.WorkingLwA5 + spectrum[0].Value025;
+            output.Sounds.Level5Unweighted050 = output.Sounds.WorkingLwA5 + spectrum[0].Value050;
+            output.Sounds.Level5Unweighted100 = output.Sounds.WorkingLwA5 + spectrum[0].Value100;
+            output.Sounds.Level5Unweighted200 = output.Sounds.WorkingLwA5 + spectrum[0].Value200;
+            output.Sounds.Level5Unweighted400 = output.Sounds.WorkingLwA5 + spectrum[0].Value400;
+            output.Sounds.Level5Unweighted800 = output.Sounds.WorkingLwA5 + spectrum[0].Value800;
+            output.Sounds.Level5AWeighted006 = output.Sounds.WorkingLwA5 + spectrum[0].Value006 - 26.2;
+            output.Sounds.Level5AWeighted012 = output.Sounds.WorkingLwA5 + spectrum[0].Value012 - 16.1;
+            output.Sounds.Level5AWeighted025 = output.Sounds.WorkingLwA5 + spectrum[0].Value025 - 8.6;
+            output.Sounds.Level5AWeighted050 = output.Sounds.WorkingLwA5 + spectrum[0].Value050 - 3.2;
+            output.Sounds.Level5AWeighted100 = output.Sounds.WorkingLwA5 + spectrum[0].Value100 - 0d;
+            output.Sounds.Level5AWeighted200 = output.Sounds.WorkingLwA5 + spectrum[0].Value200 - -1.2;
+            output.Sounds.Level5AWeighted400 = output.Sounds.WorkingLwA5 + spectrum[0].Value400 - -1d;
+            output.Sounds.Level5AWeighted800 = output.Sounds.WorkingLwA5 + spectrum[0].Value800 - 1.1;
+            energySum = Math.Pow(10d, output.Sounds.Level5Unweighted006 / 10d) + Math.Pow(10d, output.Sounds.Level5Unweighted012 / 10d) + Math.Pow(10d, output.Sounds.Level5Unweighted025 / 10d) + Math.Pow(10d, output.Sounds.Level5Unweighted050 / 10d) + Math.Pow(10d, output.Sounds.Level5Unweighted100 / 10d) + Math.Pow(10d, output.Sounds.Level5Unweighted200 / 10d) + Math.Pow(10d, output.Sounds.Level5Unweighted400 / 10d) + Math.Pow(10d, output.Sounds.Level5Unweighted800 / 10d);
             output.Sounds.WorkingLw5 = 10d * Math.Log10(energySum);
         }
 
@@ -1810,25 +1810,25 @@ internal class FanCalculator
 
         if (levels[0] > 0d && response.ErrorCode.Equals(BlackBox4Library.ErrorCode.NoErrors))
         {
-            output.Sounds.L5w006 = levels[0];
-            output.Sounds.L5w012 = levels[1];
-            output.Sounds.L5w025 = levels[2];
-            output.Sounds.L5w050 = levels[3];
-            output.Sounds.L5w100 = levels[4];
-            output.Sounds.L5w200 = levels[5];
-            output.Sounds.L5w400 = levels[6];
-            output.Sounds.L5w800 = levels[7];
-            output.Sounds.L5A006 = levels[0] - 26.2;
-            output.Sounds.L5A012 = levels[1] - 16.1;
-            output.Sounds.L5A025 = levels[2] - 8.6;
-            output.Sounds.L5A050 = levels[3] - 3.2;
-            output.Sounds.L5A100 = levels[4] - 0d;
-            output.Sounds.L5A200 = levels[5] - -1.2;
-            output.Sounds.L5A400 = levels[6] - -1d;
-            output.Sounds.L5A800 = levels[7] - 1.1;
-            energySum = Math.Pow(10d, output.Sounds.L5w006 / 10d) + Math.Pow(10d, output.Sounds.L5w012 / 10d) + Math.Pow(10d, output.Sounds.L5w025 / 10d) + Math.Pow(10d, output.Sounds.L5w050 / 10d) + Math.Pow(10d, output.Sounds.L5w100 / 10d) + Math.Pow(10d, output.Sounds.L5w200 / 10d) + Math.Pow(10d, output.Sounds.L5w400 / 10d) + Math.Pow(10d, output.Sounds.L5w800 / 10d);
+            output.Sounds.Level5Unweighted006 = levels[0];
+            output.Sounds.Level5Unweighted012 = levels[1];
+            output.Sounds.Level5Unweighted025 = levels[2];
+            output.Sounds.Level5Unweighted050 = levels[3];
+            output.Sounds.Level5Unweighted100 = levels[4];
+            output.Sounds.Level5Unweighted200 = levels[5];
+            output.Sounds.Level5Unweighted400 = levels[6];
+            output.Sounds.Level5Unweighted800 = levels[7];
+            output.Sounds.Level5AWeighted006 = levels[0] - 26.2;
+            output.Sounds.Level5AWeighted012 = levels[1] - 16.1;
+            output.Sounds.Level5AWeighted025 = levels[2] - 8.6;
+            output.Sounds.Level5AWeighted050 = levels[3] - 3.2;
+            output.Sounds.Level5AWeighted100 = levels[4] - 0d;
+            output.Sounds.Level5AWeighted200 = levels[5] - -1.2;
+            output.Sounds.Level5AWeighted400 = levels[6] - -1d;
+            output.Sounds.Level5AWeighted800 = levels[7] - 1.1;
+            energySum = Math.Pow(10d, output.Sounds.Level5Unweighted006 / 10d) + Math.Pow(10d, output.Sounds.Level5Unweighted012 / 10d) + Math.Pow(10d, output.Sounds.Level5Unweighted025 / 10d) + Math.Pow(10d, output.Sounds.Level5Unweighted050 / 10d) + Math.Pow(10d, output.Sounds.Level5Unweighted100 / 10d) + Math.Pow(10d, output.Sounds.Level5Unweighted200 / 10d) + Math.Pow(10d, output.Sounds.Level5Unweighted400 / 10d) + Math.Pow(10d, output.Sounds.Level5Unweighted800 / 10d);
             output.Sounds.WorkingLw5 = 10d * Math.Log10(energySum);
-            energySum = Math.Pow(10d, output.Sounds.L5A006 / 10d) + Math.Pow(10d, output.Sounds.L5A012 / 10d) + Math.Pow(10d, output.Sounds.L5A025 / 10d) + Math.Pow(10d, output.Sounds.L5A050 / 10d) + Math.Pow(10d, output.Sounds.L5A100 / 10d) + Math.Pow(10d, output.Sounds.L5A200 / 10d) + Math.Pow(10d, output.Sounds.L5A400 / 10d) + Math.Pow(10d, output.Sounds.L5A800 / 10d);
+            energySum = Math.Pow(10d, output.Sounds.Level5AWeighted006 / 10d) + Math.Pow(10d, output.Sounds.Level5AWeighted012 / 10d) + Math.Pow(10d, output.Sounds.Level5AWeighted025 / 10d) + Math.Pow(10d, output.Sounds.Level5AWeighted050 / 10d) + Math.Pow(10d, output.Sounds.Level5AWeighted100 / 10d) + Math.Pow(10d, output.Sounds.Level5AWeighted200 / 10d) + Math.Pow(10d, output.Sounds.Level5AWeighted400 / 10d) + Math.Pow(10d, output.Sounds.Level5AWeighted800 / 10d);
             output.Sounds.WorkingLwA5 = 10d * Math.Log10(energySum);
         }
 
@@ -1841,25 +1841,25 @@ internal class FanCalculator
 
         if (levels[0] > 0d && response.ErrorCode.Equals(BlackBox4Library.ErrorCode.NoErrors))
         {
-            output.Sounds.L7w006 = levels[0];
-            output.Sounds.L7w012 = levels[1];
-            output.Sounds.L7w025 = levels[2];
-            output.Sounds.L7w050 = levels[3];
-            output.Sounds.L7w100 = levels[4];
-            output.Sounds.L7w200 = levels[5];
-            output.Sounds.L7w400 = levels[6];
-            output.Sounds.L7w800 = levels[7];
-            output.Sounds.L7A006 = levels[0] - 26.2;
-            output.Sounds.L7A012 = levels[1] - 16.1;
-            output.Sounds.L7A025 = levels[2] - 8.6;
-            output.Sounds.L7A050 = levels[3] - 3.2;
-            output.Sounds.L7A100 = levels[4] - 0d;
-            output.Sounds.L7A200 = levels[5] - -1.2;
-            output.Sounds.L7A400 = levels[6] - -1d;
-            output.Sounds.L7A800 = levels[7] - 1.1;
-            energySum = Math.Pow(10d, output.Sounds.L7w006 / 10d) + Math.Pow(10d, output.Sounds.L7w012 / 10d) + Math.Pow(10d, output.Sounds.L7w025 / 10d) + Math.Pow(10d, output.Sounds.L7w050 / 10d) + Math.Pow(10d, output.Sounds.L7w100 / 10d) + Math.Pow(10d, output.Sounds.L7w200 / 10d) + Math.Pow(10d, output.Sounds.L7w400 / 10d) + Math.Pow(10d, output.Sounds.L7w800 / 10d);
+            output.Sounds.Level7Unweighted006 = levels[0];
+            output.Sounds.Level7Unweighted012 = levels[1];
+            output.Sounds.Level7Unweighted025 = levels[2];
+            output.Sounds.Level7Unweighted050 = levels[3];
+            output.Sounds.Level7Unweighted100 = levels[4];
+            output.Sounds.Level7Unweighted200 = levels[5];
+            output.Sounds.Level7Unweighted400 = levels[6];
+            output.Sounds.Level7Unweighted800 = levels[7];
+            output.Sounds.Level7AWeighted006 = levels[0] - 26.2;
+            output.Sounds.Level7AWeighted012 = levels[1] - 16.1;
+            output.Sounds.Level7AWeighted025 = levels[2] - 8.6;
+            output.Sounds.Level7AWeighted050 = levels[3] - 3.2;
+            output.Sounds.Level7AWeighted100 = levels[4] - 0d;
+            output.Sounds.Level7AWeighted200 = levels[5] - -1.2;
+            output.Sounds.Level7AWeighted400 = levels[6] - -1d;
+            output.Sounds.Level7AWeighted800 = levels[7] - 1.1;
+            energySum = Math.Pow(10d, output.Sounds.Level7Unweighted006 / 10d) + Math.Pow(10d, output.Sounds.Level7Unweighted012 / 10d) + Math.Pow(10d, output.Sounds.Level7Unweighted025 / 10d) + Math.Pow(10d, output.Sounds.Level7Unweighted050 / 10d) + Math.Pow(10d, output.Sounds.Level7Unweighted100 / 10d) + Math.Pow(10d, output.Sounds.Level7Unweighted200 / 10d) + Math.Pow(10d, output.Sounds.Level7Unweighted400 / 10d) + Math.Pow(10d, output.Sounds.Level7Unweighted800 / 10d);
             output.Sounds.WorkingLw7 = 10d * Math.Log10(energySum);
-            energySum = Math.Pow(10d, output.Sounds.L7A006 / 10d) + Math.Pow(10d, output.Sounds.L7A012 / 10d) + Math.Pow(10d, output.Sounds.L7A025 / 10d) + Math.Pow(10d, output.Sounds.L7A050 / 10d) + Math.Pow(10d, output.Sounds.L7A100 / 10d) + Math.Pow(10d, output.Sounds.L7A200 / 10d) + Math.Pow(10d, output.Sounds.L7A400 / 10d) + Math.Pow(10d, output.Sounds.L7A800 / 10d);
+            energySum = Math.Pow(10d, output.Sounds.Level7AWeighted006 / 10d) + Math.Pow(10d, output.Sounds.Level7AWeighted012 / 10d) + Math.Pow(10d, output.Sounds.Level7AWeighted025 / 10d) + Math.Pow(10d, output.Sounds.Level7AWeighted050 / 10d) + Math.Pow(10d, output.Sounds.Level7AWeighted100 / 10d) + Math.Pow(10d, output.Sounds.Level7AWeighted200 / 10d) + Math.Pow(10d, output.Sounds.Level7AWeighted400 / 10d) + Math.Pow(10d, output.Sounds.Level7AWeighted800 / 10d);
             output.Sounds.WorkingLwA7 = 10d * Math.Log10(energySum);
         }
 

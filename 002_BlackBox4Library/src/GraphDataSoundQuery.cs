@@ -70,7 +70,7 @@ internal class GraphDataSoundQuery
             // The flag chosen for each sound type picks the dB or dBA coefficient set; Total and
             // InletLw5 write LossA, Outlet writes LossC, and the drawing loop reads the same
             // field.
-            if (args.SoundType == SoundType.Total)
+            if (args.SoundType == SoundType.Inlet)
             {
                 if (!lRowFanCurves.Lw7PolydBA)
                 {
@@ -169,7 +169,7 @@ internal class GraphDataSoundQuery
             double dblDelta;
             // Installation B with no outlet duct runs the curve up to PhiMaxChart instead of
             // PhiMax.
-            if (lRowFanCurves.LaboratoryInstallation.Equals("B") && args.OutletType == OutletType.NoDuct)
+            if (lRowFanCurves.LaboratoryInstallation.Equals("B") && args.OutletType == OutletType.Free)
                 dblDelta = (lRowFanCurves.PhiMaxChart - lRowFanCurves.PhiMin) / ((double)(100 - 2 + 1));
             else
                 dblDelta = (lRowFanCurves.PhiMax - lRowFanCurves.PhiMin) / ((double)(100 - 2 + 1));
@@ -205,7 +205,7 @@ internal class GraphDataSoundQuery
                     lRowFanCurves.kpsi03 * Math.Pow(vectorP[intCounter].FlowCoefficient, 3.0d) +
                     lRowFanCurves.kpsi04 * Math.Pow(vectorP[intCounter].FlowCoefficient, 4.0d) +
                     lRowFanCurves.kpsi05 * Math.Pow(vectorP[intCounter].FlowCoefficient, 5.0d);
-                if (args.SoundType == SoundType.Total)
+                if (args.SoundType == SoundType.Inlet)
                 {
                     if (!lRowFanCurves.Lw7PolydBA)
                     {
@@ -294,7 +294,7 @@ internal class GraphDataSoundQuery
 
             // isDB is true when the sound data for this type is the plain polynomial and false
             // when it is the dBA set, so the caller can label the curves.
-            if (args.SoundType == SoundType.Total)
+            if (args.SoundType == SoundType.Inlet)
             {
                 if (!lRowFanCurves.Lw7PolydBA)
                     boolisDB = true;
@@ -328,7 +328,7 @@ internal class GraphDataSoundQuery
                 arrCollect.Collection[intCounter - 1L] = new SafeArray(dblSpeed[intCounter]);
                 for (long z = 1L; z <= 100L; z++)
                 {
-                    if (args.SoundType == SoundType.Total || args.SoundType == SoundType.InletLw5)
+                    if (args.SoundType == SoundType.Inlet || args.SoundType == SoundType.InletLw5)
                     {
                         // A zero loss gives dblTest 0, which puts the point at zero volume and
                         // pressure and, unless the minimum speed is 0, outside the tested range.
@@ -394,7 +394,7 @@ internal class GraphDataSoundQuery
                     // dynamic pressure is added. The share rises from 0 at PhiMin to
                     // FreeOutletCoefficient at PhiMax, following ExponentCoefficient.
                     if ((lRowFanCurves.LaboratoryInstallation.Equals("A") && args.OutletType == OutletType.Ducted) ||
-                    (lRowFanCurves.LaboratoryInstallation.Equals("B") && (args.OutletType == OutletType.NoDuct)))
+                    (lRowFanCurves.LaboratoryInstallation.Equals("B") && (args.OutletType == OutletType.Free)))
                     {
                         double peff = lRowFanCurves.FreeOutletCoefficient * Math.Pow((vectorP[z].FlowCoefficient - lRowFanCurves.PhiMin) / (lRowFanCurves.PhiMax - lRowFanCurves.PhiMin), lRowFanCurves.ExponentCoefficient);
                         Pressure[intCounter, z] = Pressure[intCounter, z] + pressureDynamic * peff;

@@ -54,7 +54,7 @@ internal class InteraxQuery
 			int.TryParse(args.MotorSize, out motorsize);
 			var motorRail = string.Empty;
 			output.MotorRail = args.MotorRail;
-			if (args.MotorRail == MotorRail.Automatic)
+			if (args.MotorRail == MotorRail.Auto)
 			{
 				// Frame 132 and below use the SY rail; anything larger uses SH. Any rail other
 				// than SH is treated as SY.

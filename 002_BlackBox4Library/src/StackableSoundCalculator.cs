@@ -238,405 +238,405 @@ internal class StackableSoundCalculator
                     // From here each band of each group gets the same 10·log10(N) increase.
                     // Summing identical band spectra raises each band by the same amount, so the
                     // shape of the spectrum is kept.
-                    if (args.Item.Sounds.L3w006 > 0)
+                    if (args.Item.Sounds.Level3Unweighted006 > 0)
                     {
-                        outdata.L3w006 = args.Item.Sounds.L3w006 + (10 * Math.Log10(args.StackableNumber));
+                        outdata.L3w006 = args.Item.Sounds.Level3Unweighted006 + (10 * Math.Log10(args.StackableNumber));
                     }
-                    if (args.Item.Sounds.L3w012 > 0)
+                    if (args.Item.Sounds.Level3Unweighted012 > 0)
                     {
-                        outdata.L3w012 = args.Item.Sounds.L3w012 + (10 * Math.Log10(args.StackableNumber));
+                        outdata.L3w012 = args.Item.Sounds.Level3Unweighted012 + (10 * Math.Log10(args.StackableNumber));
                     }
-                    if (args.Item.Sounds.L3w025 > 0)
+                    if (args.Item.Sounds.Level3Unweighted025 > 0)
                     {
-                        outdata.L3w025 = args.Item.Sounds.L3w025 + (10 * Math.Log10(args.StackableNumber));
+                        outdata.L3w025 = args.Item.Sounds.Level3Unweighted025 + (10 * Math.Log10(args.StackableNumber));
                     }
-                    if (args.Item.Sounds.L3w050 > 0)
+                    if (args.Item.Sounds.Level3Unweighted050 > 0)
                     {
-                        outdata.L3w050 = args.Item.Sounds.L3w050 + (10 * Math.Log10(args.StackableNumber));
+                        outdata.L3w050 = args.Item.Sounds.Level3Unweighted050 + (10 * Math.Log10(args.StackableNumber));
                     }
-                    if (args.Item.Sounds.L3w100 > 0)
+                    if (args.Item.Sounds.Level3Unweighted100 > 0)
                     {
-                        outdata.L3w100 = args.Item.Sounds.L3w100 + (10 * Math.Log10(args.StackableNumber));
+                        outdata.L3w100 = args.Item.Sounds.Level3Unweighted100 + (10 * Math.Log10(args.StackableNumber));
                     }
-                    if (args.Item.Sounds.L3w200 > 0)
+                    if (args.Item.Sounds.Level3Unweighted200 > 0)
                     {
-                        outdata.L3w200 = args.Item.Sounds.L3w200 + (10 * Math.Log10(args.StackableNumber));
+                        outdata.L3w200 = args.Item.Sounds.Level3Unweighted200 + (10 * Math.Log10(args.StackableNumber));
                     }
-                    if (args.Item.Sounds.L3w400 > 0)
+                    if (args.Item.Sounds.Level3Unweighted400 > 0)
                     {
-                        outdata.L3w400 = args.Item.Sounds.L3w400 + (10 * Math.Log10(args.StackableNumber));
+                        outdata.L3w400 = args.Item.Sounds.Level3Unweighted400 + (10 * Math.Log10(args.StackableNumber));
                     }
-                    if (args.Item.Sounds.L3w800 > 0)
+                    if (args.Item.Sounds.Level3Unweighted800 > 0)
                     {
-                        outdata.L3w800 = args.Item.Sounds.L3w800 + (10 * Math.Log10(args.StackableNumber));
-                    }
-
-                    if (args.Item.Sounds.L4w006 > 0)
-                    {
-                        outdata.L4w006 = args.Item.Sounds.L4w006 + (10 * Math.Log10(args.StackableNumber));
-                    }
-                    if (args.Item.Sounds.L4w012 > 0)
-                    {
-                        outdata.L4w012 = args.Item.Sounds.L4w012 + (10 * Math.Log10(args.StackableNumber));
-                    }
-                    if (args.Item.Sounds.L4w025 > 0)
-                    {
-                        outdata.L4w025 = args.Item.Sounds.L4w025 + (10 * Math.Log10(args.StackableNumber));
-                    }
-                    if (args.Item.Sounds.L4w050 > 0)
-                    {
-                        outdata.L4w050 = args.Item.Sounds.L4w050 + (10 * Math.Log10(args.StackableNumber));
-                    }
-                    if (args.Item.Sounds.L4w100 > 0)
-                    {
-                        outdata.L4w100 = args.Item.Sounds.L4w100 + (10 * Math.Log10(args.StackableNumber));
-                    }
-                    if (args.Item.Sounds.L4w200 > 0)
-                    {
-                        outdata.L4w200 = args.Item.Sounds.L4w200 + (10 * Math.Log10(args.StackableNumber));
-                    }
-                    if (args.Item.Sounds.L4w400 > 0)
-                    {
-                        outdata.L4w400 = args.Item.Sounds.L4w400 + (10 * Math.Log10(args.StackableNumber));
-                    }
-                    if (args.Item.Sounds.L4w800 > 0)
-                    {
-                        outdata.L4w800 = args.Item.Sounds.L4w800 + (10 * Math.Log10(args.StackableNumber));
+                        outdata.L3w800 = args.Item.Sounds.Level3Unweighted800 + (10 * Math.Log10(args.StackableNumber));
                     }
 
-                    if (args.Item.Sounds.L6w006 > 0)
+                    if (args.Item.Sounds.Level4Unweighted006 > 0)
                     {
-                        outdata.L6w006 = args.Item.Sounds.L6w006 + (10 * Math.Log10(args.StackableNumber));
+                        outdata.L4w006 = args.Item.Sounds.Level4Unweighted006 + (10 * Math.Log10(args.StackableNumber));
                     }
-                    if (args.Item.Sounds.L6w012 > 0)
+                    if (args.Item.Sounds.Level4Unweighted012 > 0)
                     {
-                        outdata.L6w012 = args.Item.Sounds.L6w012 + (10 * Math.Log10(args.StackableNumber));
+                        outdata.L4w012 = args.Item.Sounds.Level4Unweighted012 + (10 * Math.Log10(args.StackableNumber));
                     }
-                    if (args.Item.Sounds.L6w025 > 0)
+                    if (args.Item.Sounds.Level4Unweighted025 > 0)
                     {
-                        outdata.L6w025 = args.Item.Sounds.L6w025 + (10 * Math.Log10(args.StackableNumber));
+                        outdata.L4w025 = args.Item.Sounds.Level4Unweighted025 + (10 * Math.Log10(args.StackableNumber));
                     }
-                    if (args.Item.Sounds.L6w050 > 0)
+                    if (args.Item.Sounds.Level4Unweighted050 > 0)
                     {
-                        outdata.L6w050 = args.Item.Sounds.L6w050 + (10 * Math.Log10(args.StackableNumber));
+                        outdata.L4w050 = args.Item.Sounds.Level4Unweighted050 + (10 * Math.Log10(args.StackableNumber));
                     }
-                    if (args.Item.Sounds.L6w100 > 0)
+                    if (args.Item.Sounds.Level4Unweighted100 > 0)
                     {
-                        outdata.L6w100 = args.Item.Sounds.L6w100 + (10 * Math.Log10(args.StackableNumber));
+                        outdata.L4w100 = args.Item.Sounds.Level4Unweighted100 + (10 * Math.Log10(args.StackableNumber));
                     }
-                    if (args.Item.Sounds.L6w200 > 0)
+                    if (args.Item.Sounds.Level4Unweighted200 > 0)
                     {
-                        outdata.L6w200 = args.Item.Sounds.L6w200 + (10 * Math.Log10(args.StackableNumber));
+                        outdata.L4w200 = args.Item.Sounds.Level4Unweighted200 + (10 * Math.Log10(args.StackableNumber));
                     }
-                    if (args.Item.Sounds.L6w400 > 0)
+                    if (args.Item.Sounds.Level4Unweighted400 > 0)
                     {
-                        outdata.L6w400 = args.Item.Sounds.L6w400 + (10 * Math.Log10(args.StackableNumber));
+                        outdata.L4w400 = args.Item.Sounds.Level4Unweighted400 + (10 * Math.Log10(args.StackableNumber));
                     }
-                    if (args.Item.Sounds.L6w800 > 0)
+                    if (args.Item.Sounds.Level4Unweighted800 > 0)
                     {
-                        outdata.L6w800 = args.Item.Sounds.L6w800 + (10 * Math.Log10(args.StackableNumber));
+                        outdata.L4w800 = args.Item.Sounds.Level4Unweighted800 + (10 * Math.Log10(args.StackableNumber));
+                    }
+
+                    if (args.Item.Sounds.Level6Unweighted006 > 0)
+                    {
+                        outdata.L6w006 = args.Item.Sounds.Level6Unweighted006 + (10 * Math.Log10(args.StackableNumber));
+                    }
+                    if (args.Item.Sounds.Level6Unweighted012 > 0)
+                    {
+                        outdata.L6w012 = args.Item.Sounds.Level6Unweighted012 + (10 * Math.Log10(args.StackableNumber));
+                    }
+                    if (args.Item.Sounds.Level6Unweighted025 > 0)
+                    {
+                        outdata.L6w025 = args.Item.Sounds.Level6Unweighted025 + (10 * Math.Log10(args.StackableNumber));
+                    }
+                    if (args.Item.Sounds.Level6Unweighted050 > 0)
+                    {
+                        outdata.L6w050 = args.Item.Sounds.Level6Unweighted050 + (10 * Math.Log10(args.StackableNumber));
+                    }
+                    if (args.Item.Sounds.Level6Unweighted100 > 0)
+                    {
+                        outdata.L6w100 = args.Item.Sounds.Level6Unweighted100 + (10 * Math.Log10(args.StackableNumber));
+                    }
+                    if (args.Item.Sounds.Level6Unweighted200 > 0)
+                    {
+                        outdata.L6w200 = args.Item.Sounds.Level6Unweighted200 + (10 * Math.Log10(args.StackableNumber));
+                    }
+                    if (args.Item.Sounds.Level6Unweighted400 > 0)
+                    {
+                        outdata.L6w400 = args.Item.Sounds.Level6Unweighted400 + (10 * Math.Log10(args.StackableNumber));
+                    }
+                    if (args.Item.Sounds.Level6Unweighted800 > 0)
+                    {
+                        outdata.L6w800 = args.Item.Sounds.Level6Unweighted800 + (10 * Math.Log10(args.StackableNumber));
                     }
 
                     // The L6d band fields follow the same eight-band pattern as the other groups,
                     // only with shorter suffixes. They are treated exactly like the L6 bands.
-                    if (args.Item.Sounds.L6dw06 > 0)
+                    if (args.Item.Sounds.Level6dUnweighted06 > 0)
                     {
-                        outdata.L6dw06 = args.Item.Sounds.L6dw06 + (10 * Math.Log10(args.StackableNumber));
+                        outdata.L6dw06 = args.Item.Sounds.Level6dUnweighted06 + (10 * Math.Log10(args.StackableNumber));
                     }
-                    if (args.Item.Sounds.L6dw12 > 0)
+                    if (args.Item.Sounds.Level6dUnweighted12 > 0)
                     {
-                        outdata.L6dw12 = args.Item.Sounds.L6dw12 + (10 * Math.Log10(args.StackableNumber));
+                        outdata.L6dw12 = args.Item.Sounds.Level6dUnweighted12 + (10 * Math.Log10(args.StackableNumber));
                     }
-                    if (args.Item.Sounds.L6dw25 > 0)
+                    if (args.Item.Sounds.Level6dUnweighted25 > 0)
                     {
-                        outdata.L6dw25 = args.Item.Sounds.L6dw25 + (10 * Math.Log10(args.StackableNumber));
+                        outdata.L6dw25 = args.Item.Sounds.Level6dUnweighted25 + (10 * Math.Log10(args.StackableNumber));
                     }
-                    if (args.Item.Sounds.L6dw50 > 0)
+                    if (args.Item.Sounds.Level6dUnweighted50 > 0)
                     {
-                        outdata.L6dw50 = args.Item.Sounds.L6dw50 + (10 * Math.Log10(args.StackableNumber));
+                        outdata.L6dw50 = args.Item.Sounds.Level6dUnweighted50 + (10 * Math.Log10(args.StackableNumber));
                     }
-                    if (args.Item.Sounds.L6dw10 > 0)
+                    if (args.Item.Sounds.Level6dUnweighted10 > 0)
                     {
-                        outdata.L6dw10 = args.Item.Sounds.L6dw10 + (10 * Math.Log10(args.StackableNumber));
+                        outdata.L6dw10 = args.Item.Sounds.Level6dUnweighted10 + (10 * Math.Log10(args.StackableNumber));
                     }
-                    if (args.Item.Sounds.L6dw20 > 0)
+                    if (args.Item.Sounds.Level6dUnweighted20 > 0)
                     {
-                        outdata.L6dw20 = args.Item.Sounds.L6dw20 + (10 * Math.Log10(args.StackableNumber));
+                        outdata.L6dw20 = args.Item.Sounds.Level6dUnweighted20 + (10 * Math.Log10(args.StackableNumber));
                     }
-                    if (args.Item.Sounds.L6dw40 > 0)
+                    if (args.Item.Sounds.Level6dUnweighted40 > 0)
                     {
-                        outdata.L6dw40 = args.Item.Sounds.L6dw40 + (10 * Math.Log10(args.StackableNumber));
+                        outdata.L6dw40 = args.Item.Sounds.Level6dUnweighted40 + (10 * Math.Log10(args.StackableNumber));
                     }
-                    if (args.Item.Sounds.L6dw80 > 0)
+                    if (args.Item.Sounds.Level6dUnweighted80 > 0)
                     {
-                        outdata.L6dw80 = args.Item.Sounds.L6dw80 + (10 * Math.Log10(args.StackableNumber));
-                    }
-
-                    if (args.Item.Sounds.L7w006 > 0)
-                    {
-                        outdata.L7w006 = args.Item.Sounds.L7w006 + (10 * Math.Log10(args.StackableNumber));
-                    }
-                    if (args.Item.Sounds.L7w012 > 0)
-                    {
-                        outdata.L7w012 = args.Item.Sounds.L7w012 + (10 * Math.Log10(args.StackableNumber));
-                    }
-                    if (args.Item.Sounds.L7w025 > 0)
-                    {
-                        outdata.L7w025 = args.Item.Sounds.L7w025 + (10 * Math.Log10(args.StackableNumber));
-                    }
-                    if (args.Item.Sounds.L7w050 > 0)
-                    {
-                        outdata.L7w050 = args.Item.Sounds.L7w050 + (10 * Math.Log10(args.StackableNumber));
-                    }
-                    if (args.Item.Sounds.L7w100 > 0)
-                    {
-                        outdata.L7w100 = args.Item.Sounds.L7w100 + (10 * Math.Log10(args.StackableNumber));
-                    }
-                    if (args.Item.Sounds.L7w200 > 0)
-                    {
-                        outdata.L7w200 = args.Item.Sounds.L7w200 + (10 * Math.Log10(args.StackableNumber));
-                    }
-                    if (args.Item.Sounds.L7w400 > 0)
-                    {
-                        outdata.L7w400 = args.Item.Sounds.L7w400 + (10 * Math.Log10(args.StackableNumber));
-                    }
-                    if (args.Item.Sounds.L7w800 > 0)
-                    {
-                        outdata.L7w800 = args.Item.Sounds.L7w800 + (10 * Math.Log10(args.StackableNumber));
+                        outdata.L6dw80 = args.Item.Sounds.Level6dUnweighted80 + (10 * Math.Log10(args.StackableNumber));
                     }
 
-                    if (args.Item.Sounds.L5w006 > 0)
+                    if (args.Item.Sounds.Level7Unweighted006 > 0)
                     {
-                        outdata.L5w006 = args.Item.Sounds.L5w006 + (10 * Math.Log10(args.StackableNumber));
+                        outdata.L7w006 = args.Item.Sounds.Level7Unweighted006 + (10 * Math.Log10(args.StackableNumber));
                     }
-                    if (args.Item.Sounds.L5w012 > 0)
+                    if (args.Item.Sounds.Level7Unweighted012 > 0)
                     {
-                        outdata.L5w012 = args.Item.Sounds.L5w012 + (10 * Math.Log10(args.StackableNumber));
+                        outdata.L7w012 = args.Item.Sounds.Level7Unweighted012 + (10 * Math.Log10(args.StackableNumber));
                     }
-                    if (args.Item.Sounds.L5w025 > 0)
+                    if (args.Item.Sounds.Level7Unweighted025 > 0)
                     {
-                        outdata.L5w025 = args.Item.Sounds.L5w025 + (10 * Math.Log10(args.StackableNumber));
+                        outdata.L7w025 = args.Item.Sounds.Level7Unweighted025 + (10 * Math.Log10(args.StackableNumber));
                     }
-                    if (args.Item.Sounds.L5w050 > 0)
+                    if (args.Item.Sounds.Level7Unweighted050 > 0)
                     {
-                        outdata.L5w050 = args.Item.Sounds.L5w050 + (10 * Math.Log10(args.StackableNumber));
+                        outdata.L7w050 = args.Item.Sounds.Level7Unweighted050 + (10 * Math.Log10(args.StackableNumber));
                     }
-                    if (args.Item.Sounds.L5w100 > 0)
+                    if (args.Item.Sounds.Level7Unweighted100 > 0)
                     {
-                        outdata.L5w100 = args.Item.Sounds.L5w100 + (10 * Math.Log10(args.StackableNumber));
+                        outdata.L7w100 = args.Item.Sounds.Level7Unweighted100 + (10 * Math.Log10(args.StackableNumber));
                     }
-                    if (args.Item.Sounds.L5w200 > 0)
+                    if (args.Item.Sounds.Level7Unweighted200 > 0)
                     {
-                        outdata.L5w200 = args.Item.Sounds.L5w200 + (10 * Math.Log10(args.StackableNumber));
+                        outdata.L7w200 = args.Item.Sounds.Level7Unweighted200 + (10 * Math.Log10(args.StackableNumber));
                     }
-                    if (args.Item.Sounds.L5w400 > 0)
+                    if (args.Item.Sounds.Level7Unweighted400 > 0)
                     {
-                        outdata.L5w400 = args.Item.Sounds.L5w400 + (10 * Math.Log10(args.StackableNumber));
+                        outdata.L7w400 = args.Item.Sounds.Level7Unweighted400 + (10 * Math.Log10(args.StackableNumber));
                     }
-                    if (args.Item.Sounds.L5w800 > 0)
+                    if (args.Item.Sounds.Level7Unweighted800 > 0)
                     {
-                        outdata.L5w800 = args.Item.Sounds.L5w800 + (10 * Math.Log10(args.StackableNumber));
+                        outdata.L7w800 = args.Item.Sounds.Level7Unweighted800 + (10 * Math.Log10(args.StackableNumber));
+                    }
+
+                    if (args.Item.Sounds.Level5Unweighted006 > 0)
+                    {
+                        outdata.L5w006 = args.Item.Sounds.Level5Unweighted006 + (10 * Math.Log10(args.StackableNumber));
+                    }
+                    if (args.Item.Sounds.Level5Unweighted012 > 0)
+                    {
+                        outdata.L5w012 = args.Item.Sounds.Level5Unweighted012 + (10 * Math.Log10(args.StackableNumber));
+                    }
+                    if (args.Item.Sounds.Level5Unweighted025 > 0)
+                    {
+                        outdata.L5w025 = args.Item.Sounds.Level5Unweighted025 + (10 * Math.Log10(args.StackableNumber));
+                    }
+                    if (args.Item.Sounds.Level5Unweighted050 > 0)
+                    {
+                        outdata.L5w050 = args.Item.Sounds.Level5Unweighted050 + (10 * Math.Log10(args.StackableNumber));
+                    }
+                    if (args.Item.Sounds.Level5Unweighted100 > 0)
+                    {
+                        outdata.L5w100 = args.Item.Sounds.Level5Unweighted100 + (10 * Math.Log10(args.StackableNumber));
+                    }
+                    if (args.Item.Sounds.Level5Unweighted200 > 0)
+                    {
+                        outdata.L5w200 = args.Item.Sounds.Level5Unweighted200 + (10 * Math.Log10(args.StackableNumber));
+                    }
+                    if (args.Item.Sounds.Level5Unweighted400 > 0)
+                    {
+                        outdata.L5w400 = args.Item.Sounds.Level5Unweighted400 + (10 * Math.Log10(args.StackableNumber));
+                    }
+                    if (args.Item.Sounds.Level5Unweighted800 > 0)
+                    {
+                        outdata.L5w800 = args.Item.Sounds.Level5Unweighted800 + (10 * Math.Log10(args.StackableNumber));
                     }
 
                     // The A-weighted band groups are processed after all the unweighted ones. Each
                     // field is independent, so the order of these blocks has no effect on the
                     // result.
-                    if (args.Item.Sounds.L3A006 > 0)
+                    if (args.Item.Sounds.Level3AWeighted006 > 0)
                     {
-                        outdata.L3A006 = args.Item.Sounds.L3A006 + (10 * Math.Log10(args.StackableNumber));
+                        outdata.L3A006 = args.Item.Sounds.Level3AWeighted006 + (10 * Math.Log10(args.StackableNumber));
                     }
-                    if (args.Item.Sounds.L3A012 > 0)
+                    if (args.Item.Sounds.Level3AWeighted012 > 0)
                     {
-                        outdata.L3A012 = args.Item.Sounds.L3A012 + (10 * Math.Log10(args.StackableNumber));
+                        outdata.L3A012 = args.Item.Sounds.Level3AWeighted012 + (10 * Math.Log10(args.StackableNumber));
                     }
-                    if (args.Item.Sounds.L3A025 > 0)
+                    if (args.Item.Sounds.Level3AWeighted025 > 0)
                     {
-                        outdata.L3A025 = args.Item.Sounds.L3A025 + (10 * Math.Log10(args.StackableNumber));
+                        outdata.L3A025 = args.Item.Sounds.Level3AWeighted025 + (10 * Math.Log10(args.StackableNumber));
                     }
-                    if (args.Item.Sounds.L3A050 > 0)
+                    if (args.Item.Sounds.Level3AWeighted050 > 0)
                     {
-                        outdata.L3A050 = args.Item.Sounds.L3A050 + (10 * Math.Log10(args.StackableNumber));
+                        outdata.L3A050 = args.Item.Sounds.Level3AWeighted050 + (10 * Math.Log10(args.StackableNumber));
                     }
-                    if (args.Item.Sounds.L3A100 > 0)
+                    if (args.Item.Sounds.Level3AWeighted100 > 0)
                     {
-                        outdata.L3A100 = args.Item.Sounds.L3A100 + (10 * Math.Log10(args.StackableNumber));
+                        outdata.L3A100 = args.Item.Sounds.Level3AWeighted100 + (10 * Math.Log10(args.StackableNumber));
                     }
-                    if (args.Item.Sounds.L3A200 > 0)
+                    if (args.Item.Sounds.Level3AWeighted200 > 0)
                     {
-                        outdata.L3A200 = args.Item.Sounds.L3A200 + (10 * Math.Log10(args.StackableNumber));
+                        outdata.L3A200 = args.Item.Sounds.Level3AWeighted200 + (10 * Math.Log10(args.StackableNumber));
                     }
-                    if (args.Item.Sounds.L3A400 > 0)
+                    if (args.Item.Sounds.Level3AWeighted400 > 0)
                     {
-                        outdata.L3A400 = args.Item.Sounds.L3A400 + (10 * Math.Log10(args.StackableNumber));
+                        outdata.L3A400 = args.Item.Sounds.Level3AWeighted400 + (10 * Math.Log10(args.StackableNumber));
                     }
-                    if (args.Item.Sounds.L3A800 > 0)
+                    if (args.Item.Sounds.Level3AWeighted800 > 0)
                     {
-                        outdata.L3A800 = args.Item.Sounds.L3A800 + (10 * Math.Log10(args.StackableNumber));
-                    }
-
-                    if (args.Item.Sounds.L4A006 > 0)
-                    {
-                        outdata.L4A006 = args.Item.Sounds.L4A006 + (10 * Math.Log10(args.StackableNumber));
-                    }
-                    if (args.Item.Sounds.L4A012 > 0)
-                    {
-                        outdata.L4A012 = args.Item.Sounds.L4A012 + (10 * Math.Log10(args.StackableNumber));
-                    }
-                    if (args.Item.Sounds.L4A025 > 0)
-                    {
-                        outdata.L4A025 = args.Item.Sounds.L4A025 + (10 * Math.Log10(args.StackableNumber));
-                    }
-                    if (args.Item.Sounds.L4A050 > 0)
-                    {
-                        outdata.L4A050 = args.Item.Sounds.L4A050 + (10 * Math.Log10(args.StackableNumber));
-                    }
-                    if (args.Item.Sounds.L4A100 > 0)
-                    {
-                        outdata.L4A100 = args.Item.Sounds.L4A100 + (10 * Math.Log10(args.StackableNumber));
-                    }
-                    if (args.Item.Sounds.L4A200 > 0)
-                    {
-                        outdata.L4A200 = args.Item.Sounds.L4A200 + (10 * Math.Log10(args.StackableNumber));
-                    }
-                    if (args.Item.Sounds.L4A400 > 0)
-                    {
-                        outdata.L4A400 = args.Item.Sounds.L4A400 + (10 * Math.Log10(args.StackableNumber));
-                    }
-                    if (args.Item.Sounds.L4A800 > 0)
-                    {
-                        outdata.L4A800 = args.Item.Sounds.L4A800 + (10 * Math.Log10(args.StackableNumber));
+                        outdata.L3A800 = args.Item.Sounds.Level3AWeighted800 + (10 * Math.Log10(args.StackableNumber));
                     }
 
-                    if (args.Item.Sounds.L6A006 > 0)
+                    if (args.Item.Sounds.Level4AWeighted006 > 0)
                     {
-                        outdata.L6A006 = args.Item.Sounds.L6A006 + (10 * Math.Log10(args.StackableNumber));
+                        outdata.L4A006 = args.Item.Sounds.Level4AWeighted006 + (10 * Math.Log10(args.StackableNumber));
                     }
-                    if (args.Item.Sounds.L6A012 > 0)
+                    if (args.Item.Sounds.Level4AWeighted012 > 0)
                     {
-                        outdata.L6A012 = args.Item.Sounds.L6A012 + (10 * Math.Log10(args.StackableNumber));
+                        outdata.L4A012 = args.Item.Sounds.Level4AWeighted012 + (10 * Math.Log10(args.StackableNumber));
                     }
-                    if (args.Item.Sounds.L6A025 > 0)
+                    if (args.Item.Sounds.Level4AWeighted025 > 0)
                     {
-                        outdata.L6A025 = args.Item.Sounds.L6A025 + (10 * Math.Log10(args.StackableNumber));
+                        outdata.L4A025 = args.Item.Sounds.Level4AWeighted025 + (10 * Math.Log10(args.StackableNumber));
                     }
-                    if (args.Item.Sounds.L6A050 > 0)
+                    if (args.Item.Sounds.Level4AWeighted050 > 0)
                     {
-                        outdata.L6A050 = args.Item.Sounds.L6A050 + (10 * Math.Log10(args.StackableNumber));
+                        outdata.L4A050 = args.Item.Sounds.Level4AWeighted050 + (10 * Math.Log10(args.StackableNumber));
                     }
-                    if (args.Item.Sounds.L6A100 > 0)
+                    if (args.Item.Sounds.Level4AWeighted100 > 0)
                     {
-                        outdata.L6A100 = args.Item.Sounds.L6A100 + (10 * Math.Log10(args.StackableNumber));
+                        outdata.L4A100 = args.Item.Sounds.Level4AWeighted100 + (10 * Math.Log10(args.StackableNumber));
                     }
-                    if (args.Item.Sounds.L6A200 > 0)
+                    if (args.Item.Sounds.Level4AWeighted200 > 0)
                     {
-                        outdata.L6A200 = args.Item.Sounds.L6A200 + (10 * Math.Log10(args.StackableNumber));
+                        outdata.L4A200 = args.Item.Sounds.Level4AWeighted200 + (10 * Math.Log10(args.StackableNumber));
                     }
-                    if (args.Item.Sounds.L6A400 > 0)
+                    if (args.Item.Sounds.Level4AWeighted400 > 0)
                     {
-                        outdata.L6A400 = args.Item.Sounds.L6A400 + (10 * Math.Log10(args.StackableNumber));
+                        outdata.L4A400 = args.Item.Sounds.Level4AWeighted400 + (10 * Math.Log10(args.StackableNumber));
                     }
-                    if (args.Item.Sounds.L6A800 > 0)
+                    if (args.Item.Sounds.Level4AWeighted800 > 0)
                     {
-                        outdata.L6A800 = args.Item.Sounds.L6A800 + (10 * Math.Log10(args.StackableNumber));
-                    }
-
-                    if (args.Item.Sounds.L6dA06 > 0)
-                    {
-                        outdata.L6dA06 = args.Item.Sounds.L6dA06 + (10 * Math.Log10(args.StackableNumber));
-                    }
-                    if (args.Item.Sounds.L6dA12 > 0)
-                    {
-                        outdata.L6dA12 = args.Item.Sounds.L6dA12 + (10 * Math.Log10(args.StackableNumber));
-                    }
-                    if (args.Item.Sounds.L6dA25 > 0)
-                    {
-                        outdata.L6dA25 = args.Item.Sounds.L6dA25 + (10 * Math.Log10(args.StackableNumber));
-                    }
-                    if (args.Item.Sounds.L6dA50 > 0)
-                    {
-                        outdata.L6dA50 = args.Item.Sounds.L6dA50 + (10 * Math.Log10(args.StackableNumber));
-                    }
-                    if (args.Item.Sounds.L6dA10 > 0)
-                    {
-                        outdata.L6dA10 = args.Item.Sounds.L6dA10 + (10 * Math.Log10(args.StackableNumber));
-                    }
-                    if (args.Item.Sounds.L6dA20 > 0)
-                    {
-                        outdata.L6dA20 = args.Item.Sounds.L6dA20 + (10 * Math.Log10(args.StackableNumber));
-                    }
-                    if (args.Item.Sounds.L6dA40 > 0)
-                    {
-                        outdata.L6dA40 = args.Item.Sounds.L6dA40 + (10 * Math.Log10(args.StackableNumber));
-                    }
-                    if (args.Item.Sounds.L6dA80 > 0)
-                    {
-                        outdata.L6dA80 = args.Item.Sounds.L6dA80 + (10 * Math.Log10(args.StackableNumber));
+                        outdata.L4A800 = args.Item.Sounds.Level4AWeighted800 + (10 * Math.Log10(args.StackableNumber));
                     }
 
-                    if (args.Item.Sounds.L7A006 > 0)
+                    if (args.Item.Sounds.Level6AWeighted006 > 0)
                     {
-                        outdata.L7A006 = args.Item.Sounds.L7A006 + (10 * Math.Log10(args.StackableNumber));
+                        outdata.L6A006 = args.Item.Sounds.Level6AWeighted006 + (10 * Math.Log10(args.StackableNumber));
                     }
-                    if (args.Item.Sounds.L7A012 > 0)
+                    if (args.Item.Sounds.Level6AWeighted012 > 0)
                     {
-                        outdata.L7A012 = args.Item.Sounds.L7A012 + (10 * Math.Log10(args.StackableNumber));
+                        outdata.L6A012 = args.Item.Sounds.Level6AWeighted012 + (10 * Math.Log10(args.StackableNumber));
                     }
-                    if (args.Item.Sounds.L7A025 > 0)
+                    if (args.Item.Sounds.Level6AWeighted025 > 0)
                     {
-                        outdata.L7A025 = args.Item.Sounds.L7A025 + (10 * Math.Log10(args.StackableNumber));
+                        outdata.L6A025 = args.Item.Sounds.Level6AWeighted025 + (10 * Math.Log10(args.StackableNumber));
                     }
-                    if (args.Item.Sounds.L7A050 > 0)
+                    if (args.Item.Sounds.Level6AWeighted050 > 0)
                     {
-                        outdata.L7A050 = args.Item.Sounds.L7A050 + (10 * Math.Log10(args.StackableNumber));
+                        outdata.L6A050 = args.Item.Sounds.Level6AWeighted050 + (10 * Math.Log10(args.StackableNumber));
                     }
-                    if (args.Item.Sounds.L7A100 > 0)
+                    if (args.Item.Sounds.Level6AWeighted100 > 0)
                     {
-                        outdata.L7A100 = args.Item.Sounds.L7A100 + (10 * Math.Log10(args.StackableNumber));
+                        outdata.L6A100 = args.Item.Sounds.Level6AWeighted100 + (10 * Math.Log10(args.StackableNumber));
                     }
-                    if (args.Item.Sounds.L7A200 > 0)
+                    if (args.Item.Sounds.Level6AWeighted200 > 0)
                     {
-                        outdata.L7A200 = args.Item.Sounds.L7A200 + (10 * Math.Log10(args.StackableNumber));
+                        outdata.L6A200 = args.Item.Sounds.Level6AWeighted200 + (10 * Math.Log10(args.StackableNumber));
                     }
-                    if (args.Item.Sounds.L7A400 > 0)
+                    if (args.Item.Sounds.Level6AWeighted400 > 0)
                     {
-                        outdata.L7A400 = args.Item.Sounds.L7A400 + (10 * Math.Log10(args.StackableNumber));
+                        outdata.L6A400 = args.Item.Sounds.Level6AWeighted400 + (10 * Math.Log10(args.StackableNumber));
                     }
-                    if (args.Item.Sounds.L7A800 > 0)
+                    if (args.Item.Sounds.Level6AWeighted800 > 0)
                     {
-                        outdata.L7A800 = args.Item.Sounds.L7A800 + (10 * Math.Log10(args.StackableNumber));
+                        outdata.L6A800 = args.Item.Sounds.Level6AWeighted800 + (10 * Math.Log10(args.StackableNumber));
                     }
 
-                    if (args.Item.Sounds.L5A006 > 0)
+                    if (args.Item.Sounds.Level6dAWeighted06 > 0)
                     {
-                        outdata.L5A006 = args.Item.Sounds.L5A006 + (10 * Math.Log10(args.StackableNumber));
+                        outdata.L6dA06 = args.Item.Sounds.Level6dAWeighted06 + (10 * Math.Log10(args.StackableNumber));
                     }
-                    if (args.Item.Sounds.L5A012 > 0)
+                    if (args.Item.Sounds.Level6dAWeighted12 > 0)
                     {
-                        outdata.L5A012 = args.Item.Sounds.L5A012 + (10 * Math.Log10(args.StackableNumber));
+                        outdata.L6dA12 = args.Item.Sounds.Level6dAWeighted12 + (10 * Math.Log10(args.StackableNumber));
                     }
-                    if (args.Item.Sounds.L5A025 > 0)
+                    if (args.Item.Sounds.Level6dAWeighted25 > 0)
                     {
-                        outdata.L5A025 = args.Item.Sounds.L5A025 + (10 * Math.Log10(args.StackableNumber));
+                        outdata.L6dA25 = args.Item.Sounds.Level6dAWeighted25 + (10 * Math.Log10(args.StackableNumber));
                     }
-                    if (args.Item.Sounds.L5A050 > 0)
+                    if (args.Item.Sounds.Level6dAWeighted50 > 0)
                     {
-                        outdata.L5A050 = args.Item.Sounds.L5A050 + (10 * Math.Log10(args.StackableNumber));
+                        outdata.L6dA50 = args.Item.Sounds.Level6dAWeighted50 + (10 * Math.Log10(args.StackableNumber));
                     }
-                    if (args.Item.Sounds.L5A100 > 0)
+                    if (args.Item.Sounds.Level6dAWeighted10 > 0)
                     {
-                        outdata.L5A100 = args.Item.Sounds.L5A100 + (10 * Math.Log10(args.StackableNumber));
+                        outdata.L6dA10 = args.Item.Sounds.Level6dAWeighted10 + (10 * Math.Log10(args.StackableNumber));
                     }
-                    if (args.Item.Sounds.L5A200 > 0)
+                    if (args.Item.Sounds.Level6dAWeighted20 > 0)
                     {
-                        outdata.L5A200 = args.Item.Sounds.L5A200 + (10 * Math.Log10(args.StackableNumber));
+                        outdata.L6dA20 = args.Item.Sounds.Level6dAWeighted20 + (10 * Math.Log10(args.StackableNumber));
                     }
-                    if (args.Item.Sounds.L5A400 > 0)
+                    if (args.Item.Sounds.Level6dAWeighted40 > 0)
                     {
-                        outdata.L5A400 = args.Item.Sounds.L5A400 + (10 * Math.Log10(args.StackableNumber));
+                        outdata.L6dA40 = args.Item.Sounds.Level6dAWeighted40 + (10 * Math.Log10(args.StackableNumber));
                     }
-                    if (args.Item.Sounds.L5A800 > 0)
+                    if (args.Item.Sounds.Level6dAWeighted80 > 0)
                     {
-                        outdata.L5A800 = args.Item.Sounds.L5A800 + (10 * Math.Log10(args.StackableNumber));
+                        outdata.L6dA80 = args.Item.Sounds.Level6dAWeighted80 + (10 * Math.Log10(args.StackableNumber));
+                    }
+
+                    if (args.Item.Sounds.Level7AWeighted006 > 0)
+                    {
+                        outdata.L7A006 = args.Item.Sounds.Level7AWeighted006 + (10 * Math.Log10(args.StackableNumber));
+                    }
+                    if (args.Item.Sounds.Level7AWeighted012 > 0)
+                    {
+                        outdata.L7A012 = args.Item.Sounds.Level7AWeighted012 + (10 * Math.Log10(args.StackableNumber));
+                    }
+                    if (args.Item.Sounds.Level7AWeighted025 > 0)
+                    {
+                        outdata.L7A025 = args.Item.Sounds.Level7AWeighted025 + (10 * Math.Log10(args.StackableNumber));
+                    }
+                    if (args.Item.Sounds.Level7AWeighted050 > 0)
+                    {
+                        outdata.L7A050 = args.Item.Sounds.Level7AWeighted050 + (10 * Math.Log10(args.StackableNumber));
+                    }
+                    if (args.Item.Sounds.Level7AWeighted100 > 0)
+                    {
+                        outdata.L7A100 = args.Item.Sounds.Level7AWeighted100 + (10 * Math.Log10(args.StackableNumber));
+                    }
+                    if (args.Item.Sounds.Level7AWeighted200 > 0)
+                    {
+                        outdata.L7A200 = args.Item.Sounds.Level7AWeighted200 + (10 * Math.Log10(args.StackableNumber));
+                    }
+                    if (args.Item.Sounds.Level7AWeighted400 > 0)
+                    {
+                        outdata.L7A400 = args.Item.Sounds.Level7AWeighted400 + (10 * Math.Log10(args.StackableNumber));
+                    }
+                    if (args.Item.Sounds.Level7AWeighted800 > 0)
+                    {
+                        outdata.L7A800 = args.Item.Sounds.Level7AWeighted800 + (10 * Math.Log10(args.StackableNumber));
+                    }
+
+                    if (args.Item.Sounds.Level5AWeighted006 > 0)
+                    {
+                        outdata.L5A006 = args.Item.Sounds.Level5AWeighted006 + (10 * Math.Log10(args.StackableNumber));
+                    }
+                    if (args.Item.Sounds.Level5AWeighted012 > 0)
+                    {
+                        outdata.L5A012 = args.Item.Sounds.Level5AWeighted012 + (10 * Math.Log10(args.StackableNumber));
+                    }
+                    if (args.Item.Sounds.Level5AWeighted025 > 0)
+                    {
+                        outdata.L5A025 = args.Item.Sounds.Level5AWeighted025 + (10 * Math.Log10(args.StackableNumber));
+                    }
+                    if (args.Item.Sounds.Level5AWeighted050 > 0)
+                    {
+                        outdata.L5A050 = args.Item.Sounds.Level5AWeighted050 + (10 * Math.Log10(args.StackableNumber));
+                    }
+                    if (args.Item.Sounds.Level5AWeighted100 > 0)
+                    {
+                        outdata.L5A100 = args.Item.Sounds.Level5AWeighted100 + (10 * Math.Log10(args.StackableNumber));
+                    }
+                    if (args.Item.Sounds.Level5AWeighted200 > 0)
+                    {
+                        outdata.L5A200 = args.Item.Sounds.Level5AWeighted200 + (10 * Math.Log10(args.StackableNumber));
+                    }
+                    if (args.Item.Sounds.Level5AWeighted400 > 0)
+                    {
+                        outdata.L5A400 = args.Item.Sounds.Level5AWeighted400 + (10 * Math.Log10(args.StackableNumber));
+                    }
+                    if (args.Item.Sounds.Level5AWeighted800 > 0)
+                    {
+                        outdata.L5A800 = args.Item.Sounds.Level5AWeighted800 + (10 * Math.Log10(args.StackableNumber));
                     }
                 }
             }

@@ -232,7 +232,7 @@ internal sealed class TransmissionCalculator
 				{
 					DensityStart = args.DensityStart,
 					Density = args.Density,
-					DRFCoefficient = 5.0,
+					DRFCoefficient = 5,
 					FanCode = fanDataRow.FanCode,
 					FanPulleyDiameter = fanDiameter,
 					Frequency = args.Motor.Frequency,
