@@ -1,6 +1,10 @@
 using System;
 using System.IO;
 using BlackBox4Library;
+using Xunit;
+
+// Constants (MotorUSA, MotorBond) e' condiviso dal processo: i test non girano in parallelo
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 namespace BlackBox4Library.Tests
 {
