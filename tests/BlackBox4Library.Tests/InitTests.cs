@@ -1,3 +1,4 @@
+using System;
 using System.IO;
 using BlackBox4Library;
 using Xunit;
@@ -11,11 +12,51 @@ namespace BlackBox4Library.Tests
         {
             BlackBox box = new BlackBox();
             InitResponse response = box.Init(SampleDatabase.Write(), null);
-            Assert.True(!response.HasErrors, response.Exception?.ToString());
+            Assert.False(response.HasErrors);
             Assert.Equal(SampleDatabase.Version, response.Data);
-            GetSeriesResponse series = box.GetSeries();
-            Assert.True(!series.HasErrors, series.Exception?.ToString());
-            Assert.Equal("AX", series.Data[0].Code);
+        }
+
+        [Fact]
+        public void InitOnAMissingFileGivesDatabaseNotFound()
+        {
+            BlackBox box = new BlackBox();
+            InitResponse response = box.Init(Path.Combine(Path.GetTempPath(), "no-such-bb4.bin"), null);
+            Assert.Same(ErrorCode.DatabaseNotFound, response.ErrorCode);
+        }
+
+        [Fact]
+        public void InitWithALogPathWritesTheLogThroughLog4Net()
+        {
+            string log = Path.Combine(Path.GetTempPath(), "bb4-" + Guid.NewGuid().ToString("N") + ".log");
+            BlackBox box = new BlackBox();
+            InitResponse response = box.Init(SampleDatabase.Write(), log);
+            Assert.False(response.HasErrors);
+            using (FileStream fs = new FileStream(log, FileMode.Open, FileAccess.Read, FileShare.ReadWrite))
+            using (StreamReader reader = new StreamReader(fs))
+            {
+                string text = reader.ReadToEnd();
+                Assert.Contains("INFO  BlackBox4 - | started at:", text);
+            }
+        }
+
+        [Fact]
+        public void GetSeriesGivesTheSeriesByApplicationInletTypeAndOrderIndex()
+        {
+            BlackBox box = SampleDatabase.Open();
+            GetSeriesResponse response = box.GetSeries();
+            Assert.False(response.HasErrors);
+            // AX (application 0) prima, poi CS e CR (application 1, inlet 1) per OrderIndex
+            Assert.Equal(new[] { "AX", "CS", "CR" }, Array.ConvertAll(response.Data, s => s.Code));
+            ISerie cr = response.Data[2];
+            Assert.Equal(2, cr.AtexCategory);
+            Assert.True(cr.AisiAllowed);
+            Assert.Equal("A", cr.InstalLab);
+        }
+
+        [Fact]
+        public void TestCompatibilitySumAddsItsArguments()
+        {
+            Assert.Equal(5.5, new TestCompatibility().Sum(2.25, 3.25));
         }
     }
 }
