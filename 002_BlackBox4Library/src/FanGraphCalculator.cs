@@ -543,7 +543,7 @@ SafeArrayCollection fanChart = new SafeArrayCollection(sttd);
 			// e troviamo la curva piu` vicina al punto di lavoro richiesto (nurpm)
 			lRpm = 1;
 			// The loop runs sttd-1 times, so the speed read on the final pass is never stored;
-			// slot 0 is filled afterwards with MinRPM.
+			// slot 0 is filled afterwards with it.
 			for (lContaCurva = 1; lContaCurva < sttd; lContaCurva++)
 			{
 			    pressure_array[sttd - lContaCurva] = T1;
@@ -563,9 +563,8 @@ SafeArrayCollection fanChart = new SafeArrayCollection(sttd);
 			        T1 = fd.MaxRPM;
 			    }
 			}
-			// The end slots are forced to MinRPM and ChartMaxRPM whatever the list holds.
-			pressure_array[0] = fd.MinRPM;
-			pressure_array[sttd - 1] = fd.ChartMaxRPM;
+			// Slot 0 takes the speed read on the final pass, the first one listed.
+			pressure_array[0] = T1;
 
 
 			// A single-speed list makes sttd 1, and writing slot 1 then throws and is reported as
