@@ -167,7 +167,7 @@ internal class ReductionGraphBuilder
         }
         catch
         {
-            return new GetGraphDataReductionResponse(ErrorCode.GetGraphDataInstabError);
+            return new GetGraphDataReductionResponse(ErrorCode.GetGraphDataReductionError);
         }
 
         return new GetGraphDataReductionResponse(curves);
