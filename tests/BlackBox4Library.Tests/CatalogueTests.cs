@@ -12,7 +12,7 @@ namespace BlackBox4Library.Tests
         {
             GetCatalogueFanListResponse r = SampleDatabase.Open().GetCatalogueFanList("CR");
             Assert.True(!r.HasErrors, r.Exception?.ToString());
-            Assert.Equal(new[] { "CR-400", "CR-500" }, r.Data.Select(f => f.FanCode));
+            Assert.Equal(new[] { "CR-400", "CR-500", "CR-560" }, r.Data.Select(f => f.FanCode));
             GetCatalogueFanOutputData f400 = r.Data[0];
             Assert.Equal("CR", f400.SerieCode);
             Assert.Equal("CR400", f400.BaseName);
