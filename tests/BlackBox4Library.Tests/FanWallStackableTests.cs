@@ -60,7 +60,7 @@ namespace BlackBox4Library.Tests
         {
             GetFansArgs fansArgs = FanSelectionTests.Args(5400, 1000, "AX", PressureType.Total, OutletType.Ducted);
             fansArgs.AcousticData = true;
-            GetFanOutputData fan = FanSelectionTests.Fans(box, fansArgs).Single();
+            GetFanOutputData fan = FanSelectionTests.Fan(FanSelectionTests.Fans(box, fansArgs), "AX-500M");
             GetStackableDataArgs args = new GetStackableDataArgs();
             args.Item = fan;
             args.StackableNumber = 4;
