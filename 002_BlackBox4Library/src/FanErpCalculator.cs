@@ -582,7 +582,7 @@ internal sealed class FanErpCalculator
 
         switch (transtype)
         {
-            case TransmissionType2.Direct:
+            case TransmissionType2.Low:
                 if (powerfan >= 5.0)
                 {
                     result = 0.96;
