@@ -1,6 +1,5 @@
 using System.Windows.Forms;
 using C1.Win.C1Chart;
-using BBDao;
 
 namespace BlackBox4Chart
 {

@@ -93,7 +93,7 @@ namespace BlackBox4Chart
 
             // AtexType is marshalled as a 4-byte integer, so its numeric values must stay within
             // int range on the COM side.
-            AtexType = AtexType.None;
+            AtexType = AtexType.No;
         }
         #endregion
 
