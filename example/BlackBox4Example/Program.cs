@@ -1,6 +1,7 @@
 using System;
 using System.Globalization;
 using System.IO;
+using BlackBox4Chart;
 using BlackBox4Library;
 
 namespace BlackBox4Example
@@ -24,7 +25,8 @@ namespace BlackBox4Example
             string database = Path.Combine(Path.GetTempPath(), "BlackBox4Sample.bin");
             BinarySerialization.ExportToBinary(ref data, "sample", database);
 
-            using (BlackBox box = new BlackBox())
+            BlackBox box = new BlackBox();
+            try
             {
                 InitResponse init = box.Init(database, null);
                 if (init.HasErrors)
@@ -34,6 +36,7 @@ namespace BlackBox4Example
                 }
                 Console.WriteLine("Database " + init.Data);
 
+                GetFanOutputData? first = null;
                 foreach (ISerie serie in box.GetSeries().Data)
                 {
                     Console.WriteLine("Serie {0}: {1}", serie.Code, serie.Description);
@@ -55,12 +58,32 @@ namespace BlackBox4Example
                     }
                     foreach (GetFanOutputData fan in fans.Data)
                     {
+                        first = first ?? fan;
                         Console.WriteLine(string.Format(CultureInfo.InvariantCulture,
                             "{0,-8} {1,5} rpm  phi {2:0.000}  eta {3:0.0} %  {4:0.00} kW  motor {5} kW{6}",
                             fan.FanCode, fan.WorkingRPM, fan.WorkingPhi, fan.TotalEfficiency, fan.WorkingPower,
                             fan.MinimumTheoreticalMotorPower, fan.MaxEfficiencyFlag == 1 ? "  (best)" : ""));
                     }
                 }
+
+                // Grafico del primo ventilatore selezionato, con il suo punto di lavoro
+                if (first.HasValue)
+                {
+                    BlackBoxChart chart = new BlackBoxChart();
+                    chart.SetBlackBoxLibrary(ref box);
+                    GetChartArgs chartArgs = new GetChartArgs(first.Value.FanCode);
+                    chartArgs.ImageFormat = BlackBox4Chart.ImageFormat.Png;
+                    chartArgs.FileName = Path.Combine(Path.GetTempPath(), first.Value.FanCode + ".png");
+                    chartArgs.WorkingRPM = first.Value.WorkingRPM;
+                    chartArgs.WorkingPointVolume = volume;
+                    chartArgs.WorkingPointPressure = pressure;
+                    ChartResponse response = chart.GetChart(ref chartArgs);
+                    Console.WriteLine(response.HasErrors ? "Chart: " + response.ErrorCode.Description : "Chart " + response.Data);
+                }
+            }
+            finally
+            {
+                box.Dispose();
             }
             return 0;
         }
