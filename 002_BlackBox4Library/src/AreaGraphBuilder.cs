@@ -143,8 +143,8 @@ class AreaGraphBuilder
             // past 2 to end the loop.
             for (side = 1; side <= 2; side++)
             {
-                // The label uses the uncorrected efficiency in percent unless the outlet
-                // correction replaces it below.
+                // The label takes the efficiency in percent, with the outlet correction worked out
+                // below, once the points are drawn.
                 efficiencies[index] = coefficients[index].Efficiency * 100.0;
                 collection.Collection[side - 1] = new SafeArray(efficiencies[index]);
                 for (pointIndex = 1; pointIndex <= curveCount; pointIndex++)
@@ -216,6 +216,7 @@ class AreaGraphBuilder
                     collection.Collection[side - 1].X[(int)(pointIndex - 1L)] = -9999;
                     collection.Collection[side - 1].Y[(int)(pointIndex - 1L)] = -9999;
                 }
+                collection.Collection[side - 1].ReferenceData = efficiencies[index];
                 if (rightIndex > 0)
                 {
                     index = rightIndex;

@@ -195,10 +195,9 @@ internal class EtaGraphBuilder
                         correction = FanData1Row.FreeOutletCoefficient * Math.Pow((coefficients[pointIndex].FlowCoefficient - FanData1Row.PhiMin) / (FanData1Row.PhiMax - FanData1Row.PhiMin), FanData1Row.ExponentCoefficient);
                         if (curveIndex == 1)
                         {
-                            // This recomputes the efficiency from the raw value and overwrites any
-                            // ATEX adjustment made just above for the same point.
-                            efficiencies[pointIndex] = coefficients[pointIndex].Efficiency + coefficients[pointIndex].Efficiency * correction * dynamicPressure / pressure[pointIndex * 102 + curveIndex];
-                            efficiencies[pointIndex] = efficiencies[pointIndex] * 100;
+                            // The outlet term, taken on the raw efficiency, is added to the ATEX
+                            // adjustment made just above for the same point.
+                            efficiencies[pointIndex] = efficiencies[pointIndex] + coefficients[pointIndex].Efficiency * 100 * correction * dynamicPressure / pressure[pointIndex * 102 + curveIndex];
                         }
                         pressure[pointIndex * 102 + curveIndex] = pressure[pointIndex * 102 + curveIndex] + dynamicPressure * correction;
                     }

@@ -542,18 +542,12 @@ SafeArrayCollection fanChart = new SafeArrayCollection(sttd);
 			// Qui inseriamo direttamente la lista ordinata dei possibili RPM
 			// e troviamo la curva piu` vicina al punto di lavoro richiesto (nurpm)
 			lRpm = 1;
-			// The loop runs sttd-1 times, so the speed read on the final pass is never stored;
-			// slot 0 is filled afterwards with it.
-			for (lContaCurva = 1; lContaCurva < sttd; lContaCurva++)
+			// Each pass reads one listed speed, from the last to the first, and stores it; every
+			// stored speed is compared with the working RPM.
+			for (lContaCurva = 1; lContaCurva <= sttd; lContaCurva++)
 			{
-			    pressure_array[sttd - lContaCurva] = T1;
-			    if (nurpm > 0 && Math.Abs(nDelta) > Math.Abs(T1 - nurpm))
-			    {
-			        lRpm = lContaCurva;
-			        nDelta = T1 - nurpm;
-			    }
 			    // Listed speeds are clamped into MinRPM..MaxRPM before being stored.
-			    T1 = Convert.ToInt32(rpmList[sttd - lContaCurva]);
+			    T1 = Convert.ToInt32(rpmList[sttd + 1 - lContaCurva]);
 			    if (T1 < fd.MinRPM)
 			    {
 			        T1 = fd.MinRPM;
@@ -562,23 +556,19 @@ SafeArrayCollection fanChart = new SafeArrayCollection(sttd);
 			    {
 			        T1 = fd.MaxRPM;
 			    }
+			    pressure_array[sttd - lContaCurva] = T1;
+			    if (nurpm > 0 && Math.Abs(nDelta) > Math.Abs(T1 - nurpm))
+			    {
+			        lRpm = lContaCurva;
+			        nDelta = T1 - nurpm;
+			    }
 			}
-			// Slot 0 takes the speed read on the final pass, the first one listed.
-			pressure_array[0] = T1;
 
 
-			// A single-speed list makes sttd 1, and writing slot 1 then throws and is reported as
-			// GetGraphDataRPMError.
+			// The working RPM takes the slot of the listed speed nearest to it.
 			if (nurpm > 0)
 			{
-			    if (lRpm == 1)
-			    {
-			        pressure_array[1] = nurpm;
-			    }
-			    else
-			    {
-			        pressure_array[sttd - lRpm] = nurpm;
-			    }
+			    pressure_array[sttd - lRpm] = nurpm;
 			}
 
 			for (lContaCurva = 1; lContaCurva <= sttd; lContaCurva++)

@@ -86,6 +86,53 @@ namespace BlackBox4Library.Tests
         }
 
         [Fact]
+        public void RpmListPutsTheWorkingRpmOnTheNearestListedSpeedAndClampsEachSpeed()
+        {
+            BlackBox box = SampleDatabase.Open();
+            // la prima velocita' elencata e' la piu' vicina a 650; ogni velocita' e' portata in MinRPM 300 .. MaxRPM 2500;
+            // una sola velocita' con i giri di lavoro da' la sola curva ai giri di lavoro
+            foreach (var (code, working, expected) in new[] {
+                ("CR-560|600|1200|1800|2400", 650, new double[] { 650, 1200, 1800, 2400 }),
+                ("CR-560|200|900|1600|2900", 0, new double[] { 300, 900, 1600, 2500 }),
+                ("CR-560|1500", 1500, new double[] { 1500 }) })
+            {
+                var args = new GetGraphDataRPMArgs { FanCode = code, Density = 1.2, WorkingRPM = working };
+                GetGraphDataRPMResponse r = box.GetGraphDataRPM(ref args);
+                Ok(r);
+                Assert.Equal(expected, Refs(r.Data));
+                Near(Flow(D560, expected[0], 0.05), r.Data.Collection[0].X[0]);
+            }
+        }
+
+        // pressione cinetica sull'uscita 450 x 560 mm rispetto alla pressione totale, per CR-560 a ogni velocita'
+        static double DynamicShare(double phi) => Math.Pow(Math.PI * D560 * D560 * phi / (2 * 0.45 * 0.56), 2) / Psi(phi);
+
+        [Fact]
+        public void AreaLabelsCarryTheOutletCorrectedEfficiency()
+        {
+            BlackBox box = SampleDatabase.Open();
+            // CR-560 prova A, canalizzata: eta (1 + 0.4 (phi - 0.05) / 0.3 * pd / p), come il rendimento di GetFans
+            var area = new GetGraphDataAreaArgs { FanCode = "CR-560", Density = 1.2, OutletType = OutletType.Ducted };
+            GetGraphDataAreaResponse r = box.GetGraphDataArea(ref area);
+            Ok(r);
+            foreach (var (line, phi) in new[] { (0, Phi(9)), (1, Phi(89)) })
+                Near(Eta(phi) * 100 * (1 + 0.4 * (phi - 0.05) / 0.3 * DynamicShare(phi)), r.Data.Collection[line].ReferenceData);
+        }
+
+        [Fact]
+        public void EtaLabelsAddTheOutletCorrectionToTheAtexOne()
+        {
+            BlackBox box = SampleDatabase.Open();
+            // CR-560 canalizzata con ATEX 1: 0.4 (phi - 0.05) / 0.3 d'uscita piu' 0.3 (phi - 0.05) / 0.3 ATEX;
+            // riga 6, punto 56 della griglia fino a PhiMaxChartBocc1 0.3
+            var eta = new GetGraphDataEtaArgs { FanCode = "CR-560", Density = 1.2, OutletType = OutletType.Ducted, AtexType = AtexType.Type1 };
+            GetGraphDataEtaResponse e = box.GetGraphDataEta(ref eta);
+            Ok(e);
+            double phi6 = 0.05 + 55 * 0.25 / 99;
+            Near(Eta(phi6) * 100 * (1 + 0.7 * (phi6 - 0.05) / 0.3 * DynamicShare(phi6)), e.Data.Collection[5].ReferenceData);
+        }
+
+        [Fact]
         public void EtaCurvesFollowTenPhiPointsAcrossTheSpeeds()
         {
             BlackBox box = SampleDatabase.Open();
