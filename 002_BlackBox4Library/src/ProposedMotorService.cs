@@ -47,8 +47,7 @@ internal class ProposedMotorService
                     }
                     // The power is scaled by the ratio of starting density to working density,
                     // never below the working power, and then multiplied by the first matching
-                    // safety coefficient. This filter, unlike getPotMotCons, does not filter on
-                    // GroupPowerCoeff.
+                    // safety coefficient of the fan's group, as in getPotMotCons.
                     k = ((args.DensityStart / args.Density) * args.WorkingPower);
                     if (k < args.WorkingPower)
                     {
@@ -66,6 +65,7 @@ internal class ProposedMotorService
                     // boundary falls into the upper band.
                     filterExpression += string.Format("AND MinLimit<= {0} AND MaxLimit>{0}", k);
                     filterExpression += string.Format(" AND SerieCode = '{0}'", fanDataRow.SerieCode);
+                    filterExpression += string.Format(" AND GroupPowerCoeff = '{0}'", fanDataRow.GroupPowerCoeff);
                     filterExpression = DecimalFormatter.FormatDecimals(filterExpression);
 
 

@@ -299,17 +299,17 @@ internal sealed class TransmissionCalculator
 				}
 				double fanRpmFloor = Math.Floor(fanRpm);
 				double interaxisFloor = Math.Floor(actualInteraxis);
-				// Cheapest price is recorded before dedup, so bestCostIndex points at the next
-				// slot to be added, which may not be filled if this candidate is a duplicate.
-				if (fanPulleyPrice + motorPulleyPrice < bestCost)
-				{
-					bestCost = fanPulleyPrice + motorPulleyPrice;
-					bestCostIndex = results.Count();
-				}
 				// Only the first candidate of each type, groove count and ratio is output; ratio
 				// compared as float to absorb rounding.
 				if (!pulleyType.Equals(previousType) || previousGrooves != grooves || previousRatio != (float)(motorDiameter / fanDiameter))
 				{
+					// Cheapest price among the drives that are output; bestCostIndex is the slot
+					// this candidate is added at.
+					if (fanPulleyPrice + motorPulleyPrice < bestCost)
+					{
+						bestCost = fanPulleyPrice + motorPulleyPrice;
+						bestCostIndex = results.Count();
+					}
 					previousType = pulleyType;
 					previousGrooves = grooves;
 					previousRatio = (float)(motorDiameter / fanDiameter);

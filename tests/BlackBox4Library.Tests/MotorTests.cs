@@ -163,6 +163,21 @@ namespace BlackBox4Library.Tests
         }
 
         [Fact]
+        public void GetProposedMotorTakesTheSafetyCoefficientOfTheFansGroup()
+        {
+            // CR-500G, gruppo G con coefficiente cinghia 2.0 e senza legame: 4 kW * 2 = 8 kW a 1200 rpm (4 poli)
+            BlackBox box = SampleDatabase.Open(data =>
+            {
+                SampleDatabase.CopyFan(data, "CR-500", "CR-500G").GroupPowerCoeff = "G";
+                data.SafetyPower.Rows.Add("CR", "T", 0, 1000, "G", 2.0);
+            });
+            GetMotorsArgs motors = MotorsArgs("CR-500G", 1200, 4, TransmissionType.Belt);
+            Assert.Equal(new[] { "X4-11", "X4-15", "X4-22", "X6-11" }, Codes(box.GetMotors(ref motors)));
+            GetProposedMotorArgs proposed = ProposedArgs("CR-500G", 1200, 4, TransmissionType.Belt);
+            Assert.Equal("X4-11", box.GetProposedMotor(ref proposed).Data.Code);
+        }
+
+        [Fact]
         public void SetMotorBondDecidesWhetherTheFanMotorWeightSizesLimitTheMotors()
         {
             GetProposedMotorArgs belt = ProposedArgs("CR-500", 1380, 2.07, TransmissionType.Belt);

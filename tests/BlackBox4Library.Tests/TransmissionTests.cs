@@ -106,6 +106,22 @@ namespace BlackBox4Library.Tests
         }
 
         [Fact]
+        public void BestCostIsTheCheapestOfTheDrivesThatAreOutput()
+        {
+            // la coppia SPA 3x140/200 costa meno di tutte, ma e' un doppione di 3x112/160 e non esce
+            BlackBox box = SampleDatabase.Open(data =>
+            {
+                foreach (BBDataSet.PulleyRow p in data.Pulley.Where(p => p.Type == "SPA" && p.Ropes == 3 && (p.Diameter == 140 || p.Diameter == 200)))
+                    p.Price = 10;
+            });
+            GetTransmissionsArgs args = Args(Motor(box));
+            Assert.Equal(new[] { "SPA 3x112/160 T", "SPA 3x125/180", "SPB 2x140/200 C", "SPB 2x160/236" }, Run(box, args).Select(Key));
+            // solo SPA: 24 + 36 = 60 contro 27 + 42 = 69
+            args.PulleyType = "SPA";
+            Assert.Equal(new[] { "SPA 3x112/160 T C", "SPA 3x125/180" }, Run(box, args).Select(Key));
+        }
+
+        [Fact]
         public void SupportLifeAndFrequencyRulesShapeTheDrives()
         {
             BlackBox box = SampleDatabase.Open();
