@@ -147,9 +147,8 @@ internal sealed class FanErpCalculator
             else
             {
 
-                // Each drive variant is calculated separately. outERP keeps the result of the last
-                // variant run, and that is what the final block below reads for the
-                // without-inverter flags.
+                // Each drive variant is calculated separately; outERP keeps the result of the last
+                // variant run.
                 if (fanDataRow.DirectFlag)
                 {
                     erp = get_erp_1(ref data, fanDataRow, args.EtaMotorNotFinal, args.CompensationFactorMatching, args.EtaInverter, TransmissionType2.Direct, nWorkingRPM);
@@ -223,12 +222,11 @@ internal sealed class FanErpCalculator
                     returnValue.ERPFinalNewMotor.HighEfficencyDriveWithVSD = erp2.Data.ERPFinalNewMotor.CompliantInverter;
                 }
 
-                // These flags come from outERP and outERP2, not from erp2. outERP holds the last
-                // not-final variant; outERP2 holds the defaults set in step 3.
+                // The without-inverter flags come from the same final result of this variant.
                 if (!args.IE2ForFinal)
                 {
-                    returnValue.ERPFinal.HighEfficencyDriveWithoutVSD = outERP.Compliant;
-                    returnValue.ERPFinalNewMotor.HighEfficencyDriveWithoutVSD = outERP2.Compliant;
+                    returnValue.ERPFinal.HighEfficencyDriveWithoutVSD = erp2.HasErrors ? ERPCompliant.NotApplicable : erp2.Data.ERPFinal.Compliant;
+                    returnValue.ERPFinalNewMotor.HighEfficencyDriveWithoutVSD = erp2.HasErrors ? ERPCompliant.NotApplicable : erp2.Data.ERPFinalNewMotor.Compliant;
                 }
 
                 erp2 = get_erp_2(ref data, fanDataRow, 0, args.FanData, args.EtaMotorFinal, args.EtaInverter, TransmissionType2.Low, (int)args.WorkingRPM, args.MotorPower);
@@ -245,8 +243,8 @@ internal sealed class FanErpCalculator
 
                 if (!args.IE2ForFinal)
                 {
-                    returnValue.ERPFinal.LowEfficencyDriveWithoutVSD = outERP.Compliant;
-                    returnValue.ERPFinalNewMotor.LowEfficencyDriveWithoutVSD = outERP2.Compliant;
+                    returnValue.ERPFinal.LowEfficencyDriveWithoutVSD = erp2.HasErrors ? ERPCompliant.NotApplicable : erp2.Data.ERPFinal.Compliant;
+                    returnValue.ERPFinalNewMotor.LowEfficencyDriveWithoutVSD = erp2.HasErrors ? ERPCompliant.NotApplicable : erp2.Data.ERPFinalNewMotor.Compliant;
                 }
             }
 

@@ -108,6 +108,23 @@ namespace BlackBox4Library.Tests
         }
 
         [Fact]
+        public void GetErpFinalWithoutVsdFlagsFollowEachDrivesFinalResult()
+        {
+            // motore non finale 60%: le trasmissioni non finali non passano; finale 95%: si'
+            GetFanOutputData fan = Fan("CR", "CR-500", 9000, 700, PressureType.Total, OutletType.Free);
+            GetERPOutputData d = Erp(fan, fan.WorkingRPM, 60, 95, TransmissionType2.High);
+            Assert.Equal(new[] { ERPCompliant.NotCompliant, ERPCompliant.NotCompliant }, new[] { d.ERPNotFinal.HighEfficencyDriveWithoutVSD, d.ERPNotFinal.LowEfficencyDriveWithoutVSD });
+            foreach (TransmissionType2 type in new[] { TransmissionType2.High, TransmissionType2.Low })
+            {
+                GetERPOutputData own = Erp(fan, fan.WorkingRPM, 60, 95, type);
+                Assert.Equal(ERPCompliant.IsCompliant, own.ERPFinal.Compliant);
+                Assert.Equal(ERPCompliant.IsCompliant, own.ERPFinalNewMotor.Compliant);
+            }
+            Assert.All(new[] { d.ERPFinal.HighEfficencyDriveWithoutVSD, d.ERPFinal.LowEfficencyDriveWithoutVSD,
+                d.ERPFinalNewMotor.HighEfficencyDriveWithoutVSD, d.ERPFinalNewMotor.LowEfficencyDriveWithoutVSD }, c => Assert.Equal(ERPCompliant.IsCompliant, c));
+        }
+
+        [Fact]
         public void GetErpJudgesAnAxialFanOnTheAxialTargetAndOnlyWithInverterWithoutTransmission()
         {
             // AX-630 (tipo A, curva completa) a 828 rpm: 15325 m3/h, 0.375 * 0.6 * (pi * 0.63 * 828 / 60)^2 = 167.8 Pa,
