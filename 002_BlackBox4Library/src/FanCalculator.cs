@@ -2954,12 +2954,12 @@ internal class FanCalculator
 
         if (outletType != BlackBox4Library.OutletType.Free)
         {
-            if (fan.LaboratoryInstallation.Equals("B"))
+            if (fan.LaboratoryInstallation.Equals("A"))
             {
                 otherInstallation = true;
             }
         }
-        else if (fan.LaboratoryInstallation.Equals("A"))
+        else if (fan.LaboratoryInstallation.Equals("B"))
         {
             otherInstallation = true;
         }

@@ -78,7 +78,7 @@ class FanWallCalculator
                 int maxUnits = (int)((args.Height * args.Width) / areaPerFan);
                 // If even the tight pitch grid holds fewer fans than the loose estimate, one fan
                 // is dropped.
-                if ((int)((args.Height / minPitch) * (args.Width / minPitch)) < maxUnits)
+                if ((int)(args.Height / minPitch) * (int)(args.Width / minPitch) < maxUnits)
                     maxUnits--;
 
                 if (units <= maxUnits)

@@ -67,7 +67,7 @@ internal class GraphDataSoundQuery
                 lRowFanCurves.keta03 * Math.Pow(vectorP[intCounter].FlowCoefficient, 3.0d) +
                 lRowFanCurves.keta04 * Math.Pow(vectorP[intCounter].FlowCoefficient, 4.0d) +
                 lRowFanCurves.keta05 * Math.Pow(vectorP[intCounter].FlowCoefficient, 5.0d));
-            // The flag chosen for each sound type picks the dB or dBA coefficient set; Total and
+            // The flag chosen for each sound type picks the dB or dBA coefficient set; Inlet and
             // InletLw5 write LossA, Outlet writes LossC, and the drawing loop reads the same
             // field.
             if (args.SoundType == SoundType.Inlet)

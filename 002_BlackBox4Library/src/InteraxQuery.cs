@@ -50,7 +50,7 @@ internal class InteraxQuery
 
 			// Get Motor Rail
 			int motorsize = 0;
-			// A MotorSize that does not parse leaves 0, so Automatic then chooses SY.
+			// A MotorSize that does not parse leaves 0, so Auto then chooses SY.
 			int.TryParse(args.MotorSize, out motorsize);
 			var motorRail = string.Empty;
 			output.MotorRail = args.MotorRail;

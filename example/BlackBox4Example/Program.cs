@@ -78,7 +78,7 @@ namespace BlackBox4Example
                     chartArgs.WorkingPointVolume = volume;
                     chartArgs.WorkingPointPressure = pressure;
                     ChartResponse response = chart.GetChart(ref chartArgs);
-                    Console.WriteLine(response.HasErrors ? "Chart: " + response.ErrorCode.Description : "Chart " + response.Data);
+                    Console.WriteLine(response.HasErrors ? "Chart: " + (response.Exception != null ? response.Exception.Message : response.ErrorCode.Description) : "Chart " + response.Data);
                 }
             }
             finally

@@ -162,6 +162,29 @@ namespace BlackBox4Library.Tests
         }
 
         [Fact]
+        public void GetFansTakesTheSpectrumZoneFromThePhiOnTheLabCurve()
+        {
+            // CR-560 provato a bocca libera (A), qui canalizzato con coefficiente 1: a 11400 m3/h e 520 Pa il phi
+            // reale e' 0.2196, sulla curva di prova 0.2099; PhiMed 0.215 li separa, limiti 1.2 * 0.8 sopra il rendimento
+            BlackBox own = SampleDatabase.Open(data =>
+            {
+                BBDataSet.FanDataRow fan = data.FanData.Single(f => f.FanCode == "CR-560");
+                fan.FreeOutletCoefficient = 1;
+                fan.PhiMed = 0.215;
+                fan.LeftLimit = fan.RightLimit = 1.2;
+                fan.SpectrumCalculation = fan.Lw3Lw7Flag = true;
+                data.Spectrum.Rows.Add("CR560", "DB", "ASP", "SIN", 0, 3000, 5, 5, 5, 5, 5, 5, 5, 5);
+                data.Spectrum.Rows.Add("CR560", "DB", "ASP", "DES", 0, 3000, 15, 15, 15, 15, 15, 15, 15, 15);
+            });
+            GetFansArgs args = Args(11400, 520, "CR", PressureType.Total, OutletType.Ducted);
+            args.AcousticData = true;
+            GetFanOutputData found = Fan(Fans(own, args), "CR-560");
+            Near(0.2196, found.WorkingPhi, 0.0001);
+            // zona SIN del phi di prova, non DES
+            Near(found.Sounds.WorkingLw3 - 5, found.Sounds.Level3Unweighted006, 0.001);
+        }
+
+        [Fact]
         public void GetFansGivesTheAmcaSoundOfTheAxialFan()
         {
             GetFansArgs args = Args(10000, 300, null, PressureType.Static, OutletType.Ducted);
@@ -190,9 +213,13 @@ namespace BlackBox4Library.Tests
         public void GetFansRefusesBadInput()
         {
             GetFansArgs args = Args(0, 800, "CR");
-            Assert.Same(ErrorCode.InvalidVolume, box.GetFans(ref args).ErrorCode);
+            ErrorCode volume = box.GetFans(ref args).ErrorCode;
+            Assert.Same(ErrorCode.InvalidVolume, volume);
             args = Args(7200, -1, "CR");
-            Assert.Same(ErrorCode.InvalidPressure, box.GetFans(ref args).ErrorCode);
+            ErrorCode pressure = box.GetFans(ref args).ErrorCode;
+            Assert.Same(ErrorCode.InvalidPressure, pressure);
+            // il chiamante COM li distingue dal codice
+            Assert.Equal(new[] { -302001, -302002 }, new[] { volume.Code, pressure.Code });
             args = Args(7200, 800, "CS");
             Assert.Same(ErrorCode.InvalidInputParameters, box.GetFans(ref args).ErrorCode);
             args = Args(7200, 800, "CR");

@@ -48,6 +48,15 @@ namespace BlackBox4Library.Tests
             Assert.All(wall, w => Assert.Equal(w.Item.StaticEfficiency == best ? 1 : 0, w.Item.MaxEfficiencyFlag));
             Assert.Contains(wall, w => w.Item.MaxEfficiencyFlag == 1);
 
+            // parete stretta 500 x 14000 per 21600 m3/h: 7 m2 / 1.08 m2 = 6 CR-500, ma al passo stretto
+            // 1.4 * 520 = 728 mm nessuna fila entra in 500 mm: una ventola in meno
+            args.Width = 14000;
+            args.Height = 500;
+            args.Args = FanSelectionTests.Args(21600, 800, "CR");
+            response = box.GetFanWallData(ref args);
+            Assert.True(!response.HasErrors, response.Exception?.ToString());
+            Assert.Equal(new[] { 2, 3, 4, 5 }, response.Data.Where(w => w.Item.FanCode == "CR-500").Select(w => w.Units));
+
             args.Height = 0;
             Assert.Same(ErrorCode.InvalidInputParameters, box.GetFanWallData(ref args).ErrorCode);
             args.Height = 2100;

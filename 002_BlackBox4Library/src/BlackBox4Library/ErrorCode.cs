@@ -41,7 +41,7 @@ namespace BlackBox4Library
 // RENDIMENTO
         public static readonly ErrorCode InvalidInputParameters = new ErrorCode(-301001, @"Invalid input parameters");
         public static readonly ErrorCode InvalidVolume = new ErrorCode(-302001, @"Invalid volume");
-        public static readonly ErrorCode InvalidPressure = new ErrorCode(-302001, @"Invalid pressure");
+        public static readonly ErrorCode InvalidPressure = new ErrorCode(-302002, @"Invalid pressure");
         public static readonly ErrorCode InvalidMotorBrand = new ErrorCode(-302010, @"Invalid motor brand");
         public static readonly ErrorCode InvalidMotorVoltage = new ErrorCode(-302011, @"Invalid motor voltage");
         public static readonly ErrorCode InvalidMotorFrequency = new ErrorCode(-302012, @"Invalid motor frequency");
