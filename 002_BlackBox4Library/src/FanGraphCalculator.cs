@@ -535,15 +535,14 @@ SafeArrayCollection fanChart = new SafeArrayCollection(sttd);
      				            + fd.keta03 * Math.Pow(fan_drag[lRpm].FlowCoefficient, 3) + fd.keta04 * Math.Pow(fan_drag[lRpm].FlowCoefficient, 4) + fd.keta05 * Math.Pow(fan_drag[lRpm].FlowCoefficient, 5));
     }
 
-			// Starts from the last listed speed and walks backwards, filling pressure_array from
-			// the top down.
+			// The nearest-speed search starts from the distance to the last listed speed.
 			T1 = Convert.ToInt32(rpmList[sttd]);
 			nDelta = T1;
 			// Qui inseriamo direttamente la lista ordinata dei possibili RPM
 			// e troviamo la curva piu` vicina al punto di lavoro richiesto (nurpm)
 			lRpm = 1;
-			// Each pass reads one listed speed, from the last to the first, and stores it; every
-			// stored speed is compared with the working RPM.
+			// Starts from the last listed speed and walks backwards, filling pressure_array from
+			// the top down; every stored speed is compared with the working RPM.
 			for (lContaCurva = 1; lContaCurva <= sttd; lContaCurva++)
 			{
 			    // Listed speeds are clamped into MinRPM..MaxRPM before being stored.
