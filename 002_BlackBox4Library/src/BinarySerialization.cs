@@ -1,4 +1,5 @@
 using System;
+using System.Collections;
 using System.Collections.Generic;
 using System.Data;
 using System.Linq;
@@ -22,12 +23,12 @@ internal sealed class BinarySerialization
 
     public static void ExportToBinary(ref BBDataSet data, string productVersion, string fullFileName)
     {
-        FileStream fs;
         RepositoryInfo repositoryInfo = GetRepositoryInfo(ref data, productVersion);
-        fs = new FileStream(fullFileName, FileMode.Create);
-        BinaryFormatter bf = new BinaryFormatter();
-        bf.Serialize(fs, repositoryInfo);
-        fs.Close(); 
+        using (FileStream fs = new FileStream(fullFileName, FileMode.Create))
+        {
+            BinaryFormatter bf = new BinaryFormatter();
+            bf.Serialize(fs, repositoryInfo);
+        }
     }
 
     public static RepositoryInfo ImportFromBinary(string fullFileName)
@@ -38,6 +39,7 @@ internal sealed class BinarySerialization
         {
             fs = new FileStream(fullFileName, FileMode.Open, FileAccess.Read, FileShare.Read);
             BinaryFormatter bf = new BinaryFormatter();
+            bf.Binder = new RepositoryBinder();
             repositoryInfo = (RepositoryInfo)bf.Deserialize(fs);               
         }
         catch (Exception)
@@ -53,6 +55,25 @@ internal sealed class BinarySerialization
             }
         }
         return repositoryInfo;
+    }
+
+    // The types a repository file holds: the DataSet writes its rows in these collections. Any
+    // other type in the file is refused before it is built.
+    private static readonly Type[] RepositoryTypes = { typeof(RepositoryInfo), typeof(BBDataSet), typeof(ArrayList), typeof(BitArray), typeof(Hashtable), typeof(PropertyCollection), typeof(SerializationFormat), typeof(Version) };
+
+    public class RepositoryBinder : SerializationBinder
+    {
+        public override Type BindToType(string assemblyName, string typeName)
+        {
+            foreach (Type t in RepositoryTypes)
+            {
+                if (t.FullName == typeName && t.Assembly.GetName().Name == assemblyName.Split(',')[0])
+                {
+                    return t;
+                }
+            }
+            throw new SerializationException("Type not allowed in a repository file: " + typeName);
+        }
     }
 
     public class AssemblyNameBinder : SerializationBinder

@@ -1,5 +1,7 @@
 using System;
 using System.IO;
+using System.Runtime.Serialization;
+using System.Runtime.Serialization.Formatters.Binary;
 using BlackBox4Library;
 using Xunit;
 
@@ -22,6 +24,29 @@ namespace BlackBox4Library.Tests
             BlackBox box = new BlackBox();
             InitResponse response = box.Init(Path.Combine(Path.GetTempPath(), "no-such-bb4.bin"), null);
             Assert.Same(ErrorCode.DatabaseNotFound, response.ErrorCode);
+        }
+
+        // un tipo qualsiasi, che segna quando viene costruito dal file
+        [Serializable]
+        public class Marker : ISerializable
+        {
+            public static bool Built;
+            public Marker() { }
+            protected Marker(SerializationInfo info, StreamingContext context) { Built = true; }
+            public void GetObjectData(SerializationInfo info, StreamingContext context) { info.AddValue("Value", 1); }
+        }
+
+        [Fact]
+        public void InitRefusesAFileOfAnotherTypeWithoutBuildingIt()
+        {
+            string file = Path.Combine(Path.GetTempPath(), "bb4-" + Guid.NewGuid().ToString("N") + ".bin");
+            using (FileStream fs = new FileStream(file, FileMode.Create))
+            {
+                new BinaryFormatter().Serialize(fs, new Marker());
+            }
+            InitResponse response = new BlackBox().Init(file, null);
+            Assert.IsType<SerializationException>(response.Exception);
+            Assert.False(Marker.Built);
         }
 
         [Fact]
