@@ -19,9 +19,7 @@ internal class CatalogueExtensionService
 
         double[] OutData = new double[7];
 
-        string Msg = string.Format("FanCode = '{0}'", FanCode);
-        // FanCode goes straight into the filter expression, so a quote in it breaks the expression
-        // and throws. Nothing catches that exception in this method.
+        string Msg = string.Format("FanCode = '{0}'", FanCode?.Replace("'", "''"));
         BBDataSet.FanDataRow[] Fan = (BBDataSet.FanDataRow[])data.FanData.Select(Msg);
         if (Fan.Length == 0)
         {

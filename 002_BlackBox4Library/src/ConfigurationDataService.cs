@@ -25,7 +25,7 @@ internal sealed class ConfigurationDataService
             {
                 return new GetConfigurationDataResponse(ErrorCode.InvalidFanCode);
             }
-            Msg = string.Format("FanCode = '{0}'", fanCode);
+            Msg = string.Format("FanCode = '{0}'", fanCode?.Replace("'", "''"));
 
             GetConfigurationOutputData output;
 
@@ -47,8 +47,7 @@ internal sealed class ConfigurationDataService
         }
         catch (Exception ex)
         {
-            // Any failure, including a filter broken by quotes in the input, is returned inside
-            // the response rather than thrown.
+            // Any failure is returned inside the response rather than thrown.
             return new GetConfigurationDataResponse(ex);
         }
         // A valid fan that has no accessories returns an empty array, not an error.

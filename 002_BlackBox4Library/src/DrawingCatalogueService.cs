@@ -19,7 +19,7 @@ internal class DrawingCatalogueService
         GetDrawingCatalogueData drawingData = new GetDrawingCatalogueData();
         try
         {
-            Msg = string.Format("FanCode = '{0}'", args.FanCode);
+            Msg = string.Format("FanCode = '{0}'", args.FanCode?.Replace("'", "''"));
 
             BBDataSet.FanDataRow[] Fan = (BBDataSet.FanDataRow[])data.FanData.Select(Msg);
             if (Fan.Length == 0)
@@ -30,7 +30,7 @@ internal class DrawingCatalogueService
 
             // SerieCode is read but not used afterwards.
             string SerieCode = Fan[0].SerieCode; // HGZ, SAZ etc.
-            Msg += string.Format(" AND Unit='{0}'", args.Unit);
+            Msg += string.Format(" AND Unit='{0}'", args.Unit?.Replace("'", "''"));
 
             BBDataSet.DimensionRow[] Dimension = (BBDataSet.DimensionRow[])data.Dimension.Select(Msg, "MeasureCode");
             List<Measure> measures = new List<Measure>();
@@ -63,9 +63,9 @@ internal class DrawingCatalogueService
             if (!string.IsNullOrEmpty(args.CatalogSize) && !args.CatalogSize.Equals("-"))
             {
                 if (args.CatalogSize.Equals("*"))
-                    Msg = string.Format("FanCode='{0}'", args.FanCode);
+                    Msg = string.Format("FanCode='{0}'", args.FanCode?.Replace("'", "''"));
                 else
-                    Msg = string.Format("FanCode='{0}' and CatalogueSize='{1}'", args.FanCode, args.CatalogSize);
+                    Msg = string.Format("FanCode='{0}' and CatalogueSize='{1}'", args.FanCode?.Replace("'", "''"), args.CatalogSize?.Replace("'", "''"));
 
                 // Rows are sorted by CatalogueSize first, so each size comes as one contiguous
                 // run. The grouping below depends on that order.

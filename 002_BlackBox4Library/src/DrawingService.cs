@@ -12,7 +12,7 @@ internal class DrawingService
         try
         {
             // The base filter on FanCode is reused and extended with Unit for the Dimension query.
-            Msg = string.Format("FanCode = '{0}'", args.FanCode);
+            Msg = string.Format("FanCode = '{0}'", args.FanCode?.Replace("'", "''"));
 
             BBDataSet.FanDataRow[] Fan = (BBDataSet.FanDataRow[])data.FanData.Select(Msg);
             if (Fan.Length == 0)
@@ -23,7 +23,7 @@ internal class DrawingService
 
             // SerieCode is read but not used afterwards.
             string SerieCode = Fan[0].SerieCode; // HGZ, SAZ etc.
-            Msg += string.Format(" AND Unit='{0}'", args.Unit);
+            Msg += string.Format(" AND Unit='{0}'", args.Unit?.Replace("'", "''"));
 
             BBDataSet.DimensionRow[] Dimension = (BBDataSet.DimensionRow[])data.Dimension.Select(Msg, "MeasureCode");
             List<Measure> measures = new List<Measure>();
@@ -54,7 +54,7 @@ internal class DrawingService
             if (!string.IsNullOrEmpty(args.CatalogSize) && !args.CatalogSize.Equals("-"))
             {
                 // The motor query filters on FanCode and CatalogueSize only, with no Unit.
-                Msg = string.Format("FanCode='{0}' and CatalogueSize='{1}'", args.FanCode, args.CatalogSize);
+                Msg = string.Format("FanCode='{0}' and CatalogueSize='{1}'", args.FanCode?.Replace("'", "''"), args.CatalogSize?.Replace("'", "''"));
                 BBDataSet.DimensionWithMotorRow[] DimensionMot = (BBDataSet.DimensionWithMotorRow[])data.DimensionWithMotor.Select(Msg, "MeasureCode");
                 foreach (var m in DimensionMot)
                 {

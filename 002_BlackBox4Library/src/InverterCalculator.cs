@@ -42,7 +42,7 @@ internal class InverterCalculator
                     return new GetInverterDataResponse(ErrorCode.InvalidFanCode);
                 }
         
-                filterExpression = string.Format("FanCode = '{0}'", args.FanCode);
+                filterExpression = string.Format("FanCode = '{0}'", args.FanCode?.Replace("'", "''"));
                 BBDataSet.FanDataRow[] fanDataRows = (BBDataSet.FanDataRow[])data.FanData.Select(filterExpression);
                 if (fanDataRows.Length == 0)
                 {

@@ -71,7 +71,7 @@ using BlackBox4Library;
             }
             try
             {
-                string filterExpression = string.Format("FanCode = '{0}'", args.FanCode);
+                string filterExpression = string.Format("FanCode = '{0}'", args.FanCode?.Replace("'", "''"));
                 // Only the first row is used when several fan rows share a code.
                 BBDataSet.FanDataRow[] fanDataRows = (BBDataSet.FanDataRow[])data.FanData.Select(filterExpression);
                 if (fanDataRows.Length == 0)
@@ -103,7 +103,7 @@ using BlackBox4Library;
 
 
                 StringBuilder sb = new StringBuilder();
-                sb.Append($"Brand = '{args.BrandCode}' ");
+                sb.Append($"Brand = '{args.BrandCode?.Replace("'", "''")}' ");
 
                 // These checks always pass because validation already rejected zero or negative
                 // values.
@@ -333,7 +333,7 @@ args2.Temperature = temperature;
                 list = new List<IMotor>();
                 if (!string.IsNullOrEmpty(motorBrand))
                 {
-                    string filterExpression = string.Format("Brand='{0}'", motorBrand);
+                    string filterExpression = string.Format("Brand='{0}'", motorBrand?.Replace("'", "''"));
                     BBDataSet.MotorRow[] motorRows = (BBDataSet.MotorRow[])data.Motor.Select(filterExpression, "Poles, Power, EfficiencyType DESC, MotorCode");
                     if (motorRows.Length == 0)
                     {

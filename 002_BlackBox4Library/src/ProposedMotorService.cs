@@ -25,7 +25,7 @@ internal class ProposedMotorService
             {
                 if (!string.IsNullOrEmpty(args.BrandCode))
                 {
-                    string filterExpression = string.Format("FanCode = '{0}'", args.FanCode);
+                    string filterExpression = string.Format("FanCode = '{0}'", args.FanCode?.Replace("'", "''"));
                     BBDataSet.FanDataRow[] fanDataRows = (BBDataSet.FanDataRow[])data.FanData.Select(filterExpression);
                     if (fanDataRows.Length == 0)
                     {
@@ -110,7 +110,7 @@ internal class ProposedMotorService
                     {
                         poles = 2;
                     }
-                    filterExpression = string.Format("Brand = '{0}' and Voltage = {1} and Frequency = {2} and Power >= {3} and Poles = '{4}'", args.BrandCode, args.Voltage, args.Frequency, k, poles);
+                    filterExpression = string.Format("Brand = '{0}' and Voltage = {1} and Frequency = {2} and Power >= {3} and Poles = '{4}'", args.BrandCode?.Replace("'", "''"), args.Voltage, args.Frequency, k, poles);
                     filterExpression = DecimalFormatter.FormatDecimals(filterExpression);
 
                     // Motors are ordered by ascending power and then highest efficiency, and the
@@ -238,7 +238,7 @@ internal class ProposedMotorService
 	        {	  
                 if (!string.IsNullOrEmpty(motorCode))
                 {
-                    string filterExpression = string.Format("MotorCode='{0}'", motorCode);
+                    string filterExpression = string.Format("MotorCode='{0}'", motorCode?.Replace("'", "''"));
                     BBDataSet.MotorRow[] motorRows = (BBDataSet.MotorRow[])data.Motor.Select(filterExpression);
                     if (motorRows.Length == 0)
                     {

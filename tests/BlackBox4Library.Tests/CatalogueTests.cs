@@ -66,7 +66,7 @@ namespace BlackBox4Library.Tests
             Assert.True(!none.HasErrors, none.Exception?.ToString());
             Assert.NotNull(none.Data);
             Assert.Empty(none.Data);
-            foreach (string code in new[] { null, "", "XX-999" })
+            foreach (string code in new[] { null, "", "XX'999" })
             {
                 GetConfigurationDataResponse bad = box.GetConfigurationData(code);
                 Assert.True(bad.HasErrors);

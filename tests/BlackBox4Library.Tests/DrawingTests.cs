@@ -43,7 +43,7 @@ namespace BlackBox4Library.Tests
                 AssertDrawing(r.Data, "DWG-CR400-US", new[] { "A", "B", "C" },
                     new[] { 20.47, 16.34, 15.75 }, new[] { "FL=16 in ANSI" });
             }
-            GetDrawingArgs unknown = Args("XX-999", "EU", "90L");
+            GetDrawingArgs unknown = Args("XX'999", "EU", "90L");
             Assert.Equal(ErrorCode.InvalidFanCode, box.GetDrawing(ref unknown).ErrorCode);
         }
 
@@ -74,7 +74,7 @@ namespace BlackBox4Library.Tests
             Assert.Equal("90L", r.Data.MotorDrawingData.Single().CatalogSize);
             GetDrawingArgs none = Args("CR-400", "EU", "-");
             Assert.Null(box.GetDrawingCatalogue(ref none).Data.MotorDrawingData);
-            GetDrawingArgs unknown = Args("XX-999", "EU", "*");
+            GetDrawingArgs unknown = Args("XX'999", "EU", "*");
             Assert.Equal(ErrorCode.InvalidFanCode, box.GetDrawingCatalogue(ref unknown).ErrorCode);
         }
 

@@ -74,7 +74,7 @@ namespace BlackBox4Library.Tests
             Assert.Equal(ErrorCode.InvalidMotorRPM, Box.GetInverterData(ref a).ErrorCode);
             a = Args("", 1200, 4.0, 10);
             Assert.Equal(ErrorCode.InvalidFanCode, Box.GetInverterData(ref a).ErrorCode);
-            a = Args("ZZ-1", 1200, 4.0, 10);
+            a = Args("ZZ'1", 1200, 4.0, 10);
             Assert.Equal(ErrorCode.InvalidFanCode, Box.GetInverterData(ref a).ErrorCode);
             // AX non ammette AISI e non ha inverter
             a = Args("AX-630", 1200, 4.0, 10);

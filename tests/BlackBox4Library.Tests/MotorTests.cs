@@ -63,7 +63,7 @@ namespace BlackBox4Library.Tests
             Assert.Equal(new[] { "X4-0.75", "X4-1.5", "X4-1.5-60", "X4-2.2", "X4-3", "X4-3.7-60", "X4-4", "X4-4-IE2" }, fourPole.Take(8));
             Assert.Equal(ErrorCode.NoResults, Box.GetMotorsData("").ErrorCode);
             Assert.Equal(ErrorCode.NoResults, Box.GetMotorsData(null).ErrorCode);
-            Assert.Equal(ErrorCode.NoResults, Box.GetMotorsData("NONE").ErrorCode);
+            Assert.Equal(ErrorCode.NoResults, Box.GetMotorsData("NO'NE").ErrorCode);
         }
 
         [Fact]
@@ -83,7 +83,7 @@ namespace BlackBox4Library.Tests
                 new object[] { m.Code, m.Brand, m.MotorType, m.Name, m.Size, m.Class, m.Isolation, m.Poles, m.BearingType, m.RPM, m.RPMB, m.ShaftDiameter, m.MinPulleyDiameter, m.Voltage, m.Frequency, m.MaxLife, m.Power });
             Assert.Equal(new object[] { 1200.0, 3.0, 3.45, 4.0, "IE3", 6.1, 87.7, 26.0, "100L", 60.0, 100.0, 140.0, 385.0, 0.0067, 7.0, 0.81, 2200, 300 },
                 new object[] { m.RadialCharge, m.BearingFactor, m.PowerB, m.PowerBHP, m.EfficiencyType, m.NominalAmpere, m.NominalEfficiency, m.Weight, m.CatalogSize, m.ShaftLength, m.ShaftFoot, m.FootInterax, m.Length, m.Inertia, m.StartingCurrent, m.CosPhi, m.RPMMax, m.RPMMin });
-            Assert.Equal(ErrorCode.NoResults, Box.GetMotorData("X4-99").ErrorCode);
+            Assert.Equal(ErrorCode.NoResults, Box.GetMotorData("X4'99").ErrorCode);
             Assert.Equal(ErrorCode.NoResults, Box.GetMotorData("").ErrorCode);
         }
 
@@ -125,7 +125,7 @@ namespace BlackBox4Library.Tests
                 a => { a.BrandCode = ""; a.Voltage = 0; return a; }, a => { a.Voltage = 0; return a; }, a => { a.Frequency = -50; return a; },
                 a => { a.FanCode = null; return a; }, a => { a.WorkingRPM = 0; return a; }, a => { a.WorkingPower = 0; return a; },
                 a => { a.DRFCoefficient = -1; return a; }, a => { a.Density = 0; return a; },
-                a => { a.FanCode = "ZZ-1"; return a; }, a => { a.FanCode = "AX-630"; return a; },
+                a => { a.FanCode = "ZZ'1"; return a; }, a => { a.FanCode = "AX-630"; return a; },
                 a => { a.FanCode = "CR-400"; a.TransmissionType = TransmissionType.Belt; return a; },
             };
             ErrorCode[] motors = { ErrorCode.InvalidMotorBrand, ErrorCode.InvalidMotorVoltage, ErrorCode.InvalidMotorFrequency, ErrorCode.InvalidFanCode, ErrorCode.InvalidWorkingRPM,
