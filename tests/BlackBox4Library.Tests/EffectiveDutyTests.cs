@@ -78,7 +78,7 @@ namespace BlackBox4Library.Tests
             Assert.Same(ErrorCode.NoResults, run(a => { a.FanCode = "XX-1"; return a; }));
             // CR-400 non ammette la cinghia; a cinghia servono entrambe le pulegge
             Assert.Same(ErrorCode.InvalidTransmissionType, run(a => { a.FanCode = "CR-400"; return a; }));
-            Assert.Same(ErrorCode.InvalidTransmissionType, run(a => { a.FanPulleyDiameter = 0; return a; }));
+            Assert.Same(ErrorCode.InvalidPulleyDiameter, run(a => { a.FanPulleyDiameter = 0; return a; }));
 
             // 2900 * 125/160 = 2265 rpm: sotto 2500, ma non sotto 2500 * 0.85 col declassamento AISI
             Func<GetEffectivePerformanceArgs, GetEffectivePerformanceArgs> fast = a =>

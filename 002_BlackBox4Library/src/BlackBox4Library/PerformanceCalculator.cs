@@ -74,7 +74,7 @@ namespace BlackBox4Library {
 					// Zero diameters pass ValidateArgs, so they are refused here to avoid dividing
 					// by zero.
 					if (args.MotorPulleyDiameter <= 0 || args.FanPulleyDiameter <= 0) {
-						return new GetEffectivePerformanceResponse(ErrorCode.InvalidTransmissionType);
+						return new GetEffectivePerformanceResponse(ErrorCode.InvalidPulleyDiameter);
 					}
 						
 					// Fan speed is motor speed times the pulley ratio, cut to a whole number.
@@ -177,7 +177,7 @@ namespace BlackBox4Library {
 		/// type.
 		/// </summary>
 		static ErrorCode ValidateArgs(GetEffectivePerformanceArgs a) {
-			if (a.FanCode.Equals("")) {
+			if (string.IsNullOrEmpty(a.FanCode)) {
 				return ErrorCode.InvalidFanCode;
 			}
 
@@ -270,7 +270,11 @@ namespace BlackBox4Library {
 
             try
             {                       
-                   // No zero-diameter check comes before this division.
+                   // Zero diameters pass ValidateArgs, so they are refused before this division.
+                   if (args.MotorPulleyDiameter <= 0 || args.FanPulleyDiameter <= 0)
+                   {
+                       return new GetEffectivePerformanceResponse(ErrorCode.InvalidPulleyDiameter);
+                   }
                    effective_rpm = (int)(args.MotorRPM* args.MotorPulleyDiameter / args.FanPulleyDiameter);
 
 
