@@ -49,6 +49,8 @@ internal sealed class FanErpCalculator
             // Values above 1 are read as percentages, for example 95 becomes 0.95. A value of
             // exactly 1 stays 1.
             if (args.EtaInverter > 1) args.EtaInverter = args.EtaInverter / 100;
+            if (args.EtaMotorNotFinal > 1) args.EtaMotorNotFinal = args.EtaMotorNotFinal / 100;
+            if (args.EtaMotorFinal > 1) args.EtaMotorFinal = args.EtaMotorFinal / 100;
 
 
       Response<OutERP> erp;
@@ -64,7 +66,6 @@ internal sealed class FanErpCalculator
       }
       else
       {
-        if (args.EtaMotorNotFinal > 1) args.EtaMotorNotFinal = args.EtaMotorNotFinal / 100;
         erp = get_erp_1(ref data, fanDataRow, args.EtaMotorNotFinal, args.CompensationFactorMatching, args.EtaInverter, args.TransmissionType, nWorkingRPM);
 
         if (erp.HasErrors) returnValue.ERPNotFinal = new OutERP(0);
@@ -73,7 +74,6 @@ internal sealed class FanErpCalculator
         /* Step 2.A */
         if (args.EtaMotorFinal > 0)
         {
-          if (args.EtaMotorFinal > 1) args.EtaMotorFinal = args.EtaMotorFinal / 100;
           Response<ErpComparison> simpleERP = get_erp_2(ref data, fanDataRow, 0, args.FanData, args.EtaMotorFinal, args.EtaInverter, args.TransmissionType, (int)args.WorkingRPM, args.MotorPower);
 
           if (simpleERP.HasErrors)
@@ -305,7 +305,7 @@ internal sealed class FanErpCalculator
                 getFans.Density = 1.2;
                 getFans.DensityStart = 1.2;
 
-                if (fanDataRow.TypeOfFan.Equals("F") || fanDataRow.TypeOfFan.Equals("E") || fanDataRow.TypeOfFan.Equals("M") ||fanDataRow.TypeOfFan.Equals("N"))
+                if (fanDataRow.TypeOfFan.Equals("F") || fanDataRow.TypeOfFan.Equals("S") || fanDataRow.TypeOfFan.Equals("E") || fanDataRow.TypeOfFan.Equals("M") ||fanDataRow.TypeOfFan.Equals("N"))
                 {
                     getFans.PressureType = PressureType.Static;
                     getFans.OutletType = OutletType.Free;

@@ -125,6 +125,21 @@ namespace BlackBox4Library.Tests
         }
 
         [Fact]
+        public void GetErpRatesATypeSFanNotFinalOnStaticPressureWithFreeOutletAsTheFinalOne()
+        {
+            // CR-500S, il CR-500 di tipo S (categoria A) a 1380 rpm: 0.94 * 0.6 * (pi * 0.5 * 1380 / 60)^2 = 736.16 Pa
+            // statici a scarico libero, nel non finale come nel finale (non i 639.5 Pa totali canalizzati)
+            BlackBox box = SampleDatabase.Open(data => SampleDatabase.CopyFan(data, "CR-500", "CR-500S").TypeOfFan = "S");
+            GetFanOutputData fan = Cr500();
+            fan.FanCode = "CR-500S";
+            GetERPArgs a = new GetERPArgs { FanData = fan, EtaMotorNotFinal = 90, CompensationFactorMatching = 1.0, EtaInverter = 95, EtaMotorFinal = 87.7, TransmissionType = TransmissionType2.Direct, WorkingRPM = -fan.WorkingRPM, MotorPower = 3.0 };
+            GetERPOutputData d = box.GetERP(ref a).Data;
+            Assert.Equal("A", d.ERPNotFinal.CategoryMeasure);
+            Assert.Equal(736.16, d.ERPNotFinal.PressureOEE, 2);
+            Assert.Equal(736.16, d.ERPFinal.PressureOEE, 2);
+        }
+
+        [Fact]
         public void GetErpJudgesAnAxialFanOnTheAxialTargetAndOnlyWithInverterWithoutTransmission()
         {
             // AX-630 (tipo A, curva completa) a 828 rpm: 15325 m3/h, 0.375 * 0.6 * (pi * 0.63 * 828 / 60)^2 = 167.8 Pa,
