@@ -1396,9 +1396,9 @@ internal class FanCalculator
                         output.Sounds.Level4AWeighted800 = 0d;
                     }
                 }
-                else if (spectrumResponse.ErrorCode.Code < -1)
+                else if (eraResponse.ErrorCode.Code < -1)
                 {
-                    return spectrumResponse.ErrorCode;
+                    return eraResponse.ErrorCode;
                 }
             }
         }
@@ -2998,8 +2998,10 @@ internal class FanCalculator
                     double rpmRatio = workingRpm / otherRpm;
                     otherArgs.Volume = volume * rpmRatio;
                     otherArgs.Pressure = pressure * rpmRatio * rpmRatio;
-                    CalculateWorkingPoint(ref otherArgs, ref fan, ref otherOutput, efficiency, ref data, atexType);
-                    phi = otherOutput.WorkingPhi;
+                    if (CalculateWorkingPoint(ref otherArgs, ref fan, ref otherOutput, efficiency, ref data, atexType).Equals(BlackBox4Library.ErrorCode.NoErrors))
+                    {
+                        phi = otherOutput.WorkingPhi;
+                    }
                 }
             }
         }

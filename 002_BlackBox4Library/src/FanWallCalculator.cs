@@ -23,8 +23,8 @@ class FanWallCalculator
         List<string> fanNames = new List<string>();
         List<int> fanSizes = new List<int>();
 
-        // arg is the same object as args.Args, so the total is read again on each pass; after the
-        // call args.Args.Volume holds the share for 9 units.
+        // arg is a copy of args.Args (both are structs), so each pass divides the caller's total and
+        // args.Args is left as it was.
         GetFansArgs arg = args.Args;
 
         double minPitch, areaPerFan;

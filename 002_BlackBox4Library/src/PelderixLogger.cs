@@ -93,12 +93,14 @@ internal class LoggerFactory
         // The resource name is the simple assembly name plus ".Resources.log4net.dll". If that
         // resource is missing, the stream is null.
         string resourceName = assembly.FullName.Split(',')[0] + ".Resources.log4net.dll";
-        Stream log = assembly.GetManifestResourceStream(resourceName);
-        long length = log.Length;
-        byte[] buffer = new byte[length];
-        // A single Read call is assumed to fill the whole buffer.
-        log.Read(buffer, 0, (int)length);
-        return Assembly.Load(buffer);
+        using (Stream log = assembly.GetManifestResourceStream(resourceName))
+        {
+            long length = log.Length;
+            byte[] buffer = new byte[length];
+            // A single Read call is assumed to fill the whole buffer.
+            log.Read(buffer, 0, (int)length);
+            return Assembly.Load(buffer);
+        }
 
     }
 

@@ -12,9 +12,9 @@ internal class SfpCalculator
 	public static GetSFPResponse GetSFP(ref BBDataSet data, GetSFPArgs args)
 	{
 		GetSFPOutputData output = default(GetSFPOutputData);
-		// Zero values are rejected because each one is used as a divisor below; a DRF of exactly
-		// 100 is not rejected.
-		if (args.DRFCoefficient == 0)
+		// Zero values are rejected because each one is used as a divisor below, and so is a DRF of
+		// exactly 100, which leaves no power.
+		if (args.DRFCoefficient == 0 || args.DRFCoefficient == 100)
 			return new GetSFPResponse(ErrorCode.InvalidInputParameters);
 
 		if (args.Volume == 0)

@@ -70,8 +70,7 @@ internal struct SortableRecord
 
     /// <summary>
     /// Pultip is compared with the culture-sensitive String.Compare, and a null Pultip sorts first.
-    /// Pulngo is compared as a double, but the SortField tie-break only needs the integer parts to
-    /// match. For example, 3.2 against 3.7 is decided by 3.2 &lt; 3.7 and never reaches SortField.
+    /// Pulngo is compared as a double, and SortField decides only between equal Pulngo values.
     /// </summary>
     public static bool operator < (SortableRecord a, SortableRecord b)
     {
@@ -80,7 +79,7 @@ internal struct SortableRecord
         else if (String.Compare(a.Pultip, b.Pultip) == 0){
             if (a.Pulngo < b.Pulngo)
                 return true;
-            else if ((int)a.Pulngo == (int)b.Pulngo && a.SortField < b.SortField)
+            else if (a.Pulngo == b.Pulngo && a.SortField < b.SortField)
                 return true;
         }
         // Equal keys return false, so both a < b and a > b can be false.
@@ -98,7 +97,7 @@ internal struct SortableRecord
         {
             if (a.Pulngo > b.Pulngo)
                 return true;
-            else if ((int)a.Pulngo == (int)b.Pulngo && a.SortField > b.SortField)
+            else if (a.Pulngo == b.Pulngo && a.SortField > b.SortField)
                 return true;
         }
         return false;

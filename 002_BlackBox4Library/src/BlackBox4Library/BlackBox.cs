@@ -38,6 +38,7 @@ namespace BlackBox4Library
         // Init
         public InitResponse Init(string dbSourcePath, string logDestinationPath)
         {
+            AppDomain.CurrentDomain.AssemblyResolve -= new ResolveEventHandler(OnReferencedAssemblyRequested);
             AppDomain.CurrentDomain.AssemblyResolve += new ResolveEventHandler(OnReferencedAssemblyRequested);
             if (File.Exists(dbSourcePath) == false)
             {

@@ -107,7 +107,7 @@ namespace BlackBox4Library
 
         public static readonly ErrorCode InvalidDirectory = new ErrorCode(-701013, @"Invalid Directory");
 
-        public static readonly ErrorCode InvalidPowerCoefficient = new ErrorCode(-701014, @"Invalid power coefficient.");
+        public static readonly ErrorCode InvalidPowerCoefficient = new ErrorCode(-701022, @"Invalid power coefficient.");
         private readonly int code;
         private readonly string description;
         private ErrorCode(int code, string description)
