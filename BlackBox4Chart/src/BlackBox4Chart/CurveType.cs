@@ -1,6 +1,3 @@
-using System.Windows.Forms;
-using C1.Win.C1Chart;
-
 namespace BlackBox4Chart
 {
     /// <summary>

@@ -61,8 +61,6 @@ namespace BlackBox4Chart
 
             ShowEtaCurves = true;
 
-            ShowSoundCurves = true;
-
             ShowAreaCurves = true;
 
             ShowInstabilityZone = true;
