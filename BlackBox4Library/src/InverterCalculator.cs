@@ -11,10 +11,10 @@ internal class InverterCalculator
         public static GetInverterDataResponse GetInverterData(ref BBDataSet data, GetInverterDataArgs args)
         {
             string filterExpression;
-            double d;
-            double e;
+            double fullPowerRPM;
+            double requiredPower;
 
-            double k;
+            double declassedPower;
 
             GetInverterOutputData outputData = new GetInverterOutputData();
 
@@ -63,7 +63,7 @@ internal class InverterCalculator
 
 
 
-                e = args.WorkingPower;
+                requiredPower = args.WorkingPower;
 
 
 
@@ -78,9 +78,9 @@ internal class InverterCalculator
                 BBDataSet.SafetyPowerRow[] safetyPowerRows = (BBDataSet.SafetyPowerRow[])data.SafetyPower.Select(filterExpression);
                 if (safetyPowerRows.Length != 0)
                 {
-                    // e is the working power that must be covered, multiplied by the matching
-                    // safety coefficient.
-                    e = (safetyPowerRows[0].Coefficient * args.WorkingPower);
+                    // requiredPower is the working power that must be covered, multiplied by the
+                    // matching safety coefficient.
+                    requiredPower = (safetyPowerRows[0].Coefficient * args.WorkingPower);
                 }
 
                 if (args.MotorRPM > 0)
@@ -108,28 +108,28 @@ internal class InverterCalculator
 
                 // Derating by DRF percent: a DRF of 10 on 15 kW gives 13.5 kW.
                 outputData.DeclassedPower = args.MotorPower * (1 - args.DRFCoefficient / 100.0);
-                k = outputData.DeclassedPower;
+                declassedPower = outputData.DeclassedPower;
 
-                // d is the speed at which the cube law makes the fan absorb the whole derated
-                // power.
-                d = ((double)args.WorkingRPM) * Math.Pow((outputData.DeclassedPower / e), (1.0 / 3));
+                // fullPowerRPM is the speed at which the cube law makes the fan absorb the whole
+                // derated power.
+                fullPowerRPM = ((double)args.WorkingRPM) * Math.Pow((outputData.DeclassedPower / requiredPower), (1.0 / 3));
 
 
-                // When d is at or above the nominal speed, the maximum frequency follows d.
-                // Otherwise the motor runs below nominal speed, where its power is taken to scale
+                // When fullPowerRPM is at or above the nominal speed, the maximum frequency follows
+                // it. Otherwise the motor runs below nominal speed, where its power is taken to scale
                 // linearly with frequency, giving the square-root form.
-                if (d >= (double)args.MotorRPM)
+                if (fullPowerRPM >= (double)args.MotorRPM)
                 {
-                    outputData.MaxFrequency = (float)args.Frequency  * (double)d / (float)args.MotorRPM;
-                    outputData.RPMMaxFrequency = d;
-                    outputData.PowerMaxFrequency = k;
+                    outputData.MaxFrequency = (float)args.Frequency  * (double)fullPowerRPM / (float)args.MotorRPM;
+                    outputData.RPMMaxFrequency = fullPowerRPM;
+                    outputData.PowerMaxFrequency = declassedPower;
 
                 }
                 else
                 {
-                    outputData.MaxFrequency = Math.Pow(k * Math.Pow((double)args.WorkingRPM, 3) / (args.MotorRPM * e), 0.5) * ((double)args.Frequency / args.MotorRPM);
+                    outputData.MaxFrequency = Math.Pow(declassedPower * Math.Pow((double)args.WorkingRPM, 3) / (args.MotorRPM * requiredPower), 0.5) * ((double)args.Frequency / args.MotorRPM);
                     outputData.RPMMaxFrequency = (double)args.MotorRPM / args.Frequency * outputData.MaxFrequency;
-                    outputData.PowerMaxFrequency = (double)outputData.MaxFrequency / args.Frequency * k;
+                    outputData.PowerMaxFrequency = (double)outputData.MaxFrequency / args.Frequency * declassedPower;
                 }
 
 
@@ -138,42 +138,42 @@ internal class InverterCalculator
                 // the inverter frequency.
                 if (args.WorkingRPM >= args.MotorRPM)
                 {
-                    outputData.DeclassedPower = k;
+                    outputData.DeclassedPower = declassedPower;
                 }
                 else
                 {
-                    outputData.DeclassedPower = k / args.Frequency * outputData.InverterFrequency;
+                    outputData.DeclassedPower = declassedPower / args.Frequency * outputData.InverterFrequency;
                 }
                 
-                double num4 = fanDataRow.MaxRPM;
+                double fanMaxRPM = fanDataRow.MaxRPM;
 
 
                 // The fan's speed limit is corrected only for AISI derating or temperatures above
                 // 100.
                 if (args.AISIDowngrade || args.Temperature > 100)
                 {
-                    num4 = FanCalculator.GetCorrectedMaxRpm(Convert.ToDouble(fanDataRow.MaxRPM), args.AISIDowngrade, args.Temperature);
+                    fanMaxRPM = FanCalculator.GetCorrectedMaxRpm(Convert.ToDouble(fanDataRow.MaxRPM), args.AISIDowngrade, args.Temperature);
                 }
 
                 // The maximum speed is clamped to the lower of the motor limit and the fan limit,
                 // and the frequency and power are then recomputed at that speed.
-                int num5 = Math.Min(maxMotorRPM, Convert.ToInt32(num4));
-                if (outputData.RPMMaxFrequency > num5)
+                int rpmLimit = Math.Min(maxMotorRPM, Convert.ToInt32(fanMaxRPM));
+                if (outputData.RPMMaxFrequency > rpmLimit)
                 {
-                    outputData.RPMMaxFrequency = num5;
+                    outputData.RPMMaxFrequency = rpmLimit;
                     outputData.MaxFrequency =(float) args.Frequency * (double)outputData.RPMMaxFrequency / (float)args.MotorRPM;
                     if (outputData.MaxFrequency >= args.Frequency)
                     {
-                        outputData.PowerMaxFrequency = k;
+                        outputData.PowerMaxFrequency = declassedPower;
                     }
                     else
                     {
-                        outputData.PowerMaxFrequency = (double)outputData.MaxFrequency / args.Frequency * k;
+                        outputData.PowerMaxFrequency = (double)outputData.MaxFrequency / args.Frequency * declassedPower;
                     }
                 }
 
                 outputData.PowerIsSufficient = true;
-                if (outputData.DeclassedPower < e)
+                if (outputData.DeclassedPower < requiredPower)
                 {
                     outputData.PowerIsSufficient = false;
                 }
