@@ -99,7 +99,7 @@ internal class InverterCalculator
 
                 // This reverses the formula above, so the result equals WorkingRPM whenever
                 // MotorRPM is greater than 0, and 0 otherwise.
-                outputData.WorkingRPM = (double)outputData.InverterFrequency * args.MotorRPM / args.Frequency;
+                outputData.WorkingRPM = outputData.InverterFrequency * args.MotorRPM / args.Frequency;
                 if (outputData.WorkingRPM > 0 && outputData.WorkingRPM < args.MotorRPMMin)
                 {
                     return new GetInverterDataResponse(ErrorCode.InvalidMotorRPM);
@@ -120,7 +120,7 @@ internal class InverterCalculator
                 // linearly with frequency, giving the square-root form.
                 if (fullPowerRPM >= (double)args.MotorRPM)
                 {
-                    outputData.MaxFrequency = (float)args.Frequency  * (double)fullPowerRPM / (float)args.MotorRPM;
+                    outputData.MaxFrequency = (float)args.Frequency  * fullPowerRPM / (float)args.MotorRPM;
                     outputData.RPMMaxFrequency = fullPowerRPM;
                     outputData.PowerMaxFrequency = declassedPower;
 
@@ -129,7 +129,7 @@ internal class InverterCalculator
                 {
                     outputData.MaxFrequency = Math.Pow(declassedPower * Math.Pow((double)args.WorkingRPM, 3) / (args.MotorRPM * requiredPower), 0.5) * ((double)args.Frequency / args.MotorRPM);
                     outputData.RPMMaxFrequency = (double)args.MotorRPM / args.Frequency * outputData.MaxFrequency;
-                    outputData.PowerMaxFrequency = (double)outputData.MaxFrequency / args.Frequency * declassedPower;
+                    outputData.PowerMaxFrequency = outputData.MaxFrequency / args.Frequency * declassedPower;
                 }
 
 
@@ -152,7 +152,7 @@ internal class InverterCalculator
                 // 100.
                 if (args.AISIDowngrade || args.Temperature > 100)
                 {
-                    fanMaxRPM = FanCalculator.GetCorrectedMaxRpm(Convert.ToDouble(fanDataRow.MaxRPM), args.AISIDowngrade, args.Temperature);
+                    fanMaxRPM = FanCalculator.GetCorrectedMaxRpm(fanDataRow.MaxRPM, args.AISIDowngrade, args.Temperature);
                 }
 
                 // The maximum speed is clamped to the lower of the motor limit and the fan limit,
@@ -161,14 +161,14 @@ internal class InverterCalculator
                 if (outputData.RPMMaxFrequency > rpmLimit)
                 {
                     outputData.RPMMaxFrequency = rpmLimit;
-                    outputData.MaxFrequency =(float) args.Frequency * (double)outputData.RPMMaxFrequency / (float)args.MotorRPM;
+                    outputData.MaxFrequency =(float) args.Frequency * outputData.RPMMaxFrequency / (float)args.MotorRPM;
                     if (outputData.MaxFrequency >= args.Frequency)
                     {
                         outputData.PowerMaxFrequency = declassedPower;
                     }
                     else
                     {
-                        outputData.PowerMaxFrequency = (double)outputData.MaxFrequency / args.Frequency * declassedPower;
+                        outputData.PowerMaxFrequency = outputData.MaxFrequency / args.Frequency * declassedPower;
                     }
                 }
 
