@@ -61,9 +61,9 @@ using BlackBox4Library;
         public static GetMotorsResponse GetMotors(ref BBDataSet data, GetMotorsArgs args)
         {
             List<IMotor> resultList = new List<IMotor>();
-            double num = 0;
-            double num2 = 0;
-            double num3 = 0;
+            double fanPower = 0;
+            double requiredPower = 0;
+            double powerCap = 0;
             ErrorCode errorCode = VerificaParIng(args);
             if (errorCode != ErrorCode.NoErrors)
             {
@@ -129,72 +129,72 @@ using BlackBox4Library;
                 // Computed once per fan, so the catalogue-size check below costs a lookup only
                 // when the fan has weight rows at all.
                 bool isMotorBond = ((BBDataSet.FanMotorWeightRow[])data.FanMotorWeight.Select(filterExpression)).Length != 0;
-                double num6 = args.WorkingRPM;
-                string text = "";
+                double fanRPM = args.WorkingRPM;
+                string groupPoles = "";
 
 
-                GetInverterDataArgs args2 = new GetInverterDataArgs();
+                GetInverterDataArgs inverterArgs = new GetInverterDataArgs();
                 double temperature = 20;
 
-                foreach (BBDataSet.MotorRow motorRow2 in motorRows)
+                foreach (BBDataSet.MotorRow motorRow in motorRows)
                 {
-                    // num7 is the accept flag for this motor, with 1 meaning kept. Each test below
+                    // accepted is the flag for this motor, with 1 meaning kept. Each test below
                     // can only clear it, except in the belt branch, which sets it again.
-                    int num7 = 1;
+                    int accepted = 1;
                     if (args.TransmissionType == TransmissionType.Direct)
                     {
                         // A direct drive runs the fan at the motor's own speed, so that speed
                         // replaces the requested RPM and must not exceed the fan's limit.
-                        num6 = motorRow2.RPM;
-                        if (motorRow2.RPM > fanDataRow.MaxRPM)
+                        fanRPM = motorRow.RPM;
+                        if (motorRow.RPM > fanDataRow.MaxRPM)
                         {
-                            num7 = 0;
+                            accepted = 0;
                         }
                     }
 
                     if (args.TransmissionType == TransmissionType.Inverter)
                     {
-                        args2.FanCode = args.FanCode;
-                        args2.DRFCoefficient = args.DRFCoefficient;
-                        args2.Frequency = motorRow2.Frequency;
-                        args2.WorkingPower = args.WorkingPower;
-                        args2.WorkingRPM = args.WorkingRPM;
-                        args2.MotorPower = motorRow2.Power;
-                        args2.MotorRPM = motorRow2.RPM;
-                        args2.MotorRPMMin = motorRow2.RPMmin;
-                        args2.MotorRPMMax = motorRow2.RPMmax;
-                        args2.AISIDowngrade = false;
-args2.Temperature = temperature;
+                        inverterArgs.FanCode = args.FanCode;
+                        inverterArgs.DRFCoefficient = args.DRFCoefficient;
+                        inverterArgs.Frequency = motorRow.Frequency;
+                        inverterArgs.WorkingPower = args.WorkingPower;
+                        inverterArgs.WorkingRPM = args.WorkingRPM;
+                        inverterArgs.MotorPower = motorRow.Power;
+                        inverterArgs.MotorRPM = motorRow.RPM;
+                        inverterArgs.MotorRPMMin = motorRow.RPMmin;
+                        inverterArgs.MotorRPMMax = motorRow.RPMmax;
+                        inverterArgs.AISIDowngrade = false;
+inverterArgs.Temperature = temperature;
                         // The inverter calculation decides the real working speed, and the motor
                         // is dropped if that speed falls outside its RPMmin to RPMmax range, if
                         // power is insufficient, or if the speed exceeds the fan's limit.
-                        GetInverterDataResponse inverterData = InverterCalculator.GetInverterData(ref data, args2);
+                        GetInverterDataResponse inverterData = InverterCalculator.GetInverterData(ref data, inverterArgs);
                         if (inverterData.HasErrors)
                         {
-                            num7 = 0;
+                            accepted = 0;
                         }
                         else
                         {
-                            if (inverterData.Data.WorkingRPM > motorRow2.RPMmax)
+                            if (inverterData.Data.WorkingRPM > motorRow.RPMmax)
                             {
-                                num7 = 0;
+                                accepted = 0;
                             }
-                            if (inverterData.Data.WorkingRPM < motorRow2.RPMmin)
+                            if (inverterData.Data.WorkingRPM < motorRow.RPMmin)
                             {
-                                num7 = 0;
-                            }
-                            if (!inverterData.Data.PowerIsSufficient)
-                            {
-                                num7 = 0;
+                                accepted = 0;
                             }
                             if (!inverterData.Data.PowerIsSufficient)
                             {
-                                num7 = 0;
+                                accepted = 0;
                             }
-                            num6 = inverterData.Data.WorkingRPM;
-                            if (num6 > fanDataRow.MaxRPM)
+                            if (!inverterData.Data.PowerIsSufficient)
                             {
-                                num7 = 0;
+                                accepted = 0;
+                            }
+                            fanRPM = inverterData.Data.WorkingRPM;
+                            if (fanRPM > fanDataRow.MaxRPM)
+                            {
+                                accepted = 0;
                             }
                         }
                     }
@@ -204,81 +204,81 @@ args2.Temperature = temperature;
                         // A belt drive keeps only motors strictly between half and twice the
                         // requested RPM. For example, at 1000 RPM, motors from 501 to 1999 RPM
                         // pass.
-                        if ((motorRow2.RPM >= (args.WorkingRPM * 2)) || (motorRow2.RPM <= (args.WorkingRPM * 0.5)))
+                        if ((motorRow.RPM >= (args.WorkingRPM * 2)) || (motorRow.RPM <= (args.WorkingRPM * 0.5)))
                         {
-                            num7 = 0;
+                            accepted = 0;
                         }
                         else
                         {
-                            num6 = args.WorkingRPM;
-                            num7 = 1;
+                            fanRPM = args.WorkingRPM;
+                            accepted = 1;
                         }
                     }
 
-                    if (num7 == 1)
+                    if (accepted == 1)
                     {
                         // Fan power scales with the cube of speed. For example, 10 kW at 1000 RPM
                         // driven at 1450 RPM needs 10 × 1.45³ ≈ 30.5 kW before the density and
                         // safety coefficients are applied.
-                        num = (args.WorkingPower * Math.Pow((float)num6 / args.WorkingRPM, 3));
-                        num2 = ProposedMotorService.getPotMotCons(ref data, args.DensityStart, args.Density, num, fanDataRow.SerieCode, args.TransmissionType, fanDataRow.GroupPowerCoeff);
-                        if (num2 > motorRow2.Power)
+                        fanPower = (args.WorkingPower * Math.Pow((float)fanRPM / args.WorkingRPM, 3));
+                        requiredPower = ProposedMotorService.getPotMotCons(ref data, args.DensityStart, args.Density, fanPower, fanDataRow.SerieCode, args.TransmissionType, fanDataRow.GroupPowerCoeff);
+                        if (requiredPower > motorRow.Power)
                         {
-                            num7 = 0;
+                            accepted = 0;
                         }
                     }
 
                     // When motor bonding is on and the fan has weight data, the motor's catalogue
                     // size must be listed for this fan. A size of "-" skips the check.
-                    if ((Constants.MotorBond && (num7 == 1)) && isMotorBond && motorRow2.CatalogSize !=  "-" )
+                    if ((Constants.MotorBond && (accepted == 1)) && isMotorBond && motorRow.CatalogSize !=  "-" )
                     {
-                         filterExpression = string.Format("FanCode = '{0}' and CatalogSize='{1}'", fanDataRow.FanCode,motorRow2.CatalogSize);
+                         filterExpression = string.Format("FanCode = '{0}' and CatalogSize='{1}'", fanDataRow.FanCode,motorRow.CatalogSize);
                          if (((BBDataSet.FanMotorWeightRow[])data.FanMotorWeight.Select(filterExpression)).Length == 0)
                          {
-                             num7 = 0;
+                             accepted = 0;
                          }
                     }
 
 
-                    if (num7 == 1)
+                    if (accepted == 1)
                     {
                         // The oversize cap comes from the first accepted motor of each pole group,
                         // which is the smallest power because of the sort order. Later motors in
                         // the group are dropped if they exceed it.
-                        if (!text.Equals(motorRow2.Poles))
+                        if (!groupPoles.Equals(motorRow.Poles))
                         {
-                            text = motorRow2.Poles;
+                            groupPoles = motorRow.Poles;
                             // The cap multiplier depends on motor power: 1.5× above 110 kW, 2× up
                             // to 110 kW, 3× up to 7.5 kW, and 4× up to 1.5 kW. The later tests
                             // overwrite the earlier ones. For example, a first motor of 5.5 kW
                             // caps the group at 16.5 kW.
-                            if (motorRow2.Power > 110)
+                            if (motorRow.Power > 110)
                             {
-                                num3 = motorRow2.Power*1.5;
+                                powerCap = motorRow.Power*1.5;
                             }
-                            if (motorRow2.Power <= 110)
+                            if (motorRow.Power <= 110)
                             {
-                                num3 = motorRow2.Power * 2;
+                                powerCap = motorRow.Power * 2;
                             }
-                            if (motorRow2.Power <= 7.5)
+                            if (motorRow.Power <= 7.5)
                             {
-                                num3 = motorRow2.Power * 3;
+                                powerCap = motorRow.Power * 3;
                             }
-                            if (motorRow2.Power <= 1.5)
+                            if (motorRow.Power <= 1.5)
                             {
-                                num3 = motorRow2.Power * 4;
+                                powerCap = motorRow.Power * 4;
                             }                          
                         }
 
-                        if (motorRow2.Power > num3)
+                        if (motorRow.Power > powerCap)
                         {
-                            num7 = 0;
+                            accepted = 0;
                         }
                     }
                     
-                    if (num7 == 1)
+                    if (accepted == 1)
                     {
-                        resultList.Add(EmptyMotor.Create(motorRow2));
+                        resultList.Add(EmptyMotor.Create(motorRow));
                     }
 
                 }
