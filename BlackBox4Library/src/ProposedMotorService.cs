@@ -13,7 +13,7 @@ internal class ProposedMotorService
         /// </summary>
         public static GetProposedMotorResponse GetProposedMotor(ref BBDataSet data, GetProposedMotorArgs args)
         {
-            double k = 0;
+            double requiredPower = 0;
             ErrorCode errorCode = VerificaParIngPropMot(args);
             if (errorCode != ErrorCode.NoErrors)
             {
@@ -48,10 +48,10 @@ internal class ProposedMotorService
                     // The power is scaled by the ratio of starting density to working density,
                     // never below the working power, and then multiplied by the first matching
                     // safety coefficient of the fan's group, as in getPotMotCons.
-                    k = ((args.DensityStart / args.Density) * args.WorkingPower);
-                    if (k < args.WorkingPower)
+                    requiredPower = ((args.DensityStart / args.Density) * args.WorkingPower);
+                    if (requiredPower < args.WorkingPower)
                     {
-                        k = args.WorkingPower;
+                        requiredPower = args.WorkingPower;
                     }
 
                     switch (args.TransmissionType)
@@ -63,7 +63,7 @@ internal class ProposedMotorService
 
                     // The band is closed at MinLimit and open at MaxLimit, so a value exactly on a
                     // boundary falls into the upper band.
-                    filterExpression += string.Format("AND MinLimit<= {0} AND MaxLimit>{0}", k);
+                    filterExpression += string.Format("AND MinLimit<= {0} AND MaxLimit>{0}", requiredPower);
                     filterExpression += string.Format(" AND SerieCode = '{0}'", fanDataRow.SerieCode);
                     filterExpression += string.Format(" AND GroupPowerCoeff = '{0}'", fanDataRow.GroupPowerCoeff);
                     filterExpression = DecimalFormatter.FormatDecimals(filterExpression);
@@ -77,40 +77,40 @@ internal class ProposedMotorService
                     BBDataSet.SafetyPowerRow[] safetyPowerRows = (BBDataSet.SafetyPowerRow[])data.SafetyPower.Select(filterExpression);
                     if (safetyPowerRows.Length != 0)
                     {
-                        k = (safetyPowerRows[0].Coefficient * k);
+                        requiredPower = (safetyPowerRows[0].Coefficient * requiredPower);
                     }
 
-                    float freq;
+                    float cappedRPM;
                     int poles=0;
 
                     // Speed is capped at 3600 and then mapped to a pole count with thresholds
                     // scaled by supply frequency divided by 50. At 60 Hz the thresholds become
                     // 900, 1290 and 2580 RPM.
-                    freq = args.WorkingRPM;
+                    cappedRPM = args.WorkingRPM;
                     if (args.WorkingRPM > 3600)
                     {
-                        freq = 3600;
+                        cappedRPM = 3600;
                     }
                     // The expression 750 * args.Frequency / 50 is evaluated with the frequency's
                     // own type before the comparison. With an integer frequency the division
                     // truncates, for example 750 × 55 / 50 = 825.
-                    if (freq <= 750 * args.Frequency / 50)
+                    if (cappedRPM <= 750 * args.Frequency / 50)
                     {
                         poles = 8;
                     }
-                    if (((freq > 750 * args.Frequency / 50) && (freq <= 1075 * args.Frequency / 50)))
+                    if (((cappedRPM > 750 * args.Frequency / 50) && (cappedRPM <= 1075 * args.Frequency / 50)))
                     {
                         poles = 6;
                     }
-                    if ((freq > 1075 * args.Frequency / 50) && (freq <= 2150 * args.Frequency / 50))
+                    if ((cappedRPM > 1075 * args.Frequency / 50) && (cappedRPM <= 2150 * args.Frequency / 50))
                     {
                         poles = 4;
                     }
-                    if (freq > 2150 * args.Frequency / 50)
+                    if (cappedRPM > 2150 * args.Frequency / 50)
                     {
                         poles = 2;
                     }
-                    filterExpression = string.Format("Brand = '{0}' and Voltage = {1} and Frequency = {2} and Power >= {3} and Poles = '{4}'", args.BrandCode?.Replace("'", "''"), args.Voltage, args.Frequency, k, poles);
+                    filterExpression = string.Format("Brand = '{0}' and Voltage = {1} and Frequency = {2} and Power >= {3} and Poles = '{4}'", args.BrandCode?.Replace("'", "''"), args.Voltage, args.Frequency, requiredPower, poles);
                     filterExpression = DecimalFormatter.FormatDecimals(filterExpression);
 
                     // Motors are ordered by ascending power and then highest efficiency, and the
@@ -124,9 +124,9 @@ internal class ProposedMotorService
                     // This assignment is replaced below whenever the loop finds a passing motor.
                     motor = EmptyMotor.Create(motorRows[0]);
 
-                    GetInverterDataArgs args2 = new GetInverterDataArgs();
+                    GetInverterDataArgs inverterArgs = new GetInverterDataArgs();
 
-                    int j = 1;
+                    int rejected = 1;
                     int rowIndex;
                     bool isMotorBond = false;
                     if (Constants.MotorBond)                    
@@ -137,70 +137,70 @@ internal class ProposedMotorService
 
 
                     rowIndex = 0;
-                    // j == 1 means the current motor was rejected. The loop stops at the first
-                    // motor with j == 0, so rowIndex then points at the chosen motor.
-                    while ((rowIndex < motorRows.Length) && j == 1)
+                    // rejected == 1 means the current motor failed a check. The loop stops at the
+                    // first motor with rejected == 0, so rowIndex then points at the chosen motor.
+                    while ((rowIndex < motorRows.Length) && rejected == 1)
                         {
-                            j = 0;
+                            rejected = 0;
                             if (args.TransmissionType == TransmissionType.Direct)
                             {
                                 // For a direct drive the fan turns at the motor's RPM, so the
                                 // power is recomputed with the cube law and must not exceed the
                                 // motor's rating.
-                                double freqMulTemp1 = (args.WorkingPower * Math.Pow(((double)motorRows[rowIndex].RPM / (double)args.WorkingRPM), 3));
-                                k = getPotMotCons(ref data, args.DensityStart, args.Density, freqMulTemp1, fanDataRow.SerieCode, args.TransmissionType, fanDataRow.GroupPowerCoeff);
-                                if (k > motorRows[rowIndex].Power)
+                                double fanPower = (args.WorkingPower * Math.Pow(((double)motorRows[rowIndex].RPM / (double)args.WorkingRPM), 3));
+                                requiredPower = getPotMotCons(ref data, args.DensityStart, args.Density, fanPower, fanDataRow.SerieCode, args.TransmissionType, fanDataRow.GroupPowerCoeff);
+                                if (requiredPower > motorRows[rowIndex].Power)
                                 {
-                                    j = 1;
+                                    rejected = 1;
                                 }
                             }
                             if (args.TransmissionType == TransmissionType.Inverter)
                             {
-                                args2.FanCode = args.FanCode;
-                                args2.DRFCoefficient = args.DRFCoefficient;
-                                args2.Frequency = motorRows[rowIndex].Frequency;
-                                args2.WorkingPower = args.WorkingPower;
-                                args2.WorkingRPM = args.WorkingRPM;
-                                args2.MotorPower = motorRows[rowIndex].Power;
-                                args2.MotorRPM = motorRows[rowIndex].RPM;
-                                args2.MotorRPMMin = motorRows[rowIndex].RPMmin;
-                                args2.MotorRPMMax = motorRows[rowIndex].RPMmax;
-                                args2.AISIDowngrade = false;
-                                args2.Temperature = 20;
+                                inverterArgs.FanCode = args.FanCode;
+                                inverterArgs.DRFCoefficient = args.DRFCoefficient;
+                                inverterArgs.Frequency = motorRows[rowIndex].Frequency;
+                                inverterArgs.WorkingPower = args.WorkingPower;
+                                inverterArgs.WorkingRPM = args.WorkingRPM;
+                                inverterArgs.MotorPower = motorRows[rowIndex].Power;
+                                inverterArgs.MotorRPM = motorRows[rowIndex].RPM;
+                                inverterArgs.MotorRPMMin = motorRows[rowIndex].RPMmin;
+                                inverterArgs.MotorRPMMax = motorRows[rowIndex].RPMmax;
+                                inverterArgs.AISIDowngrade = false;
+                                inverterArgs.Temperature = 20;
 
-                                j = 0;
-                                GetInverterDataResponse inverterData = InverterCalculator.GetInverterData(ref data, args2);
+                                rejected = 0;
+                                GetInverterDataResponse inverterData = InverterCalculator.GetInverterData(ref data, inverterArgs);
 
                                 if (inverterData.HasErrors)
                                 {
-                                    j = 1;
+                                    rejected = 1;
                                 }
                                 else
                                 {
                                     if (inverterData.Data.WorkingRPM > motorRows[rowIndex].RPMmax)
                                     {
-                                        j = 1;
+                                        rejected = 1;
                                     }
                                     if (inverterData.Data.WorkingRPM < motorRows[rowIndex].RPMmin)
                                     {
-                                        j = 1;
+                                        rejected = 1;
                                     }
                                     if (!inverterData.Data.PowerIsSufficient)
                                     {
-                                        j = 1;
+                                        rejected = 1;
                                     }
                                 }
                             }
 
-                            if ((Constants.MotorBond && (j == 0)) && isMotorBond && motorRows[rowIndex].CatalogSize != "-")
+                            if ((Constants.MotorBond && (rejected == 0)) && isMotorBond && motorRows[rowIndex].CatalogSize != "-")
                             {
                                 filterExpression = string.Format("FanCode = '{0}' and CatalogSize='{1}'", fanDataRow.FanCode, motorRows[rowIndex].CatalogSize);
                                 if (((BBDataSet.FanMotorWeightRow[])data.FanMotorWeight.Select(filterExpression)).Length == 0)
                                 {
-                                    j = 1;
+                                    rejected = 1;
                                 }
                             }
-                            if (j == 1)
+                            if (rejected == 1)
                             {
                                 rowIndex++;
                             }
@@ -208,7 +208,7 @@ internal class ProposedMotorService
 
 
 
-                        if (j == 0)
+                        if (rejected == 0)
                         {
                             motor = EmptyMotor.Create(motorRows[rowIndex]);
 
@@ -272,10 +272,10 @@ internal class ProposedMotorService
         /// </summary>
         public static double getPotMotCons(ref BBDataSet data, double rost, double rotq, double t_kWfunz, string t_seriev, TransmissionType t_tiptran,string t_flgc08)
         {
-            double k = ((rost / rotq) * t_kWfunz);
-            if (k < t_kWfunz)
+            double requiredPower = ((rost / rotq) * t_kWfunz);
+            if (requiredPower < t_kWfunz)
             {
-                k = t_kWfunz;
+                requiredPower = t_kWfunz;
             }
             string filterExpression = string.Empty;
             switch (t_tiptran)
@@ -284,15 +284,15 @@ internal class ProposedMotorService
                 case TransmissionType.Inverter: filterExpression = "Coupling = 'I' "; break;
                 case TransmissionType.Belt: filterExpression = "Coupling = 'T' "; break;
             }
-            filterExpression += string.Format("AND MinLimit<={0} AND MaxLimit>{0} AND SerieCode='{1}' AND GroupPowerCoeff = '{2}'", k, t_seriev, t_flgc08);
+            filterExpression += string.Format("AND MinLimit<={0} AND MaxLimit>{0} AND SerieCode='{1}' AND GroupPowerCoeff = '{2}'", requiredPower, t_seriev, t_flgc08);
             filterExpression = DecimalFormatter.FormatDecimals(filterExpression);
 
             BBDataSet.SafetyPowerRow[] safetyPowerRows = (BBDataSet.SafetyPowerRow[])data.SafetyPower.Select(filterExpression);
             if (safetyPowerRows.Length != 0)
             {
-                k = (safetyPowerRows[0].Coefficient * k);
+                requiredPower = (safetyPowerRows[0].Coefficient * requiredPower);
             }
-            return k;
+            return requiredPower;
         }
 
 
