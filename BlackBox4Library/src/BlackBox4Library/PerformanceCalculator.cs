@@ -90,26 +90,26 @@ namespace BlackBox4Library {
 
 				if (args.TransmissionType == TransmissionType.Inverter) {
 
-					GetInverterDataArgs d;
+					GetInverterDataArgs inverter_args;
 
-					d.FanCode = args.FanCode;
-					d.DRFCoefficient = args.DRFCoefficient;
-					d.Frequency = args.Frequency;
+					inverter_args.FanCode = args.FanCode;
+					inverter_args.DRFCoefficient = args.DRFCoefficient;
+					inverter_args.Frequency = args.Frequency;
 
-					d.WorkingPower = args.WorkingPower;
-					d.WorkingRPM = args.WorkingRPM;
+					inverter_args.WorkingPower = args.WorkingPower;
+					inverter_args.WorkingRPM = args.WorkingRPM;
 
-					d.MotorPower = args.MotorPower;
-					d.MotorRPM = (int)args.MotorRPM;
+					inverter_args.MotorPower = args.MotorPower;
+					inverter_args.MotorRPM = (int)args.MotorRPM;
 					// The inverter call is given a fixed 0 to 9999 RPM window. The fan's own limit
 					// is checked afterwards.
-					d.MotorRPMMin = 0;
-					d.MotorRPMMax = 9999;
+					inverter_args.MotorRPMMin = 0;
+					inverter_args.MotorRPMMax = 9999;
 
-					d.AISIDowngrade = args.AISIDowngrade;
-					d.Temperature = args.Temperature;
+					inverter_args.AISIDowngrade = args.AISIDowngrade;
+					inverter_args.Temperature = args.Temperature;
 
-					GetInverterDataResponse response = InverterCalculator.GetInverterData(ref data, d);
+					GetInverterDataResponse response = InverterCalculator.GetInverterData(ref data, inverter_args);
 
 					if (response.HasErrors) {
 						return new GetEffectivePerformanceResponse(response.ErrorCode);
