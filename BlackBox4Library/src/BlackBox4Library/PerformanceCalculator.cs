@@ -153,9 +153,9 @@ namespace BlackBox4Library {
 				// At a ratio of 1.1, volume rises 10% and pressures rise 21%.
 				output_data.EffectiveRPM = (long)effective_rpm;
 				output_data.EffectivePower = effective_power;
-				output_data.EffectiveVolume = args.Volume * (double)effective_rpm / args.WorkingRPM;
-				output_data.EffectiveTotalPressure = args.TotalPressure * Math.Pow((double)effective_rpm / args.WorkingRPM, 2);
-				output_data.EffectiveStaticPressure = args.StaticPressure * Math.Pow((double)effective_rpm / args.WorkingRPM, 2);
+				output_data.EffectiveVolume = args.Volume * effective_rpm / args.WorkingRPM;
+				output_data.EffectiveTotalPressure = args.TotalPressure * Math.Pow(effective_rpm / args.WorkingRPM, 2);
+				output_data.EffectiveStaticPressure = args.StaticPressure * Math.Pow(effective_rpm / args.WorkingRPM, 2);
 
 			}
 			catch (Exception ex) {
