@@ -57,7 +57,7 @@ internal sealed class TransmissionCalculator
 				pulleyFilter += $"and Brand = '{EscapeFilterValue(args.Brand)}' ";
 			}
 			string fanPulleyFilter = "AND Diameter >= 0";
-			string motorPulleyFilter = $"AND Diameter >= {(double)args.Motor.MinPulleyDiameter} ";
+			string motorPulleyFilter = $"AND Diameter >= {args.Motor.MinPulleyDiameter} ";
 			fanPulleyFilter = pulleyFilter + fanPulleyFilter;
 			motorPulleyFilter = pulleyFilter + motorPulleyFilter;
 			PulleyRow[] fanPulleys = (PulleyRow[])data.Pulley.Select(fanPulleyFilter, "OrderBy, Ropes, Diameter");
