@@ -95,7 +95,7 @@ internal sealed class TransmissionCalculator
 			{
 				return new GetTransmissionsResponse(ErrorCode.NoResults);
 			}
-			double bestCost = 10000000000.0;
+			double bestCost = Constants.MAXPREZZO;
 			int bestCostIndex = -1;
 			// Only the first lastIndex+1 slots were filled; empty slots have SortField 0 and are
 			// dropped here, so after sorting the indices 0..lastIndex still cover exactly the
@@ -154,7 +154,7 @@ internal sealed class TransmissionCalculator
 				}
 				// Belt speed in m/s from motor rpm and motor pulley diameter in mm; 40 m/s and
 				// above is rejected.
-				double beltSpeed = 3.141592653589793 * (double)args.Motor.RPM / 60.0 * (motorDiameter / 1000.0);
+				double beltSpeed = Math.PI * (double)args.Motor.RPM / 60.0 * (motorDiameter / 1000.0);
 				if (beltSpeed >= 40.0)
 				{
 					continue;
@@ -467,15 +467,15 @@ internal sealed class TransmissionCalculator
 		{
 			return ErrorCode.InvalidPowerCoefficient;
 		}
-		if (args.Motor.Frequency <= 1E-11)
+		if (args.Motor.Frequency <= Constants.ZERO)
 		{
 			return ErrorCode.InvalidMotorFrequency;
 		}
-		if (args.Motor.Voltage <= 1E-11)
+		if (args.Motor.Voltage <= Constants.ZERO)
 		{
 			return ErrorCode.InvalidMotorVoltage;
 		}
-		if (args.Motor.Power <= 1E-11)
+		if (args.Motor.Power <= Constants.ZERO)
 		{
 			return ErrorCode.InvalidMotorPower;
 		}
@@ -491,11 +491,11 @@ internal sealed class TransmissionCalculator
 		{
 			return ErrorCode.InvalidMaxLife;
 		}
-		if (args.Motor.BearingFactor <= 1E-11)
+		if (args.Motor.BearingFactor <= Constants.ZERO)
 		{
 			return ErrorCode.InvalidBearingFactor;
 		}
-		if (args.Motor.RadialCharge <= 1E-11)
+		if (args.Motor.RadialCharge <= Constants.ZERO)
 		{
 			return ErrorCode.InvalidRadialCharge;
 		}
