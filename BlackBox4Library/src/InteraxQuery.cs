@@ -99,24 +99,24 @@ internal class InteraxQuery
 
             // Rows are sorted with the preferred ones first, so the first preferred row found sets
             // the interax and rail name.
-            var Interaxis = (BBDataSet.InteraxisRow[])data.Interaxis.Select(filter, "Rail, Preferred DESC");
+            var interaxisRows = (BBDataSet.InteraxisRow[])data.Interaxis.Select(filter, "Rail, Preferred DESC");
 
 			double preferredInterax = 0;
 			double interax = 0;
 			var railName = string.Empty;
 			// With no preferred row, the last row's interax and the last row's rail name are used.
 			// With no rows at all, Interax is 0 and RailName is empty.
-			foreach (var Interax in Interaxis)
+			foreach (var interaxisRow in interaxisRows)
 			{
-				interax = Interax.Interax;
+				interax = interaxisRow.Interax;
 				if (preferredInterax == 0)
-					railName = Interax.RailName;
+					railName = interaxisRow.RailName;
 
-				if (Interax.Preferred)
+				if (interaxisRow.Preferred)
 					if (preferredInterax == 0)
 					{
-						preferredInterax = Interax.Interax;
-						railName = Interax.RailName;
+						preferredInterax = interaxisRow.Interax;
+						railName = interaxisRow.RailName;
 					}
 			}
 
