@@ -94,7 +94,7 @@ internal class InteraxQuery
             }
 
 			// Get Interax
-			filter = $"InteraxisCode='{tran.InteraxisCode}' and Type='{"BAS"}' and FanSize={fan.Diameter} and " +
+			filter = $"InteraxisCode='{tran.InteraxisCode}' and Type='BAS' and FanSize={fan.Diameter} and " +
 				$"Orientation={orientation} and MotorSize={args.MotorSize} and Rail='{motorRail}'";
 
             // Rows are sorted with the preferred ones first, so the first preferred row found sets
