@@ -47,7 +47,6 @@ internal class Log4NetLogger : ILogger
 /// </summary>
 internal class LoggerFactory
 {
-    private static LoggerFactory _logger;
     // Variabili condivise dai metodi
     private static string _logFilePath;
     private static Assembly _assembly;
