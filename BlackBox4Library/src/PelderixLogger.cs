@@ -70,11 +70,11 @@ internal class LoggerFactory
         ILogger logger = null;
         // If Init has not run, FindType returns null and logger stays null. The WriteInfo below
         // then throws NullReferenceException.
-        Type logTypeManager = FindType("log4net.LogManager");
-        if (logTypeManager != null)
+        Type logManagerType = FindType("log4net.LogManager");
+        if (logManagerType != null)
         {
-            MethodInfo logManager = logTypeManager.GetMethod("GetLogger", new Type[] { typeof(string) });
-            logger = new Log4NetLogger(logManager.Invoke(null, new string[] { name }));
+            MethodInfo getLoggerMethod = logManagerType.GetMethod("GetLogger", new Type[] { typeof(string) });
+            logger = new Log4NetLogger(getLoggerMethod.Invoke(null, new string[] { name }));
         }
 
         // Every call to GetLogger writes this banner again.
@@ -127,8 +127,8 @@ internal class LoggerFactory
         fileAppenderType.GetMethod("ActivateOptions").Invoke(fileAppender, new object[] { });
 
         // Tutto viene configurato avendo come appender il file
-        var exprss = FindType("log4net.Config.BasicConfigurator");
-        MethodInfo configureLog = exprss.GetMethod("Configure", new Type[] { fileAppenderType });
+        var basicConfigurator = FindType("log4net.Config.BasicConfigurator");
+        MethodInfo configureLog = basicConfigurator.GetMethod("Configure", new Type[] { fileAppenderType });
         configureLog.Invoke(null, new object[] { fileAppender });
     }
 
@@ -136,12 +136,12 @@ internal class LoggerFactory
     /// <summary>
     /// Returns null while no assembly is loaded. After loading, an unknown name throws instead.
     /// </summary>
-    internal static Type FindType(string v)
+    internal static Type FindType(string typeName)
     {
         Type type = null;
         if (_assembly != null)
         {
-            type = _assembly.GetType(v);
+            type = _assembly.GetType(typeName);
             if (null == type)
                 throw new ArgumentException("Unable to locate type");
         }
