@@ -30,7 +30,7 @@ class FanWallCalculator
         double minPitch, areaPerFan;
         // Each pass asks for fans sized for 1/units of the total volume; 3 units on 9000 gives
         // 3000 per fan.
-        for (int units = 2; units <= 9; units++)
+        for (int units = MinUnits; units <= MaxUnits; units++)
         {
             arg.Volume = args.Args.Volume / (double)units;
 
@@ -71,8 +71,8 @@ class FanWallCalculator
 
                 // Pitch adds half a diameter of clearance on each side: a 500 fan gives 1000, and
                 // the minimum pitch at 0.2 gives 700.
-                double pitch = (double)size + (2.0 * (double)size * 0.5);
-                minPitch = (double)size + (2.0 * (double)size * 0.2);
+                double pitch = (double)size + (2.0 * (double)size * SpacingFactor);
+                minPitch = (double)size + (2.0 * (double)size * MinSpacingFactor);
                 areaPerFan = Math.Pow(pitch, 2.0);
                 // Wall area over area per fan, truncated: 3000 x 2000 with pitch 1000 fits 6.
                 int maxUnits = (int)((args.Height * args.Width) / areaPerFan);
