@@ -32,7 +32,7 @@ class FanWallCalculator
         // 3000 per fan.
         for (int units = MinUnits; units <= MaxUnits; units++)
         {
-            arg.Volume = args.Args.Volume / (double)units;
+            arg.Volume = args.Args.Volume / units;
 
             GetFansResponse response = FanCalculator.GetFans(ref data, arg);
 
@@ -58,7 +58,7 @@ class FanWallCalculator
                     fanNames.Add(fanData.BaseName);
                     // Single quotes are doubled so the code stays a literal inside the DataTable
                     // filter expression.
-                    string expression = string.Format("FanCode='{0}'", Convert.ToString(fanData.FanCode)?.Replace("'", "''"));
+                    string expression = string.Format("FanCode='{0}'", fanData.FanCode?.Replace("'", "''"));
                     BBDataSet.FanDataRow[] fanRows = (BBDataSet.FanDataRow[])data.FanData.Select(expression);
 
                     // ExternalDiameter wins when set; otherwise Diameter is used.
@@ -71,8 +71,8 @@ class FanWallCalculator
 
                 // Pitch adds half a diameter of clearance on each side: a 500 fan gives 1000, and
                 // the minimum pitch at 0.2 gives 700.
-                double pitch = (double)size + (2.0 * (double)size * SpacingFactor);
-                minPitch = (double)size + (2.0 * (double)size * MinSpacingFactor);
+                double pitch = size + (2.0 * size * SpacingFactor);
+                minPitch = size + (2.0 * size * MinSpacingFactor);
                 areaPerFan = Math.Pow(pitch, 2.0);
                 // Wall area over area per fan, truncated: 3000 x 2000 with pitch 1000 fits 6.
                 int maxUnits = (int)((args.Height * args.Width) / areaPerFan);
