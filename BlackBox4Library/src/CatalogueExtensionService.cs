@@ -19,8 +19,8 @@ internal class CatalogueExtensionService
 
         double[] OutData = new double[7];
 
-        string Msg = string.Format("FanCode = '{0}'", FanCode?.Replace("'", "''"));
-        BBDataSet.FanDataRow[] Fan = (BBDataSet.FanDataRow[])data.FanData.Select(Msg);
+        string filter = string.Format("FanCode = '{0}'", FanCode?.Replace("'", "''"));
+        BBDataSet.FanDataRow[] Fan = (BBDataSet.FanDataRow[])data.FanData.Select(filter);
         if (Fan.Length == 0)
         {
             return new GetCatalogueExtensionResponse(ErrorCode.InvalidFanCode);

@@ -16,7 +16,7 @@ internal sealed class ConfigurationDataService
     /// </returns>
     public static GetConfigurationDataResponse GetConfigurationData(ref BBDataSet data, string fanCode)
     {
-        string Msg = "";
+        string filter = "";
         List<BlackBox4Library.GetConfigurationOutputData> accessories = new List<GetConfigurationOutputData>();
         try
         {
@@ -25,19 +25,19 @@ internal sealed class ConfigurationDataService
             {
                 return new GetConfigurationDataResponse(ErrorCode.InvalidFanCode);
             }
-            Msg = string.Format("FanCode = '{0}'", fanCode?.Replace("'", "''"));
+            filter = string.Format("FanCode = '{0}'", fanCode?.Replace("'", "''"));
 
             GetConfigurationOutputData output;
 
-            BBDataSet.FanDataRow[] Fan = (BBDataSet.FanDataRow[])data.FanData.Select(Msg);
+            BBDataSet.FanDataRow[] Fan = (BBDataSet.FanDataRow[])data.FanData.Select(filter);
             if (Fan.Length == 0)
             {
                 return new GetConfigurationDataResponse(ErrorCode.InvalidFanCode);
             }
             // Accessories are linked through the fan's BaseName, not its FanCode, and are sorted
             // by PartType.
-            Msg = string.Format("BaseName = '{0}'", Fan[0].BaseName);
-            foreach (var item in (BBDataSet.AccessoriesRow[])data.Accessories.Select(Msg, "PartType"))
+            filter = string.Format("BaseName = '{0}'", Fan[0].BaseName);
+            foreach (var item in (BBDataSet.AccessoriesRow[])data.Accessories.Select(filter, "PartType"))
             {
                 output = new GetConfigurationOutputData();
                 output.PartType = item.PartType;

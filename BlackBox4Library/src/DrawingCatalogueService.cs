@@ -15,13 +15,13 @@ internal class DrawingCatalogueService
     /// </returns>
     public static GetDrawingCatalogueResponse GetDrawingCatalogue(ref BBDataSet data, GetDrawingArgs args)
     {
-        string Msg;
+        string filter;
         GetDrawingCatalogueData drawingData = new GetDrawingCatalogueData();
         try
         {
-            Msg = string.Format("FanCode = '{0}'", args.FanCode?.Replace("'", "''"));
+            filter = string.Format("FanCode = '{0}'", args.FanCode?.Replace("'", "''"));
 
-            BBDataSet.FanDataRow[] Fan = (BBDataSet.FanDataRow[])data.FanData.Select(Msg);
+            BBDataSet.FanDataRow[] Fan = (BBDataSet.FanDataRow[])data.FanData.Select(filter);
             if (Fan.Length == 0)
             {
                 return new GetDrawingCatalogueResponse(ErrorCode.InvalidFanCode);
@@ -30,9 +30,9 @@ internal class DrawingCatalogueService
 
             // SerieCode is read but not used afterwards.
             string SerieCode = Fan[0].SerieCode; // HGZ, SAZ etc.
-            Msg += string.Format(" AND Unit='{0}'", args.Unit?.Replace("'", "''"));
+            filter += string.Format(" AND Unit='{0}'", args.Unit?.Replace("'", "''"));
 
-            BBDataSet.DimensionRow[] Dimension = (BBDataSet.DimensionRow[])data.Dimension.Select(Msg, "MeasureCode");
+            BBDataSet.DimensionRow[] Dimension = (BBDataSet.DimensionRow[])data.Dimension.Select(filter, "MeasureCode");
             List<Measure> measures = new List<Measure>();
             List<TextMeasure> textMeasures = new List<TextMeasure>();
             foreach (var m in Dimension)
@@ -63,13 +63,13 @@ internal class DrawingCatalogueService
             if (!string.IsNullOrEmpty(args.CatalogSize) && !args.CatalogSize.Equals("-"))
             {
                 if (args.CatalogSize.Equals("*"))
-                    Msg = string.Format("FanCode='{0}'", args.FanCode?.Replace("'", "''"));
+                    filter = string.Format("FanCode='{0}'", args.FanCode?.Replace("'", "''"));
                 else
-                    Msg = string.Format("FanCode='{0}' and CatalogueSize='{1}'", args.FanCode?.Replace("'", "''"), args.CatalogSize?.Replace("'", "''"));
+                    filter = string.Format("FanCode='{0}' and CatalogueSize='{1}'", args.FanCode?.Replace("'", "''"), args.CatalogSize?.Replace("'", "''"));
 
                 // Rows are sorted by CatalogueSize first, so each size comes as one contiguous
                 // run. The grouping below depends on that order.
-                BBDataSet.DimensionWithMotorRow[] DimensionMot = (BBDataSet.DimensionWithMotorRow[])data.DimensionWithMotor.Select(Msg, "CatalogueSize, MeasureCode");
+                BBDataSet.DimensionWithMotorRow[] DimensionMot = (BBDataSet.DimensionWithMotorRow[])data.DimensionWithMotor.Select(filter, "CatalogueSize, MeasureCode");
                 List<GetDrawingMotorData> draws = new List<GetDrawingMotorData>();
                 GetDrawingMotorData v= new GetDrawingMotorData();
                 foreach (var m in DimensionMot)

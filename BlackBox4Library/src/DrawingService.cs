@@ -7,14 +7,14 @@ internal class DrawingService
 {
     public static GetDrawingResponse GetDrawing(ref BBDataSet data, GetDrawingArgs args)
     {
-        string Msg;
+        string filter;
         GetDrawingOutputData drawingData = new GetDrawingOutputData();
         try
         {
             // The base filter on FanCode is reused and extended with Unit for the Dimension query.
-            Msg = string.Format("FanCode = '{0}'", args.FanCode?.Replace("'", "''"));
+            filter = string.Format("FanCode = '{0}'", args.FanCode?.Replace("'", "''"));
 
-            BBDataSet.FanDataRow[] Fan = (BBDataSet.FanDataRow[])data.FanData.Select(Msg);
+            BBDataSet.FanDataRow[] Fan = (BBDataSet.FanDataRow[])data.FanData.Select(filter);
             if (Fan.Length == 0)
             {
                 return new GetDrawingResponse(ErrorCode.InvalidFanCode);
@@ -23,9 +23,9 @@ internal class DrawingService
 
             // SerieCode is read but not used afterwards.
             string SerieCode = Fan[0].SerieCode; // HGZ, SAZ etc.
-            Msg += string.Format(" AND Unit='{0}'", args.Unit?.Replace("'", "''"));
+            filter += string.Format(" AND Unit='{0}'", args.Unit?.Replace("'", "''"));
 
-            BBDataSet.DimensionRow[] Dimension = (BBDataSet.DimensionRow[])data.Dimension.Select(Msg, "MeasureCode");
+            BBDataSet.DimensionRow[] Dimension = (BBDataSet.DimensionRow[])data.Dimension.Select(filter, "MeasureCode");
             List<Measure> measures = new List<Measure>();
             List<TextMeasure> textMeasures = new List<TextMeasure>();
             foreach (var m in Dimension)
@@ -54,8 +54,8 @@ internal class DrawingService
             if (!string.IsNullOrEmpty(args.CatalogSize) && !args.CatalogSize.Equals("-"))
             {
                 // The motor query filters on FanCode and CatalogueSize only, with no Unit.
-                Msg = string.Format("FanCode='{0}' and CatalogueSize='{1}'", args.FanCode?.Replace("'", "''"), args.CatalogSize?.Replace("'", "''"));
-                BBDataSet.DimensionWithMotorRow[] DimensionMot = (BBDataSet.DimensionWithMotorRow[])data.DimensionWithMotor.Select(Msg, "MeasureCode");
+                filter = string.Format("FanCode='{0}' and CatalogueSize='{1}'", args.FanCode?.Replace("'", "''"), args.CatalogSize?.Replace("'", "''"));
+                BBDataSet.DimensionWithMotorRow[] DimensionMot = (BBDataSet.DimensionWithMotorRow[])data.DimensionWithMotor.Select(filter, "MeasureCode");
                 foreach (var m in DimensionMot)
                 {
                     // A motor row overrides the drawing code only when it has a file name. Its
