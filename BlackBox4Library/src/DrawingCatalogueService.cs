@@ -71,31 +71,31 @@ internal class DrawingCatalogueService
                 // run. The grouping below depends on that order.
                 BBDataSet.DimensionWithMotorRow[] DimensionMot = (BBDataSet.DimensionWithMotorRow[])data.DimensionWithMotor.Select(filter, "CatalogueSize, MeasureCode");
                 List<GetDrawingMotorData> draws = new List<GetDrawingMotorData>();
-                GetDrawingMotorData v= new GetDrawingMotorData();
+                GetDrawingMotorData motorDrawing= new GetDrawingMotorData();
                 foreach (var m in DimensionMot)
                 {
                     // The first row opens the first group. A row with an empty CatalogueSize keeps
                     // restarting the current group and discards what it had collected.
-                    if (string.IsNullOrEmpty(v.CatalogSize))
+                    if (string.IsNullOrEmpty(motorDrawing.CatalogSize))
                     {
-                        v.CatalogSize = m.CatalogueSize;
+                        motorDrawing.CatalogSize = m.CatalogueSize;
                         measures = new List<Measure>();
                         textMeasures = new List<TextMeasure>();
                     }
-                    else if (v.CatalogSize != m.CatalogueSize)
+                    else if (motorDrawing.CatalogSize != m.CatalogueSize)
                     {
-                        v.DrawingData.Measures = measures.ToArray();
-                        v.DrawingData.TextMeasures = textMeasures.ToArray();
-                        draws.Add(v);
+                        motorDrawing.DrawingData.Measures = measures.ToArray();
+                        motorDrawing.DrawingData.TextMeasures = textMeasures.ToArray();
+                        draws.Add(motorDrawing);
 
-                        v = new GetDrawingMotorData();
-                        v.CatalogSize = m.CatalogueSize;
+                        motorDrawing = new GetDrawingMotorData();
+                        motorDrawing.CatalogSize = m.CatalogueSize;
                         measures = new List<Measure>();
                         textMeasures = new List<TextMeasure>();
                     }
                     if (!string.IsNullOrEmpty(m.FileName))
                     {
-                        v.DrawingData.DrawingCode = m.FileName;
+                        motorDrawing.DrawingData.DrawingCode = m.FileName;
                     }
                     if (!string.IsNullOrEmpty(m.StringValue))
                     {
@@ -117,9 +117,9 @@ internal class DrawingCatalogueService
                 // default value.
                 if (DimensionMot.Count()>0)
                 {
-                    v.DrawingData.Measures = measures.ToArray();
-                    v.DrawingData.TextMeasures = textMeasures.ToArray();
-                    draws.Add(v);
+                    motorDrawing.DrawingData.Measures = measures.ToArray();
+                    motorDrawing.DrawingData.TextMeasures = textMeasures.ToArray();
+                    draws.Add(motorDrawing);
                     drawingData.MotorDrawingData = draws.ToArray();
                 }
             }
