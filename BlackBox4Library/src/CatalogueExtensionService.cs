@@ -28,14 +28,14 @@ internal class CatalogueExtensionService
 
         // Only the first matching row is used. The seven outputs are pot000 to pot006, in that
         // order.
-        BBDataSet.FanDataRow F = Fan[0];
-        OutData[0] = F.pot000;
-        OutData[1] = F.pot001;
-        OutData[2] = F.pot002;
-        OutData[3] = F.pot003;
-        OutData[4] = F.pot004;
-        OutData[5] = F.pot005;
-        OutData[6] = F.pot006;
+        BBDataSet.FanDataRow fanRow = Fan[0];
+        OutData[0] = fanRow.pot000;
+        OutData[1] = fanRow.pot001;
+        OutData[2] = fanRow.pot002;
+        OutData[3] = fanRow.pot003;
+        OutData[4] = fanRow.pot004;
+        OutData[5] = fanRow.pot005;
+        OutData[6] = fanRow.pot006;
 
         return new GetCatalogueExtensionResponse(OutData);
     }
