@@ -81,10 +81,10 @@ internal sealed class BinarySerialization
         public override Type BindToType(string assemblyName, string typeName)
         {
             Type result = null;
-            string assmeblyName = assemblyName.Split(',')[0];
+            string simpleAssemblyName = assemblyName.Split(',')[0];
             foreach (System.Reflection.Assembly a in AppDomain.CurrentDomain.GetAssemblies())
             {
-                if (assmeblyName == a.FullName.Split(',')[0])
+                if (simpleAssemblyName == a.FullName.Split(',')[0])
                 {
                     result = a.GetType(typeName);
                     break;
