@@ -5,7 +5,7 @@ using System.Data;
 using BlackBox4Library;
 
 /// <summary>
-/// Implements the handler of the <see cref="GetSeriesRequest"/>.
+/// Implements the handler of <see cref="IBlackBox.GetSeries"/>.
 /// </summary>
 internal sealed class SeriesQuery
 {

@@ -414,7 +414,7 @@ namespace BlackBox4Library
     }
     /// <summary>
     /// This pairs a motor catalog size with its own drawing, giving one element of
-    /// GetDrawingCatalogueData.MotorDrawingData. Unlike the structs around it, it has no summary.
+    /// GetDrawingCatalogueData.MotorDrawingData.
     /// </summary>
     [ComVisible(true)]
     public struct GetDrawingMotorData

@@ -384,7 +384,7 @@ namespace BlackBox4Library
         /// Gets the available motors.
         /// </summary>
         /// <param name="motorBrand">The motor BRAND</param>
-        /// <returns>GetMotorsDataResponse.</returns>
+        /// <returns>GetMotorsResponse.</returns>
         GetMotorsResponse GetMotorsData(string motorBrand);
 
         /// <summary>
@@ -437,7 +437,7 @@ namespace BlackBox4Library
         GetDrawingCatalogueResponse GetDrawingCatalogue(ref GetDrawingArgs args);
 
         /// <summary>
-        /// Gets the fan catalogue data.
+        /// Gets the fan cometer data.
         /// </summary>
         /// <param name="args">The arguments.</param>
         /// <returns>GetFanCometerDataResponse.</returns>
