@@ -25,7 +25,7 @@ class AreaGraphBuilder
         int rightIndex;
         int side;
 
-        SafeArrayCollection collection = new SafeArrayCollection(2);
+        SafeArrayCollection collection = new SafeArrayCollection(CurveNum.Area);
 
         double[] curveResult2 = new double[102];
         double[] curveResult3 = new double[102];

@@ -21,7 +21,7 @@ internal class EtaGraphBuilder
         double phi, phiStep, speedStep, speed, outletArea, outletVelocity, density;
         double dynamicPressure = 0;
         double correction;
-        SafeArrayCollection curves = new SafeArrayCollection(10);
+        SafeArrayCollection curves = new SafeArrayCollection(CurveNum.Eta);
         int lineIndex;
         double[] curveValuesA = new double[102];
         double[] curveValuesB = new double[102];
@@ -127,7 +127,7 @@ internal class EtaGraphBuilder
             curveCount = speedIndex - 1; //  Nr righe curve
             lineIndex = 1;
             // A step of 11 gives points 1, 12, ..., 89, 100, which is exactly 10 lines and matches
-            // SafeArrayCollection(10).
+            // SafeArrayCollection(CurveNum.Eta).
             for (pointIndex = 1; pointIndex <= 100; pointIndex += 11)
             {
                 // Efficiency is stored as a percentage, and the SafeArray is labelled with this

@@ -17,7 +17,7 @@ j;
 double[] Q_curvestore = new double[10404]; // Array delle portate (X) dell'intera famiglia di curve
 long lNA;
 
-double[] pressure_array = new double[15]; // array con i RPM delle curve
+double[] pressure_array = new double[CurveNum.RPM]; // array con i RPM delle curve
 
 double x0, dNXPoint, dXPoint;
 int nurpm;
@@ -26,7 +26,7 @@ int nDelta;
 int W, T1;
 double T3, R;
 double DNC = 0;
-SafeArrayCollection fanChart = new SafeArrayCollection(15);
+SafeArrayCollection fanChart = new SafeArrayCollection(CurveNum.RPM);
 
 			double[] unmin = new double[102];
 			double[] dmax = new double[102];

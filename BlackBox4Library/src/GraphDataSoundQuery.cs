@@ -18,7 +18,7 @@ internal class GraphDataSoundQuery
     /// <returns>Returns the response of the request.</returns>
     public static GetGraphDataSoundResponse GetGraphDataSound(ref BBDataSet data, GetGraphDataSoundArgs args)
     {
-        var arrCollect = new SafeArrayCollection(32);
+        var arrCollect = new SafeArrayCollection(CurveNum.Sound);
         var output = new GetGraphDataSoundOutput();
         bool boolisDB = false;
         try
@@ -320,7 +320,7 @@ internal class GraphDataSoundQuery
 
             // 32 curves from 60 to 122 in steps of 2; the collection was created with 32 slots to
             // match.
-            long intFors = 32L;
+            long intFors = CurveNum.Sound;
             for (intCounter = 1L; intCounter <= intFors; intCounter++)
             {
                 // Curve n has level 60 + 2*(n-1), so curve 1 is 60 and curve 32 is 122.

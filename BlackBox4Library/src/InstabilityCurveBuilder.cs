@@ -147,7 +147,7 @@ class InstabilityCurveBuilder
 
             CurveData[] curves = new CurveData[pointCount];
 
-            collection = new SafeArrayCollection(1);
+            collection = new SafeArrayCollection(CurveNum.Instab);
             for (index = 0; index < pointCount; index++)
             {
                 FanGraphCalculator.calcola_unacurva(rpmValues[index], (long)index, ref row, coefficients, args.Density, ref dummy, ref dummy, ref dummy, ref curves, pointCount);

@@ -22,12 +22,12 @@ internal class PowerGraphBuilder
         // Arrays are 1-based and indexed as curve * 102 + point, so curve 27 and point 100 need 27
         // * 102 + 100 = 2854 slots. The 10404 = 102 * 102 size leaves room for that.
         double[] flow = new double[10404];
-        double[] motorPowers = new double[27];
+        double[] motorPowers = new double[CurveNum.Power];
         long powerCount;
         double phi, phiStep, density, dynamicPressure, outletArea, outletVelocity;
         // Only slots 1 to 100 are filled and read. Slot 0 and 101 stay default.
         FanCoefficients[] coefficients = new FanCoefficients[102];
-        SafeArrayCollection curves = new SafeArrayCollection(27);
+        SafeArrayCollection curves = new SafeArrayCollection(CurveNum.Power);
         double minSpeed, maxSpeed;
         double[] pressure = new double[10404];
         double unitFactor = 1;
@@ -155,7 +155,7 @@ internal class PowerGraphBuilder
 
             // Both series hold 27 motor sizes. The BHP series leaves index 0 unset, so it stays 0
             // and yields a zero-power curve.
-            powerCount = 27;
+            powerCount = CurveNum.Power;
             if (unitFactor == 1)
             {
                 motorPowers[0] = 0.18;

@@ -96,10 +96,10 @@ namespace BlackBox4Library
         NotApplicable
     }
     /// <summary>
-    /// These are fixed curve identifiers, not a sequence. Power is 27, RPM is 15 and Sound is 32,
-    /// so they cannot be used as contiguous array indexes. The class is not marked ComVisible, so
-    /// COM clients must hard-code the same numbers. Each value has to match whatever consumes the
-    /// curve id.
+    /// These are the numbers of curves each graph builder allocates: 1 instability outline, 2 area
+    /// limit lines, 27 power curves (one per standard motor size), 15 RPM curves, 10 lines of equal
+    /// efficiency and 32 sound curves (levels 60 to 122). The class is not marked ComVisible, so COM
+    /// clients must hard-code the same numbers.
     /// </summary>
     public static class CurveNum
     {
