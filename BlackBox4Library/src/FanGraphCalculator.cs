@@ -126,7 +126,7 @@ SafeArrayCollection fanChart = new SafeArrayCollection(CurveNum.RPM);
    }
    // The RPM span is split into 14 steps so that 15 curves fit between the chart maximum and the
    // minimum; e.g. ChartMaxRPM 3000 and MinRPM 200 give (3000-200)/14 = 200.
-   W = (int)((fd.ChartMaxRPM - iMinRPM) / Convert.ToDouble(14));
+   W = (int)((fd.ChartMaxRPM - iMinRPM) / 14d);
    // Rounds the step to the nearest multiple of 10, e.g. 186 becomes 190 and 184 becomes 180.
    W = (int)(Math.Floor(W / 10.0 + 0.5) * 10);
 
