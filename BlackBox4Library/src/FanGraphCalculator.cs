@@ -17,24 +17,24 @@ j;
 double[] Q_curvestore = new double[10404]; // Array delle portate (X) dell'intera famiglia di curve
 long lNA;
 
-double[] pressure_array = new double[CurveNum.RPM]; // array con i RPM delle curve
+double[] rpm_array = new double[CurveNum.RPM]; // array con i RPM delle curve
 
-double x0, dNXPoint, dXPoint;
+double x0, dNXPoint, density;
 int nurpm;
 int nDelta;
 
-int W, T1;
-double T3, R;
+int rpmStep, rpm;
+double outletCorrection, dynamicPressure;
 double DNC = 0;
 SafeArrayCollection fanChart = new SafeArrayCollection(CurveNum.RPM);
 
 			double[] unmin = new double[102];
 			double[] dmax = new double[102];
-			double[] d = new double[17];
+			double[] curveRpms = new double[17];
 			FanCoefficients[] fan_drag = new FanCoefficients[102]; // Array temporaneo ventilatore
 			CurveData[] diag_vent = new CurveData[17];
 
-			double[] Q_curvestore2 = new double[10404]; // Array delle pressioni (Y) dell'intera famiglia di curve 
+			double[] P_curvestore = new double[10404]; // Array delle pressioni (Y) dell'intera famiglia di curve 
 
 			try
   {
@@ -96,7 +96,7 @@ SafeArrayCollection fanChart = new SafeArrayCollection(CurveNum.RPM);
    break;
    }
 
-			dXPoint = args.Density;
+			density = args.Density;
     for (i = 2; i <= 100; i++)
     {
     x0 = x0 + dNXPoint;
@@ -126,17 +126,17 @@ SafeArrayCollection fanChart = new SafeArrayCollection(CurveNum.RPM);
    }
    // The RPM span is split into 14 steps so that 15 curves fit between the chart maximum and the
    // minimum; e.g. ChartMaxRPM 3000 and MinRPM 200 give (3000-200)/14 = 200.
-   W = (int)((fd.ChartMaxRPM - iMinRPM) / 14d);
+   rpmStep = (int)((fd.ChartMaxRPM - iMinRPM) / 14d);
    // Rounds the step to the nearest multiple of 10, e.g. 186 becomes 190 and 184 becomes 180.
-   W = (int)(Math.Floor(W / 10.0 + 0.5) * 10);
+   rpmStep = (int)(Math.Floor(rpmStep / 10.0 + 0.5) * 10);
 
-   // The quotient of W+20 by 100 rounds W to whole hundreds, with remainders of 80 or more carried
-   // up to the next hundred.
-   DivisionResult wd1 = DivRem(W + 20, 100);
-   DivisionResult wd2 = DivRem(W, 100);
+   // The quotient of rpmStep+20 by 100 rounds rpmStep to whole hundreds, with remainders of 80 or
+   // more carried up to the next hundred.
+   DivisionResult wd1 = DivRem(rpmStep + 20, 100);
+   DivisionResult wd2 = DivRem(rpmStep, 100);
 
    // Remainders of 30 to 70 add a half step of 50; remainders of 0-20 or 80 and above add nothing;
-   // e.g. W 240 gives 100*2+50 = 250, and W 380 gives 100*4+0 = 400.
+   // e.g. rpmStep 240 gives 100*2+50 = 250, and rpmStep 380 gives 100*4+0 = 400.
    int wn = 0;
    if (wd2.Rem >= 0 && wd2.Rem <= 20)
    {
@@ -154,65 +154,65 @@ SafeArrayCollection fanChart = new SafeArrayCollection(CurveNum.RPM);
    int wt;
    // Steps of 50 or less are kept as rounded to ten, so small spans do not collapse to a zero
    // step.
-   if (W <= 50)
+   if (rpmStep <= 50)
    {
-    wt = W;
+    wt = rpmStep;
    }
    else
    {
     wt = 100 * wd1.Quot + wn;
    }
-   W = wt;
+   rpmStep = wt;
 
-  T1 = fd.ChartMaxRPM;
-  nDelta = T1;
+  rpm = fd.ChartMaxRPM;
+  nDelta = rpm;
   lRpm = 1;
-  // Fills pressure_array from the top index down, so index 14 holds ChartMaxRPM and lower indices
-  // hold lower speeds; these are RPM values despite the array name.
+  // Fills rpm_array from the top index down, so index 14 holds ChartMaxRPM and lower indices
+  // hold lower speeds.
   for (lContaCurva = 1; lContaCurva <= 15; lContaCurva++)
   {
-   pressure_array[15 - lContaCurva] = T1;
+   rpm_array[15 - lContaCurva] = rpm;
    // Tracks the generated speed closest to the requested working RPM; lContaCurva counts from the
    // top, so the matching slot is 15 - lRpm.
-   if (nurpm > 0 && Math.Abs(nDelta) > Math.Abs(T1 - nurpm))
+   if (nurpm > 0 && Math.Abs(nDelta) > Math.Abs(rpm - nurpm))
    {
     lRpm = lContaCurva;
-    nDelta = T1 - nurpm;
+    nDelta = rpm - nurpm;
    }
 
-   T1 = T1 - W;
+   rpm = rpm - rpmStep;
    // Integer division keeps every generated speed on a multiple of 10.
-   T1 = T1 / 10 * 10;
+   rpm = rpm / 10 * 10;
    // Speeds are clamped at MinRPM, so with a large step several low slots can repeat MinRPM.
-   if (T1 < fd.MinRPM)
+   if (rpm < fd.MinRPM)
    {
-    T1 = fd.MinRPM;
+    rpm = fd.MinRPM;
    }
 
    }
    // Slot 0 is always MinRPM, overwriting the value left there by the loop.
-   pressure_array[0] = fd.MinRPM;
+   rpm_array[0] = fd.MinRPM;
    if (nurpm > 0)
     {
      // When the closest speed is the top one, the working RPM goes into slot 1 rather than
      // overwriting ChartMaxRPM in slot 14.
      if (lRpm == 1)
      {
-      pressure_array[1] = nurpm;
+      rpm_array[1] = nurpm;
      }
      else
      {
-      pressure_array[15 - lRpm] = nurpm;
+      rpm_array[15 - lRpm] = nurpm;
      }
     }
 
-   // Curve k (1-based) is computed from pressure_array[k-1] and stored at diag_vent[k]; diag_vent
-   // and d are sized 17 so index 15 is valid.
-   for (lContaCurva = 1; lContaCurva <= pressure_array.Length; lContaCurva++)
+   // Curve k (1-based) is computed from rpm_array[k-1] and stored at diag_vent[k]; diag_vent
+   // and curveRpms are sized 17 so index 15 is valid.
+   for (lContaCurva = 1; lContaCurva <= rpm_array.Length; lContaCurva++)
    {
-   if (lContaCurva <= (pressure_array.Length))
+   if (lContaCurva <= (rpm_array.Length))
    {
-    calcola_unacurva(pressure_array[lContaCurva - 1], lContaCurva, ref fd, fan_drag, args.Density, ref d[lContaCurva], ref unmin[lContaCurva], ref dmax[lContaCurva], ref diag_vent);
+    calcola_unacurva(rpm_array[lContaCurva - 1], lContaCurva, ref fd, fan_drag, args.Density, ref curveRpms[lContaCurva], ref unmin[lContaCurva], ref dmax[lContaCurva], ref diag_vent);
    }
    }
 
@@ -221,13 +221,13 @@ SafeArrayCollection fanChart = new SafeArrayCollection(CurveNum.RPM);
 
    for (i = 1; i <= lNA; i++)
    {
-   fanChart.Collection[i-1] = new SafeArray(pressure_array[i - 1]);
+   fanChart.Collection[i-1] = new SafeArray(rpm_array[i - 1]);
    for (j = 1; j <= 100; j++)
    {
    // Each curve uses a block of 102 cells starting at i*102, and points 1..100 go to offsets
    // 1..100, so blocks never overlap within the 10404 cells.
    Q_curvestore[i * 102 + j] = diag_vent[i].Punto[j].X;
-   Q_curvestore2[i * 102 + j] = diag_vent[i].Punto[j].Y;
+   P_curvestore[i * 102 + j] = diag_vent[i].Punto[j].Y;
    }
    }
 
@@ -242,7 +242,7 @@ SafeArrayCollection fanChart = new SafeArrayCollection(CurveNum.RPM);
   if (fd.CurvesType == true)
   {
   //trova velocita' operativa
-						R = 0;
+						dynamicPressure = 0;
 						if (fd.AxialWidth != 0)
 						{
 						    double dDiameter;
@@ -257,7 +257,7 @@ SafeArrayCollection fanChart = new SafeArrayCollection(CurveNum.RPM);
 						    // Area here is the annular outlet circumference times axial width,
 						    // with both dimensions in millimetres converted to metres.
 						    var velocita = Q_curvestore[i * 102 + j] / 3600 / (dDiameter / 1000 * Math.PI * fd.AxialWidth / 1000);
-		  						DNC = dXPoint / 2 * velocita * velocita;
+		  						DNC = density / 2 * velocita * velocita;
 		  						}
   }
   else
@@ -265,29 +265,29 @@ SafeArrayCollection fanChart = new SafeArrayCollection(CurveNum.RPM);
   var SezioneUscita = fd.OutletHeight / 1000d;
 		SezioneUscita = SezioneUscita * (fd.OutletWidth / 1000d);
   var velocita = Q_curvestore[i * 102 + j] / 3600 / SezioneUscita;
-		R = 0.5 * dXPoint * Math.Pow(velocita, 2);
-		DNC = R;
+		dynamicPressure = 0.5 * density * Math.Pow(velocita, 2);
+		DNC = dynamicPressure;
   }
   //correzione geometria di uscita scarico condotto
   if ((fd.LaboratoryInstallation.Equals("A") && args.OutletType == OutletType.Ducted) || (fd.LaboratoryInstallation.Equals("B") && args.OutletType == OutletType.Free))
   {
   // The correction grows with the normalized flow coefficient, 0 at PhiMin and
   // FreeOutletCoefficient at PhiMax, shaped by ExponentCoefficient.
-  T3 = fd.FreeOutletCoefficient * Math.Pow((fan_drag[j].FlowCoefficient - fd.PhiMin) / (fd.PhiMax - fd.PhiMin), fd.ExponentCoefficient);
-		Q_curvestore2[i * 102 + j] = Q_curvestore2[i * 102 + j] + R * T3;
+  outletCorrection = fd.FreeOutletCoefficient * Math.Pow((fan_drag[j].FlowCoefficient - fd.PhiMin) / (fd.PhiMax - fd.PhiMin), fd.ExponentCoefficient);
+		P_curvestore[i * 102 + j] = P_curvestore[i * 102 + j] + dynamicPressure * outletCorrection;
   }
   // The Atex correction runs after the outlet correction and before the static subtraction, and
   // each step works on the result of the one before it.
-  Q_curvestore2[i * 102 + j] = FanCalculator.CalculateAtex(fd, Q_curvestore2[i * 102 + j], DNC, fan_drag[j].FlowCoefficient, args.AtexType);
+  P_curvestore[i * 102 + j] = FanCalculator.CalculateAtex(fd, P_curvestore[i * 102 + j], DNC, fan_drag[j].FlowCoefficient, args.AtexType);
 
   if (args.PressureType == PressureType.Static)
   {
-				    Q_curvestore2[i * 102 + j] = Q_curvestore2[i * 102 + j] - R;
+				    P_curvestore[i * 102 + j] = P_curvestore[i * 102 + j] - dynamicPressure;
   }
 
 				// The output point j-1 is taken from 1-based storage index j.
 				fanChart.Collection[i - 1].X[j - 1] = Q_curvestore[i * 102 + j];
-				fanChart.Collection[i - 1].Y[j - 1] = Q_curvestore2[i * 102 + j];
+				fanChart.Collection[i - 1].Y[j - 1] = P_curvestore[i * 102 + j];
 
   }
   }
@@ -380,7 +380,7 @@ public static double[] CalcolaPunto(ref BBDataSet.FanDataRow fanDataRow, double 
 		double xActual = x;
 		double yActual = y;
 		double results_R = 0;
-		double R = 0;
+		double dynamicPressure = 0;
 		if (fanDataRow.CurvesType == true)
 		{
 			if (fanDataRow.AxialWidth != 0)
@@ -402,18 +402,18 @@ public static double[] CalcolaPunto(ref BBDataSet.FanDataRow fanDataRow, double 
 		{
 			double SezioneUscita = fanDataRow.OutletHeight / 1000d * (fanDataRow.OutletWidth / 1000d);
 			double velocita = x / 3600 / SezioneUscita;
-			R = 0.5 * density * Math.Pow(velocita, 2);
-			results_R = R;
+			dynamicPressure = 0.5 * density * Math.Pow(velocita, 2);
+			results_R = dynamicPressure;
 		}
 		if ((fanDataRow.LaboratoryInstallation.Equals("A") && outletType == OutletType.Ducted) || (fanDataRow.LaboratoryInstallation.Equals("B") && outletType == OutletType.Free))
 		{
-			var T3 = fanDataRow.FreeOutletCoefficient * Math.Pow((punto.FlowCoefficient - fanDataRow.PhiMin) / (fanDataRow.PhiMax - fanDataRow.PhiMin), fanDataRow.ExponentCoefficient);
-			yActual = yActual + R * T3;
+			var outletCorrection = fanDataRow.FreeOutletCoefficient * Math.Pow((punto.FlowCoefficient - fanDataRow.PhiMin) / (fanDataRow.PhiMax - fanDataRow.PhiMin), fanDataRow.ExponentCoefficient);
+			yActual = yActual + dynamicPressure * outletCorrection;
 		}
 		yActual = FanCalculator.CalculateAtex(fanDataRow, yActual, results_R, punto.FlowCoefficient, atexType);
 		if (pressureType == PressureType.Static)
 		{
-			yActual = yActual - R;
+			yActual = yActual - dynamicPressure;
 		}
 
 		double[] result = new double[] { xActual, yActual };
@@ -440,21 +440,21 @@ args.FanCode = rpmList[0];
  sttd = rpmList.Length-1;
 double[] Q_curvestore = new double[10404];
 long lNA;
-double[] pressure_array = new double[sttd]; // array con i RPM delle curve
+double[] rpm_array = new double[sttd]; // array con i RPM delle curve
 
-int T1;
+int rpm;
 int nurpm;
 int nDelta;
-double x0, dNXPoint, dXPoint, R, T3;
+double x0, dNXPoint, density, dynamicPressure, outletCorrection;
 SafeArrayCollection fanChart = new SafeArrayCollection(sttd);
 
 			double[] unmin = new double[102];
 			double[] dmax = new double[102];
-			double[] d = new double[sttd+2];
+			double[] curveRpms = new double[sttd+2];
 			FanCoefficients[] fan_drag = new FanCoefficients[102]; // Array temporaneo ventilatore
 			CurveData[] diag_vent = new CurveData[sttd+2];
 
-			double[] Q_curvestore2 = new double[10404]; // Array delle pressioni (Y) dell'intera famiglia di curve 
+			double[] P_curvestore = new double[10404]; // Array delle pressioni (Y) dell'intera famiglia di curve 
 
 			try
   {
@@ -515,7 +515,7 @@ SafeArrayCollection fanChart = new SafeArrayCollection(sttd);
    break;
    }
 
-			dXPoint = args.Density;
+			density = args.Density;
     for (lRpm = 2; lRpm <= 100; lRpm++)
     {
     x0 = x0 + dNXPoint;
@@ -536,30 +536,30 @@ SafeArrayCollection fanChart = new SafeArrayCollection(sttd);
     }
 
 			// The nearest-speed search starts from the distance to the last listed speed.
-			T1 = Convert.ToInt32(rpmList[sttd]);
-			nDelta = T1;
+			rpm = Convert.ToInt32(rpmList[sttd]);
+			nDelta = rpm;
 			// Qui inseriamo direttamente la lista ordinata dei possibili RPM
 			// e troviamo la curva piu` vicina al punto di lavoro richiesto (nurpm)
 			lRpm = 1;
-			// Starts from the last listed speed and walks backwards, filling pressure_array from
+			// Starts from the last listed speed and walks backwards, filling rpm_array from
 			// the top down; every stored speed is compared with the working RPM.
 			for (lContaCurva = 1; lContaCurva <= sttd; lContaCurva++)
 			{
 			    // Listed speeds are clamped into MinRPM..MaxRPM before being stored.
-			    T1 = Convert.ToInt32(rpmList[sttd + 1 - lContaCurva]);
-			    if (T1 < fd.MinRPM)
+			    rpm = Convert.ToInt32(rpmList[sttd + 1 - lContaCurva]);
+			    if (rpm < fd.MinRPM)
 			    {
-			        T1 = fd.MinRPM;
+			        rpm = fd.MinRPM;
 			    }
-			    if (T1 > fd.MaxRPM)
+			    if (rpm > fd.MaxRPM)
 			    {
-			        T1 = fd.MaxRPM;
+			        rpm = fd.MaxRPM;
 			    }
-			    pressure_array[sttd - lContaCurva] = T1;
-			    if (nurpm > 0 && Math.Abs(nDelta) > Math.Abs(T1 - nurpm))
+			    rpm_array[sttd - lContaCurva] = rpm;
+			    if (nurpm > 0 && Math.Abs(nDelta) > Math.Abs(rpm - nurpm))
 			    {
 			        lRpm = lContaCurva;
-			        nDelta = T1 - nurpm;
+			        nDelta = rpm - nurpm;
 			    }
 			}
 
@@ -567,14 +567,14 @@ SafeArrayCollection fanChart = new SafeArrayCollection(sttd);
 			// The working RPM takes the slot of the listed speed nearest to it.
 			if (nurpm > 0)
 			{
-			    pressure_array[sttd - lRpm] = nurpm;
+			    rpm_array[sttd - lRpm] = nurpm;
 			}
 
 			for (lContaCurva = 1; lContaCurva <= sttd; lContaCurva++)
 			{
 			    if (lContaCurva <= sttd)
 			    {
-			        calcola_unacurva(pressure_array[lContaCurva - 1], lContaCurva, ref fd, fan_drag, args.Density, ref d[lContaCurva], ref unmin[lContaCurva], ref dmax[lContaCurva], ref diag_vent);
+			        calcola_unacurva(rpm_array[lContaCurva - 1], lContaCurva, ref fd, fan_drag, args.Density, ref curveRpms[lContaCurva], ref unmin[lContaCurva], ref dmax[lContaCurva], ref diag_vent);
 			    }
 			}
 
@@ -583,20 +583,20 @@ SafeArrayCollection fanChart = new SafeArrayCollection(sttd);
 
 			for (lRpm = 1; lRpm <= lNA; lRpm++)
 			{
-			    fanChart.Collection[lRpm - 1] = new SafeArray(pressure_array[lRpm - 1]);
+			    fanChart.Collection[lRpm - 1] = new SafeArray(rpm_array[lRpm - 1]);
 			    for (j = 1; j <= 100; j++)
 			    {
 			        // Here the loss correction is applied inside the same loop that copies points,
 			        // and the result matches the two-pass version because each cell is used only
 			        // once.
 			        Q_curvestore[lRpm * 102 + j] = diag_vent[lRpm].Punto[j].X;
-			        Q_curvestore2[lRpm * 102 + j] = diag_vent[lRpm].Punto[j].Y;
+			        P_curvestore[lRpm * 102 + j] = diag_vent[lRpm].Punto[j].Y;
 
 			        // Calcola perdita di carico e aggiunge
 			        double DNC = 0;
 			        if (fd.CurvesType)
 			        {
-			            R = 0;
+			            dynamicPressure = 0;
 			            if (fd.AxialWidth != 0)
 			            {
 						    double dDiameter;
@@ -609,7 +609,7 @@ SafeArrayCollection fanChart = new SafeArrayCollection(sttd);
 						        dDiameter = fd.Diameter;
 						    }
 						    var velocita = Q_curvestore[lRpm * 102 + j] / 3600 / (dDiameter / 1000 * Math.PI * fd.AxialWidth / 1000);
-			                DNC = dXPoint / 2 * velocita * velocita;
+			                DNC = density / 2 * velocita * velocita;
 			            }
 			        }
 			        else
@@ -617,24 +617,24 @@ SafeArrayCollection fanChart = new SafeArrayCollection(sttd);
 			            var SezioneUscita = fd.OutletHeight / 1000d;
 			            SezioneUscita = SezioneUscita * (fd.OutletWidth / 1000d);
 			            var velocita = Q_curvestore[lRpm * 102 + j] / 3600 / SezioneUscita;
-			            R = 0.5 * dXPoint * Math.Pow(velocita, 2);
-			            DNC = R;
+			            dynamicPressure = 0.5 * density * Math.Pow(velocita, 2);
+			            DNC = dynamicPressure;
 			        }
 			        //correzione geometria di uscita scarico condotto
 			        if (fd.LaboratoryInstallation.Equals("A") && args.OutletType == OutletType.Ducted || (fd.LaboratoryInstallation.Equals("B") && args.OutletType == OutletType.Free)) // 091221 Fix
 			        {
-			            T3 = fd.FreeOutletCoefficient * Math.Pow((fan_drag[j].FlowCoefficient - fd.PhiMin) / (fd.PhiMax - fd.PhiMin), fd.ExponentCoefficient);
-			            Q_curvestore2[lRpm * 102 + j] = Q_curvestore2[lRpm * 102 + j] + R * T3;
+			            outletCorrection = fd.FreeOutletCoefficient * Math.Pow((fan_drag[j].FlowCoefficient - fd.PhiMin) / (fd.PhiMax - fd.PhiMin), fd.ExponentCoefficient);
+			            P_curvestore[lRpm * 102 + j] = P_curvestore[lRpm * 102 + j] + dynamicPressure * outletCorrection;
 			        }
-			        Q_curvestore2[lRpm * 102 + j] = FanCalculator.CalculateAtex(fd, Q_curvestore2[lRpm * 102 + j], DNC, fan_drag[j].FlowCoefficient, args.AtexType);
+			        P_curvestore[lRpm * 102 + j] = FanCalculator.CalculateAtex(fd, P_curvestore[lRpm * 102 + j], DNC, fan_drag[j].FlowCoefficient, args.AtexType);
 
 			        if (args.PressureType == PressureType.Static)
 			        {
-			            Q_curvestore2[lRpm * 102 + j] = Q_curvestore2[lRpm * 102 + j] - R;
+			            P_curvestore[lRpm * 102 + j] = P_curvestore[lRpm * 102 + j] - dynamicPressure;
 			        }
 
 			        fanChart.Collection[lRpm - 1].X[j - 1] = Q_curvestore[lRpm * 102 + j];
-			        fanChart.Collection[lRpm - 1].Y[j - 1] = Q_curvestore2[lRpm * 102 + j];
+			        fanChart.Collection[lRpm - 1].Y[j - 1] = P_curvestore[lRpm * 102 + j];
 
 			    }
 			}
