@@ -377,7 +377,6 @@ return ErrorCode.NoErrors;
 /// </summary>
 public static double[] CalcolaPunto(ref BBDataSet.FanDataRow fanDataRow, double x, double y, double density, OutletType outletType, PressureType pressureType, FanCoefficients punto, AtexType atexType)
 	{
-		double xActual = x;
 		double yActual = y;
 		double results_R = 0;
 		double dynamicPressure = 0;
@@ -416,8 +415,7 @@ public static double[] CalcolaPunto(ref BBDataSet.FanDataRow fanDataRow, double 
 			yActual = yActual - dynamicPressure;
 		}
 
-		double[] result = new double[] { xActual, yActual };
-		return result;
+		return new double[] { x, yActual };
 	}
 
 
