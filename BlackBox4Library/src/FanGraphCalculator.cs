@@ -432,8 +432,8 @@ int sttd = 0;
 // code ending in "|" leaves an empty last entry and Convert.ToInt32 throws, which the catch turns
 // into GetGraphDataRPMError.
 string[] rpmList = args.FanCode.Split('|');
-// The code is replaced on args before the lookup, so the caller's args object no longer holds the
-// list after this call.
+// The code is replaced on args before the lookup; args is a struct passed by value, so the caller's
+// copy still holds the list after this call.
 args.FanCode = rpmList[0];
  sttd = rpmList.Length-1;
 double[] Q_curvestore = new double[10404];
