@@ -34,8 +34,7 @@ internal class EtaGraphBuilder
             var results = (BBDataSet.FanDataRow[])data.FanData.Select(string.Format("FanCode='{0}'", (args.FanCode ?? string.Empty).Replace("'", "''")));
             if (results.Length == 0)
             {
-                var errorCode = new GetGraphDataEtaResponse(ErrorCode.NoResults);
-                return errorCode;
+                return new GetGraphDataEtaResponse(ErrorCode.NoResults);
             }
             var FanData1Row = results[0];
 
