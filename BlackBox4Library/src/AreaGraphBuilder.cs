@@ -27,9 +27,9 @@ class AreaGraphBuilder
 
         SafeArrayCollection collection = new SafeArrayCollection(CurveNum.Area);
 
-        double[] curveResult2 = new double[102];
-        double[] curveResult3 = new double[102];
-        double[] curveResult1 = new double[102];
+        double[] minFlows = new double[102];
+        double[] maxFlows = new double[102];
+        double[] curveRpms = new double[102];
         FanCoefficients[] coefficients = new FanCoefficients[102];
         CurveData[] curves = new CurveData[102];
         double[] pressures = new double[10404];
@@ -133,7 +133,7 @@ class AreaGraphBuilder
                 // Always true within the loop; curveCount ends as 100.
                 if (curveIndex <= 100L)
                 {
-                    FanGraphCalculator.calcola_unacurva(rpmValues[curveIndex - 1L], curveIndex, ref row, coefficients, args.Density, ref curveResult1[curveIndex], ref curveResult2[curveIndex], ref curveResult3[curveIndex], ref curves);
+                    FanGraphCalculator.calcola_unacurva(rpmValues[curveIndex - 1L], curveIndex, ref row, coefficients, args.Density, ref curveRpms[curveIndex], ref minFlows[curveIndex], ref maxFlows[curveIndex], ref curves);
                 }
             }
             curveCount = curveIndex - 1;

@@ -23,9 +23,9 @@ internal class EtaGraphBuilder
         double correction;
         SafeArrayCollection curves = new SafeArrayCollection(CurveNum.Eta);
         int lineIndex;
-        double[] curveValuesA = new double[102];
-        double[] curveValuesB = new double[102];
-        double[] curveValuesC = new double[102];
+        double[] curveRpms = new double[102];
+        double[] minFlows = new double[102];
+        double[] maxFlows = new double[102];
         FanCoefficients[] coefficients = new FanCoefficients[102];
         CurveData[] curveData = new CurveData[102];
         double[] pressure = new double[10404];
@@ -116,7 +116,7 @@ internal class EtaGraphBuilder
             {
                 if (speedIndex <= 100)
                 {
-                    FanGraphCalculator.calcola_unacurva(speeds[speedIndex - 1], speedIndex, ref FanData1Row, coefficients, args.Density, ref curveValuesA[speedIndex], ref curveValuesB[speedIndex], ref curveValuesC[speedIndex], ref curveData);
+                    FanGraphCalculator.calcola_unacurva(speeds[speedIndex - 1], speedIndex, ref FanData1Row, coefficients, args.Density, ref curveRpms[speedIndex], ref minFlows[speedIndex], ref maxFlows[speedIndex], ref curveData);
                     //Righe curve
                 }
 
