@@ -36,7 +36,7 @@ class AreaGraphBuilder
 
         try
         {
-            BBDataSet.FanDataRow[] rowArray = (BBDataSet.FanDataRow[])data.FanData.Select(string.Format("FanCode='{0}'", Convert.ToString(args.FanCode)?.Replace("'", "''")));
+            BBDataSet.FanDataRow[] rowArray = (BBDataSet.FanDataRow[])data.FanData.Select(string.Format("FanCode='{0}'", args.FanCode?.Replace("'", "''")));
             if (rowArray.Length == 0)
                 return new GetGraphDataAreaResponse(ErrorCode.NoResults);
 

@@ -16,7 +16,7 @@ class InstabilityCurveBuilder
         SafeArrayCollection collection;
         try
         {
-            string expression = string.Format("FanCode='{0}'", Convert.ToString(args.FanCode)?.Replace("'", "''"));
+            string expression = string.Format("FanCode='{0}'", args.FanCode?.Replace("'", "''"));
             fanDataRowArray = (BBDataSet.FanDataRow[])data.FanData.Select(expression);
             if (fanDataRowArray.Length == 0)
                 return new GetGraphDataInstabResponse(ErrorCode.NoResults);
