@@ -150,7 +150,7 @@ class InstabilityCurveBuilder
             collection = new SafeArrayCollection(CurveNum.Instab);
             for (index = 0; index < pointCount; index++)
             {
-                FanGraphCalculator.calcola_unacurva(rpmValues[index], (long)index, ref row, coefficients, args.Density, ref dummy, ref dummy, ref dummy, ref curves, pointCount);
+                FanGraphCalculator.calcola_unacurva(rpmValues[index], index, ref row, coefficients, args.Density, ref dummy, ref dummy, ref dummy, ref curves, pointCount);
             }
 
             collection.Collection[0] = new SafeArray(coefficients[0].Efficiency);
@@ -159,32 +159,32 @@ class InstabilityCurveBuilder
             // points backwards, then the bottom curve backwards, filling 100 slots.
             for (index = 0; index < pointCount; index++)
             {
-                double[] arg = FanGraphCalculator.CalcolaPunto(ref row, curves[index].Punto[0].X, curves[index].Punto[0].Y, args.Density, args.OutletType, args.PressureType, coefficients[0], args.AtexType);
+                double[] point = FanGraphCalculator.CalcolaPunto(ref row, curves[index].Punto[0].X, curves[index].Punto[0].Y, args.Density, args.OutletType, args.PressureType, coefficients[0], args.AtexType);
 
-                collection.Collection[0].X[index] = arg[0];
+                collection.Collection[0].X[index] = point[0];
 
-                collection.Collection[0].Y[index] = arg[1];
+                collection.Collection[0].Y[index] = point[1];
             }
 
             for (index = 0; index < pointCount; index++)
             {
-                double[] arg = FanGraphCalculator.CalcolaPunto(ref row, curves[(pointCount - 1)].Punto[index].X, curves[(pointCount - 1)].Punto[index].Y, args.Density, args.OutletType, args.PressureType, coefficients[index], args.AtexType);
-                collection.Collection[0].X[pointCount + index] = arg[0];
-                collection.Collection[0].Y[pointCount + index] = arg[1];
+                double[] point = FanGraphCalculator.CalcolaPunto(ref row, curves[(pointCount - 1)].Punto[index].X, curves[(pointCount - 1)].Punto[index].Y, args.Density, args.OutletType, args.PressureType, coefficients[index], args.AtexType);
+                collection.Collection[0].X[pointCount + index] = point[0];
+                collection.Collection[0].Y[pointCount + index] = point[1];
             }
 
             for (index = pointCount - 1; index >= 0; index--)
             {
-                double[] arg = FanGraphCalculator.CalcolaPunto(ref row, curves[index].Punto[(pointCount - 1)].X, curves[index].Punto[(pointCount - 1)].Y, args.Density, args.OutletType, args.PressureType, coefficients[pointCount - 1], args.AtexType);
-                collection.Collection[0].X[((pointCount * 3) - 1) - index] = arg[0];
-                collection.Collection[0].Y[((pointCount * 3) - 1) - index] = arg[1];
+                double[] point = FanGraphCalculator.CalcolaPunto(ref row, curves[index].Punto[(pointCount - 1)].X, curves[index].Punto[(pointCount - 1)].Y, args.Density, args.OutletType, args.PressureType, coefficients[pointCount - 1], args.AtexType);
+                collection.Collection[0].X[((pointCount * 3) - 1) - index] = point[0];
+                collection.Collection[0].Y[((pointCount * 3) - 1) - index] = point[1];
             }
 
             for (index = 0; index < pointCount; index++)
             {
-                double[] arg = FanGraphCalculator.CalcolaPunto(ref row, curves[0].Punto[index].X, curves[0].Punto[index].Y, args.Density, args.OutletType, args.PressureType, coefficients[index], args.AtexType);
-                collection.Collection[0].X[((pointCount * 4) - 1) - index] = arg[0];
-                collection.Collection[0].Y[((pointCount * 4) - 1) - index] = arg[1];
+                double[] point = FanGraphCalculator.CalcolaPunto(ref row, curves[0].Punto[index].X, curves[0].Punto[index].Y, args.Density, args.OutletType, args.PressureType, coefficients[index], args.AtexType);
+                collection.Collection[0].X[((pointCount * 4) - 1) - index] = point[0];
+                collection.Collection[0].Y[((pointCount * 4) - 1) - index] = point[1];
             }
 
 
