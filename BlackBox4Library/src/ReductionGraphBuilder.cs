@@ -102,30 +102,30 @@ internal class ReductionGraphBuilder
 
             speedStep = Math.Floor(speedStep + 0.5);
 
-            double[] tabk = new double[PhiValueCount];
+            double[] speeds = new double[PhiValueCount];
 
             double speed = dati.ChartMaxRPM;
 
             for (i = PhiValueCount - 1; i >= 0; i--)
             {
-                tabk[i] = speed;
+                speeds[i] = speed;
                 speed = speed - speedStep;
                 if (speed < selrpm)
                 {
                     speed = selrpm;
                 }
             }
-            tabk[0] = selrpm;
+            speeds[0] = selrpm;
 
-            double f1 = 0;
+            double dummy = 0;
             CurveData[] curveData = new CurveData[PhiValueCount];
 
             curves = new SafeArrayCollection(1);
             for (i = 0; i < PhiValueCount; i++)
             {
-                // The three per-curve outputs all go to the discarded f1, because only curveData
+                // The three per-curve outputs all go to dummy and are discarded, because only curveData
                 // is used.
-                FanGraphCalculator.calcola_unacurva(tabk[i], i, ref dati, coefficients, density, ref f1, ref f1, ref f1, ref curveData, PhiValueCount);
+                FanGraphCalculator.calcola_unacurva(speeds[i], i, ref dati, coefficients, density, ref dummy, ref dummy, ref dummy, ref curveData, PhiValueCount);
             }
 
 
