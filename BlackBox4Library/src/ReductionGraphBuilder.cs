@@ -151,9 +151,7 @@ internal class ReductionGraphBuilder
 
             for (i = PhiValueCount - 1; i >= 0; i--)
             {
-                // coefficients[24] is the last phi point, and it equals PhiValueCount - 1 only
-                // while the count is 25.
-                point = FanGraphCalculator.CalcolaPunto(ref dati, curveData[i].Punto[PhiValueCount - 1].X, curveData[i].Punto[PhiValueCount - 1].Y, density, args.OutletType, args.PressureType, coefficients[24], args.AtexType);
+                point = FanGraphCalculator.CalcolaPunto(ref dati, curveData[i].Punto[PhiValueCount - 1].X, curveData[i].Punto[PhiValueCount - 1].Y, density, args.OutletType, args.PressureType, coefficients[PhiValueCount - 1], args.AtexType);
                 curves.Collection[0].X[PhiValueCount * 3 - 1 - i] = point[0];
                 curves.Collection[0].Y[PhiValueCount * 3 - 1 - i] = point[1];
             }
