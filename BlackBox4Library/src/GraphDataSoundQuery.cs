@@ -36,10 +36,10 @@ internal class GraphDataSoundQuery
                 return new GetGraphDataSoundResponse(ErrorCode.NoResults);
 
             // 0.05235987755982988 is pi/60, so this turns the minimum rpm into peripheral speed in
-            // m/s for the diameter in metres; dblTest is compared against it further down. For
+            // m/s for the diameter in metres; dblPeripheralSpeed is compared against it further down. For
             // example 500 mm at 1200 rpm gives about 31.4 m/s.
-            double dblMinRpm = 0.05235987755982988d * (lRowFanCurves.Diameter / 1000.0d) * lRowFanCurves.MinRPM;    // Minimo regime di rotazione a cui è stato testato il ventilatore
-            double dblMaxRpm = 0.05235987755982988d * (lRowFanCurves.Diameter / 1000.0d) * lRowFanCurves.ChartMaxRPM;    // Massimo regime di rotazione a cui è stato testato il ventilatore
+            double dblMinSpeed = 0.05235987755982988d * (lRowFanCurves.Diameter / 1000.0d) * lRowFanCurves.MinRPM;    // Minimo regime di rotazione a cui è stato testato il ventilatore
+            double dblMaxSpeed = 0.05235987755982988d * (lRowFanCurves.Diameter / 1000.0d) * lRowFanCurves.ChartMaxRPM;    // Massimo regime di rotazione a cui è stato testato il ventilatore
             // Sized 102 so the points can be indexed 1..100; slot 0 and slot 101 are never
             // written.
             FanCoefficients[] vectorP = new FanCoefficients[102];
@@ -48,8 +48,8 @@ internal class GraphDataSoundQuery
             ////////////////////////////////////
             // Coefficenti Psi
             long intCounter = 1L;				// Punto 1
-            double dblJ = lRowFanCurves.PhiMin;
-            vectorP[intCounter].FlowCoefficient = dblJ;
+            double dblPhi = lRowFanCurves.PhiMin;
+            vectorP[intCounter].FlowCoefficient = dblPhi;
 
             // Point 1 is evaluated apart from the loop so a zero sound polynomial at PhiMin can
             // reject the fan before any curve is built.
@@ -83,7 +83,7 @@ internal class GraphDataSoundQuery
                         lRowFanCurves.kdb005 * Math.Pow(vectorP[intCounter].FlowCoefficient, 5.0d);
 
                     // A zero loss at the first point is treated as missing sound data. Points
-                    // 2..100 are not checked here; the drawing loop gives them dblTest 0 instead.
+                    // 2..100 are not checked here; the drawing loop gives them dblPeripheralSpeed 0 instead.
                     if (vectorP[intCounter].LossA == 0.0d)
                         return new GetGraphDataSoundResponse(ErrorCode.NoResults);
                 }
@@ -192,12 +192,12 @@ internal class GraphDataSoundQuery
                     break;
             }
 
-            // dblJ keeps adding the step from point 1, so the flow coefficients rise in order from
+            // dblPhi keeps adding the step from point 1, so the flow coefficients rise in order from
             // PhiMin.
             for (intCounter = 2L; intCounter <= 100L; intCounter++)			// Punto 2 .. 100
             {
-                dblJ = dblJ + dblDelta;
-                vectorP[intCounter].FlowCoefficient = dblJ;
+                dblPhi = dblPhi + dblDelta;
+                vectorP[intCounter].FlowCoefficient = dblPhi;
                 vectorP[intCounter].PressureCoefficient =
                     lRowFanCurves.kpsi00 +
                     lRowFanCurves.kpsi01 * vectorP[intCounter].FlowCoefficient +
@@ -287,8 +287,8 @@ internal class GraphDataSoundQuery
                         lRowFanCurves.keta05 * Math.Pow(vectorP[intCounter].FlowCoefficient, 5.0d));
             }
 
-            double dblTest;
-            var dblSpeed = new double[102];
+            double dblPeripheralSpeed;
+            var dblSoundLevel = new double[102];
             double[,] Volume = new double[102, 102];
             double[,] Pressure = new double[102, 102];
 
@@ -320,38 +320,38 @@ internal class GraphDataSoundQuery
 
             // 32 curves from 60 to 122 in steps of 2; the collection was created with 32 slots to
             // match.
-            long intFors = CurveNum.Sound;
-            for (intCounter = 1L; intCounter <= intFors; intCounter++)
+            long intCurves = CurveNum.Sound;
+            for (intCounter = 1L; intCounter <= intCurves; intCounter++)
             {
                 // Curve n has level 60 + 2*(n-1), so curve 1 is 60 and curve 32 is 122.
-                dblSpeed[intCounter] = (intCounter - 1L) * 2L + 60L;
-                arrCollect.Collection[intCounter - 1L] = new SafeArray(dblSpeed[intCounter]);
+                dblSoundLevel[intCounter] = (intCounter - 1L) * 2L + 60L;
+                arrCollect.Collection[intCounter - 1L] = new SafeArray(dblSoundLevel[intCounter]);
                 for (long z = 1L; z <= 100L; z++)
                 {
                     if (args.SoundType == SoundType.Inlet || args.SoundType == SoundType.InletLw5)
                     {
-                        // A zero loss gives dblTest 0, which puts the point at zero volume and
+                        // A zero loss gives dblPeripheralSpeed 0, which puts the point at zero volume and
                         // pressure and, unless the minimum speed is 0, outside the tested range.
                         if (vectorP[z].LossA == 0.0d)
-                            dblTest = 0.0d;
+                            dblPeripheralSpeed = 0.0d;
                         else
-                            dblTest = Math.Pow(Math.Exp(2.3025851d * (dblSpeed[intCounter] - vectorP[z].LossA) + (lRowFanCurves.SoundCoefficient1 - lRowFanCurves.SoundCoefficient2) * Math.Log(lRowFanCurves.Diameter / 1000.0d)), 1.0d / lRowFanCurves.SoundCoefficient1);
+                            dblPeripheralSpeed = Math.Pow(Math.Exp(2.3025851d * (dblSoundLevel[intCounter] - vectorP[z].LossA) + (lRowFanCurves.SoundCoefficient1 - lRowFanCurves.SoundCoefficient2) * Math.Log(lRowFanCurves.Diameter / 1000.0d)), 1.0d / lRowFanCurves.SoundCoefficient1);
                     }
                     else
                     {
                         if (vectorP[z].LossC == 0.0d)
-                            dblTest = 0.0d;
+                            dblPeripheralSpeed = 0.0d;
                         else
-                            dblTest = Math.Pow(Math.Exp(2.3025851d * (dblSpeed[intCounter] - vectorP[z].LossC) + (lRowFanCurves.SoundCoefficient1 - lRowFanCurves.SoundCoefficient2) * Math.Log(lRowFanCurves.Diameter / 1000.0d)), 1.0d / lRowFanCurves.SoundCoefficient1);
+                            dblPeripheralSpeed = Math.Pow(Math.Exp(2.3025851d * (dblSoundLevel[intCounter] - vectorP[z].LossC) + (lRowFanCurves.SoundCoefficient1 - lRowFanCurves.SoundCoefficient2) * Math.Log(lRowFanCurves.Diameter / 1000.0d)), 1.0d / lRowFanCurves.SoundCoefficient1);
                     }
 
                     // Volume is built from the flow coefficient, the impeller area from the
-                    // diameter in metres, and the peripheral speed dblTest, and then scaled by
+                    // diameter in metres, and dblPeripheralSpeed, and then scaled by
                     // CoefficientKoe1 and divided by CoefficientCurve.
-                    Volume[intCounter, z] = 1.0d / lRowFanCurves.CoefficientCurve * 1800d * vectorP[z].FlowCoefficient * 3.141592653589793d * Math.Pow(lRowFanCurves.Diameter / 1000.0d, 2.0d) * dblTest * lRowFanCurves.CoefficientKoe1;
+                    Volume[intCounter, z] = 1.0d / lRowFanCurves.CoefficientCurve * 1800d * vectorP[z].FlowCoefficient * 3.141592653589793d * Math.Pow(lRowFanCurves.Diameter / 1000.0d, 2.0d) * dblPeripheralSpeed * lRowFanCurves.CoefficientKoe1;
                     // Pressure grows with the square of speed, so Koe1 is squared here while
                     // Volume uses it only once.
-                    Pressure[intCounter, z] = vectorP[z].PressureCoefficient * (lDensity / 2.0d) * Math.Pow(dblTest, 2.0d) * Math.Pow(lRowFanCurves.CoefficientKoe1, 2.0d);
+                    Pressure[intCounter, z] = vectorP[z].PressureCoefficient * (lDensity / 2.0d) * Math.Pow(dblPeripheralSpeed, 2.0d) * Math.Pow(lRowFanCurves.CoefficientKoe1, 2.0d);
 
                     double dynamicPressure = 0d;
                     double pressureDynamic;
@@ -411,7 +411,7 @@ internal class GraphDataSoundQuery
 
                     // Points outside the tested speed range are kept at their index but marked
                     // -9999, so every curve always holds 100 points.
-                    if (dblTest >= dblMinRpm && dblTest <= dblMaxRpm)
+                    if (dblPeripheralSpeed >= dblMinSpeed && dblPeripheralSpeed <= dblMaxSpeed)
                     {
                         arrCollect.Collection[intCounter - 1L].X[z - 1L] = Volume[intCounter, z];
                         arrCollect.Collection[intCounter - 1L].Y[z - 1L] = Pressure[intCounter, z];
