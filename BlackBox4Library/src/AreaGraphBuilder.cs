@@ -167,7 +167,7 @@ class AreaGraphBuilder
                                 diameter = row.Diameter;
                             // Volume is per hour, so dividing by 3600 gives m3/s before dividing
                             // by the area.
-                            double axialVelocity = volumes[(index * 102) + pointIndex] / 3600.0 / ((diameter / 1000.0) * 3.1415926535897931 * row.AxialWidth / 1000.0);
+                            double axialVelocity = volumes[(index * 102) + pointIndex] / 3600.0 / ((diameter / 1000.0) * Math.PI * row.AxialWidth / 1000.0);
                             velocityPressure = (density / 2.0) * axialVelocity * axialVelocity;
                         }
                     }

@@ -348,7 +348,7 @@ internal class GraphDataSoundQuery
                     // Volume is built from the flow coefficient, the impeller area from the
                     // diameter in metres, and dblPeripheralSpeed, and then scaled by
                     // CoefficientKoe1 and divided by CoefficientCurve.
-                    Volume[intCounter, z] = 1.0d / lRowFanCurves.CoefficientCurve * 1800d * vectorP[z].FlowCoefficient * 3.141592653589793d * Math.Pow(lRowFanCurves.Diameter / 1000.0d, 2.0d) * dblPeripheralSpeed * lRowFanCurves.CoefficientKoe1;
+                    Volume[intCounter, z] = 1.0d / lRowFanCurves.CoefficientCurve * 1800d * vectorP[z].FlowCoefficient * Math.PI * Math.Pow(lRowFanCurves.Diameter / 1000.0d, 2.0d) * dblPeripheralSpeed * lRowFanCurves.CoefficientKoe1;
                     // Pressure grows with the square of speed, so Koe1 is squared here while
                     // Volume uses it only once.
                     Pressure[intCounter, z] = vectorP[z].PressureCoefficient * (lDensity / 2.0d) * Math.Pow(dblPeripheralSpeed, 2.0d) * Math.Pow(lRowFanCurves.CoefficientKoe1, 2.0d);
