@@ -170,9 +170,9 @@ internal class GraphDataSoundQuery
             // Installation B with no outlet duct runs the curve up to PhiMaxChart instead of
             // PhiMax.
             if (lRowFanCurves.LaboratoryInstallation.Equals("B") && args.OutletType == OutletType.Free)
-                dblDelta = (lRowFanCurves.PhiMaxChart - lRowFanCurves.PhiMin) / ((double)(100 - 2 + 1));
+                dblDelta = (lRowFanCurves.PhiMaxChart - lRowFanCurves.PhiMin) / 99d;
             else
-                dblDelta = (lRowFanCurves.PhiMax - lRowFanCurves.PhiMin) / ((double)(100 - 2 + 1));
+                dblDelta = (lRowFanCurves.PhiMax - lRowFanCurves.PhiMin) / 99d;
 
             // A positive ATEX chart limit overrides the bound chosen above; zero or negative keeps
             // it. Any other ATEX type leaves the step unchanged.
@@ -180,15 +180,15 @@ internal class GraphDataSoundQuery
             {
                 case AtexType.Type1:
                     if (lRowFanCurves.PhiMaxChartBocc1 > 0)
-                        dblDelta = (lRowFanCurves.PhiMaxChartBocc1 - lRowFanCurves.PhiMin) / ((double)(100 - 2 + 1));
+                        dblDelta = (lRowFanCurves.PhiMaxChartBocc1 - lRowFanCurves.PhiMin) / 99d;
                     break;
                 case AtexType.Type2:
                     if (lRowFanCurves.PhiMaxChartBocc2 > 0)
-                        dblDelta = (lRowFanCurves.PhiMaxChartBocc2 - lRowFanCurves.PhiMin) / ((double)(100 - 2 + 1));
+                        dblDelta = (lRowFanCurves.PhiMaxChartBocc2 - lRowFanCurves.PhiMin) / 99d;
                     break;
                 case AtexType.Type3:
                     if (lRowFanCurves.PhiMaxChartBocc3 > 0)
-                        dblDelta = (lRowFanCurves.PhiMaxChartBocc3 - lRowFanCurves.PhiMin) / ((double)(100 - 2 + 1));
+                        dblDelta = (lRowFanCurves.PhiMaxChartBocc3 - lRowFanCurves.PhiMin) / 99d;
                     break;
             }
 
