@@ -25,18 +25,18 @@ class AreaGraphBuilder
         int rightIndex;
         int side;
 
-        SafeArrayCollection collection = new SafeArrayCollection(2);
+        SafeArrayCollection collection = new SafeArrayCollection(CurveNum.Area);
 
-        double[] curveResult2 = new double[102];
-        double[] curveResult3 = new double[102];
-        double[] curveResult1 = new double[102];
+        double[] minFlows = new double[102];
+        double[] maxFlows = new double[102];
+        double[] curveRpms = new double[102];
         FanCoefficients[] coefficients = new FanCoefficients[102];
         CurveData[] curves = new CurveData[102];
         double[] pressures = new double[10404];
 
         try
         {
-            BBDataSet.FanDataRow[] rowArray = (BBDataSet.FanDataRow[])data.FanData.Select(string.Format("FanCode='{0}'", Convert.ToString(args.FanCode)?.Replace("'", "''")));
+            BBDataSet.FanDataRow[] rowArray = (BBDataSet.FanDataRow[])data.FanData.Select(string.Format("FanCode='{0}'", args.FanCode?.Replace("'", "''")));
             if (rowArray.Length == 0)
                 return new GetGraphDataAreaResponse(ErrorCode.NoResults);
 
@@ -133,7 +133,7 @@ class AreaGraphBuilder
                 // Always true within the loop; curveCount ends as 100.
                 if (curveIndex <= 100L)
                 {
-                    FanGraphCalculator.calcola_unacurva(rpmValues[curveIndex - 1L], curveIndex, ref row, coefficients, args.Density, ref curveResult1[curveIndex], ref curveResult2[curveIndex], ref curveResult3[curveIndex], ref curves);
+                    FanGraphCalculator.calcola_unacurva(rpmValues[curveIndex - 1L], curveIndex, ref row, coefficients, args.Density, ref curveRpms[curveIndex], ref minFlows[curveIndex], ref maxFlows[curveIndex], ref curves);
                 }
             }
             curveCount = curveIndex - 1;
@@ -167,7 +167,7 @@ class AreaGraphBuilder
                                 diameter = row.Diameter;
                             // Volume is per hour, so dividing by 3600 gives m3/s before dividing
                             // by the area.
-                            double axialVelocity = volumes[(index * 102) + pointIndex] / 3600.0 / ((diameter / 1000.0) * 3.1415926535897931 * row.AxialWidth / 1000.0);
+                            double axialVelocity = volumes[(index * 102) + pointIndex] / 3600.0 / ((diameter / 1000.0) * Math.PI * row.AxialWidth / 1000.0);
                             velocityPressure = (density / 2.0) * axialVelocity * axialVelocity;
                         }
                     }

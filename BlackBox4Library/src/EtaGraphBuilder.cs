@@ -21,11 +21,11 @@ internal class EtaGraphBuilder
         double phi, phiStep, speedStep, speed, outletArea, outletVelocity, density;
         double dynamicPressure = 0;
         double correction;
-        SafeArrayCollection curves = new SafeArrayCollection(10);
+        SafeArrayCollection curves = new SafeArrayCollection(CurveNum.Eta);
         int lineIndex;
-        double[] curveValuesA = new double[102];
-        double[] curveValuesB = new double[102];
-        double[] curveValuesC = new double[102];
+        double[] curveRpms = new double[102];
+        double[] minFlows = new double[102];
+        double[] maxFlows = new double[102];
         FanCoefficients[] coefficients = new FanCoefficients[102];
         CurveData[] curveData = new CurveData[102];
         double[] pressure = new double[10404];
@@ -34,8 +34,7 @@ internal class EtaGraphBuilder
             var results = (BBDataSet.FanDataRow[])data.FanData.Select(string.Format("FanCode='{0}'", (args.FanCode ?? string.Empty).Replace("'", "''")));
             if (results.Length == 0)
             {
-                var errorCode = new GetGraphDataEtaResponse(ErrorCode.NoResults);
-                return errorCode;
+                return new GetGraphDataEtaResponse(ErrorCode.NoResults);
             }
             var FanData1Row = results[0];
 
@@ -117,7 +116,7 @@ internal class EtaGraphBuilder
             {
                 if (speedIndex <= 100)
                 {
-                    FanGraphCalculator.calcola_unacurva(speeds[speedIndex - 1], speedIndex, ref FanData1Row, coefficients, args.Density, ref curveValuesA[speedIndex], ref curveValuesB[speedIndex], ref curveValuesC[speedIndex], ref curveData);
+                    FanGraphCalculator.calcola_unacurva(speeds[speedIndex - 1], speedIndex, ref FanData1Row, coefficients, args.Density, ref curveRpms[speedIndex], ref minFlows[speedIndex], ref maxFlows[speedIndex], ref curveData);
                     //Righe curve
                 }
 
@@ -127,7 +126,7 @@ internal class EtaGraphBuilder
             curveCount = speedIndex - 1; //  Nr righe curve
             lineIndex = 1;
             // A step of 11 gives points 1, 12, ..., 89, 100, which is exactly 10 lines and matches
-            // SafeArrayCollection(10).
+            // SafeArrayCollection(CurveNum.Eta).
             for (pointIndex = 1; pointIndex <= 100; pointIndex += 11)
             {
                 // Efficiency is stored as a percentage, and the SafeArray is labelled with this
