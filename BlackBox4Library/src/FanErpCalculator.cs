@@ -24,13 +24,13 @@ internal sealed class FanErpCalculator
       // Single quotes are doubled so that a fan code containing a quote stays inside the
       // DataTable.Select string literal.
       string expression = "FanCode='" + (args.FanData.FanCode ?? "").Replace("'", "''") + "' ";
-      BBDataSet.FanDataRow[] array = (BBDataSet.FanDataRow[])data.FanData.Select(expression);
+      BBDataSet.FanDataRow[] fanRows = (BBDataSet.FanDataRow[])data.FanData.Select(expression);
       // An unknown fan code ends the check here with InvalidFanCode. When several rows match, only
       // the first is used.
-      if (array.Length == 0) return new GetERPResponse(ErrorCode.InvalidFanCode);
+      if (fanRows.Length == 0) return new GetERPResponse(ErrorCode.InvalidFanCode);
                 
 
-      BBDataSet.FanDataRow fanDataRow = array[0];
+      BBDataSet.FanDataRow fanDataRow = fanRows[0];
             
             int nWorkingRPM;
             // A negative WorkingRPM is a request to use that speed, for example -1200 gives 1200.
@@ -276,13 +276,13 @@ internal sealed class FanErpCalculator
 
         try
         {
-            var num = Math.Pow((double)fanDataRow.Diameter / 1000.0, 3.0);
-            var num2 = Math.Pow(Math.PI, 2.0);
+            var diameterCubed = Math.Pow((double)fanDataRow.Diameter / 1000.0, 3.0);
+            var piSquared = Math.Pow(Math.PI, 2.0);
             FanCalculator.Poly5(fanDataRow.kpsi00, fanDataRow.kpsi01, fanDataRow.kpsi02, fanDataRow.kpsi03, fanDataRow.kpsi04, fanDataRow.kpsi05, fanDataRow.PhiMed);
             
             int nWorkingRPM = numgiri;
             
-            bool flag = true;
+            bool searching = true;
             outERPRes.EtaRFan = 0;
             outERPRes.EtaTTransmission = 0;
             var potenzaAlbero = 0.0;
@@ -291,16 +291,16 @@ internal sealed class FanErpCalculator
             // The loop ends in one of two ways: the power fits, or the speed drops below MinRPM.
             // When a speed both fits and is below MinRPM, the fitting result is still kept,
             // because EtaRFan is set before the MinRPM check.
-            while (flag)
+            while (searching)
             {
                 // Flow in m³/h from 30 * n * π² * (D/1000)³ * Koe1 * phi / curve coefficient. D is
                 // in mm, so a 500 mm wheel gives a D³ term of 0.125.
-                var ering = 30.0 * nWorkingRPM * num2 * num * fanDataRow.CoefficientKoe1 * fanDataRow.PhiMed / fanDataRow.CoefficientCurve;
-                outERPRes.VolumeOEE = ering;
+                var volumeOEE = 30.0 * nWorkingRPM * piSquared * diameterCubed * fanDataRow.CoefficientKoe1 * fanDataRow.PhiMed / fanDataRow.CoefficientCurve;
+                outERPRes.VolumeOEE = volumeOEE;
                 outERPRes.RPM = nWorkingRPM;
 
                 GetFansArgs getFans;
-                getFans.Volume = ering;
+                getFans.Volume = volumeOEE;
                 getFans.Pressure = 0.0;
                 getFans.Density = 1.2;
                 getFans.DensityStart = 1.2;
@@ -325,8 +325,8 @@ internal sealed class FanErpCalculator
                 getFans.Temperature = 20;
                 getFans.AtexCategory = AtexCategory.No;
 
-                double erin = get_press(getFans, fanDataRow, nWorkingRPM, fanDataRow.PhiMed);
-                outERPRes.PressureOEE = erin;
+                double pressureOEE = get_press(getFans, fanDataRow, nWorkingRPM, fanDataRow.PhiMed);
+                outERPRes.PressureOEE = pressureOEE;
                 etaExtra = fanDataRow.EtaMax;
                 var press2 = OtherInstallationPress(getFans, fanDataRow);
 
@@ -336,36 +336,36 @@ internal sealed class FanErpCalculator
                 if (((getFans.OutletType == OutletType.Free) && (fanDataRow.LaboratoryInstallation.Equals("B"))) ||
                    ((getFans.OutletType == OutletType.Ducted) && (fanDataRow.LaboratoryInstallation.Equals("A"))))
                 {
-                    etaExtra = FanCalculator.OtherInstallationCorrection(ref getFans, fanDataRow, fanDataRow.EtaMax, fanDataRow.EtaMax * (press2 / erin), fanDataRow.PhiMed);
+                    etaExtra = FanCalculator.OtherInstallationCorrection(ref getFans, fanDataRow, fanDataRow.EtaMax, fanDataRow.EtaMax * (press2 / pressureOEE), fanDataRow.PhiMed);
                 }
 
                 double press1;
                 // With CurvesType the pressure is used as is. Otherwise the velocity pressure is
                 // taken off before the specific ratio. For example, 1000 Pa gives a ratio of 1.01.
-                if (fanDataRow.CurvesType) press1 = erin;
-                else press1 = erin - press2;
+                if (fanDataRow.CurvesType) press1 = pressureOEE;
+                else press1 = pressureOEE - press2;
 
                 outERPRes.SpecificRatio = 1.0 + press1 / 100000.0;
                 // Speed ratio used for the efficiency polynomial. It is taken against
                 // RpmCorrEfficiency when that is positive, otherwise against MaxRPM. For example,
                 // 1200 rpm against 1500 gives 0.8.
-                var jj = (double)nWorkingRPM / (double)fanDataRow.MaxRPM;
+                var rpmRatio = (double)nWorkingRPM / (double)fanDataRow.MaxRPM;
                 if (fanDataRow.RpmCorrEfficiency > 0)
                 {
-                    jj = (double)nWorkingRPM / (double)fanDataRow.RpmCorrEfficiency;
+                    rpmRatio = (double)nWorkingRPM / (double)fanDataRow.RpmCorrEfficiency;
                 }
-                var yyy = FanCalculator.Poly6(fanDataRow.pot000, fanDataRow.pot001, fanDataRow.pot002, fanDataRow.pot003, fanDataRow.pot004, fanDataRow.pot005, fanDataRow.pot006, jj);
+                var rpmCorrection = FanCalculator.Poly6(fanDataRow.pot000, fanDataRow.pot001, fanDataRow.pot002, fanDataRow.pot003, fanDataRow.pot004, fanDataRow.pot005, fanDataRow.pot006, rpmRatio);
 
-                yyy = FanCalculator.CorrezioneRendimentoLineare(fanDataRow.RpmCorrEfficiency, nWorkingRPM, yyy);
+                rpmCorrection = FanCalculator.CorrezioneRendimentoLineare(fanDataRow.RpmCorrEfficiency, nWorkingRPM, rpmCorrection);
                 // Shaft power in kW: (m³/h / 3600) * Pa / efficiency / 1000. For example, 3600
                 // m³/h at 1000 Pa with efficiency 0.5 gives 2 kW. Efficiency here is EtaMax (or
                 // its installation-corrected value) divided by the speed polynomial.
-                potenzaAlbero = (ering / 3600.0 * erin) / (etaExtra / yyy) / 1000.0;
+                potenzaAlbero = (volumeOEE / 3600.0 * pressureOEE) / (etaExtra / rpmCorrection) / 1000.0;
                 
                 if (potenzaAlbero <= fanDataRow.MaxPower)
                 {
-                    outERPRes.EtaRFan = etaExtra / yyy;
-                    flag = false;
+                    outERPRes.EtaRFan = etaExtra / rpmCorrection;
+                    searching = false;
                 }
                 else
                 {
@@ -374,7 +374,7 @@ internal sealed class FanErpCalculator
 
                 if (nWorkingRPM < fanDataRow.MinRPM)
                 {
-                    flag = false;
+                    searching = false;
                 }
             }
 
