@@ -688,7 +688,7 @@ internal sealed class FanErpCalculator
     double potenzaAssMot;
     double volumeOEE;
     double pressureOEE;
-    double num;
+    double diameterCubed;
 
     ErpComparison ret = new ErpComparison(0);
 
@@ -698,17 +698,17 @@ internal sealed class FanErpCalculator
 
         if (numgiri > 0)
         {
-            num = Math.Pow((double)fanDataRow.Diameter / 1000.0, 3.0);
-            double A = Math.Pow(Math.PI, 2.00);
+            diameterCubed = Math.Pow((double)fanDataRow.Diameter / 1000.0, 3.0);
+            double piSquared = Math.Pow(Math.PI, 2.00);
 
             if (xypoint_index == 0)
             {
-                volumeOEE = 30.0 * numgiri * A * num * fanDataRow.CoefficientKoe1 * fanDataRow.PhiMed / fanDataRow.CoefficientCurve;
+                volumeOEE = 30.0 * numgiri * piSquared * diameterCubed * fanDataRow.CoefficientKoe1 * fanDataRow.PhiMed / fanDataRow.CoefficientCurve;
                 var metta = FanCalculator.Poly5(fanDataRow.kpsi00, fanDataRow.kpsi01, fanDataRow.kpsi02, fanDataRow.kpsi03, fanDataRow.kpsi04, fanDataRow.kpsi05, fanDataRow.PhiMed);
             }
             else
             {
-                volumeOEE = 30.0 * numgiri * A * num * fanDataRow.CoefficientKoe1 * dati.WorkingPhi / fanDataRow.CoefficientCurve;
+                volumeOEE = 30.0 * numgiri * piSquared * diameterCubed * fanDataRow.CoefficientKoe1 * dati.WorkingPhi / fanDataRow.CoefficientCurve;
                 var metta = FanCalculator.Poly5(fanDataRow.kpsi00, fanDataRow.kpsi01, fanDataRow.kpsi02, fanDataRow.kpsi03, fanDataRow.kpsi04, fanDataRow.kpsi05, dati.WorkingPhi);
             }
 
@@ -742,12 +742,12 @@ internal sealed class FanErpCalculator
             getFans.AISIDowngrade = false;
             getFans.AtexCategory = AtexCategory.No;
 
-            double tsito = (double)numgiri / (double)fanDataRow.MaxRPM;
+            double rpmRatio = (double)numgiri / (double)fanDataRow.MaxRPM;
             if (fanDataRow.RpmCorrEfficiency > 0)
             {
-                tsito = (double)numgiri / (double)fanDataRow.RpmCorrEfficiency;
+                rpmRatio = (double)numgiri / (double)fanDataRow.RpmCorrEfficiency;
             }
-            var etaVaria2 = FanCalculator.Poly6(fanDataRow.pot000, fanDataRow.pot001, fanDataRow.pot002, fanDataRow.pot003, fanDataRow.pot004, fanDataRow.pot005, fanDataRow.pot006, tsito);
+            var etaVaria2 = FanCalculator.Poly6(fanDataRow.pot000, fanDataRow.pot001, fanDataRow.pot002, fanDataRow.pot003, fanDataRow.pot004, fanDataRow.pot005, fanDataRow.pot006, rpmRatio);
 
             etaVaria2 = FanCalculator.CorrezioneRendimentoLineare(fanDataRow.RpmCorrEfficiency, numgiri, etaVaria2);
             var press2 = OtherInstallationPress(getFans, fanDataRow);
