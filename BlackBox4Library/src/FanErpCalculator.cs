@@ -934,30 +934,30 @@ internal sealed class FanErpCalculator
     return new Response<ErpComparison>(ret);
   }
 
-  private static Response<OutERP> get_erpFEM(BBDataSet.FanDataRow fanData, GetERPArgs u)
+  private static Response<OutERP> get_erpFEM(BBDataSet.FanDataRow fanData, GetERPArgs erpArgs)
 {
-    double seklin;
+    double volumeOEE;
     double pressureOEE;
-    double pow;
-    double num3;
+    double potenzaAlbero;
+    double potUtilArt;
     double etaVaria;
-    double num5;
-    double num7;
-    double num8;
-    double num9;
+    double rpmCorrection;
+    double velocityPressure;
+    double diameterCubed;
+    double piSquared;
     GetFansArgs args;
     OutERP ret = new OutERP(0);
 
     try
     {
-        if (u.WorkingRPM > 0)
+        if (erpArgs.WorkingRPM > 0)
         {
-            num8 = Math.Pow((double)fanData.Diameter / 1000.0, 3.0);
-            num9 = Math.Pow(3.1415926535897931, 2.0);
-            seklin = (30.0 * u.WorkingRPM) * num9 * num8 * fanData.CoefficientKoe1 * fanData.PhiMed / fanData.CoefficientCurve;
-            ret.VolumeOEE = seklin;
+            diameterCubed = Math.Pow((double)fanData.Diameter / 1000.0, 3.0);
+            piSquared = Math.Pow(3.1415926535897931, 2.0);
+            volumeOEE = (30.0 * erpArgs.WorkingRPM) * piSquared * diameterCubed * fanData.CoefficientKoe1 * fanData.PhiMed / fanData.CoefficientCurve;
+            ret.VolumeOEE = volumeOEE;
             FanCalculator.Poly5(fanData.kpsi00, fanData.kpsi01, fanData.kpsi02, fanData.kpsi03, fanData.kpsi04, fanData.kpsi05, fanData.PhiMed);
-            args.Volume = seklin;
+            args.Volume = volumeOEE;
             args.Pressure = 0.0;
             args.Density = 1.2;
             args.DensityStart = 1.2;
@@ -971,33 +971,33 @@ internal sealed class FanErpCalculator
             args.FanCode = fanData.FanCode;
             args.Serie = fanData.SerieCode;
             args.AtexCategory = AtexCategory.No ;
-            pressureOEE = get_press(args, fanData, u.WorkingRPM, fanData.PhiMed);
+            pressureOEE = get_press(args, fanData, erpArgs.WorkingRPM, fanData.PhiMed);
             ret.PressureOEE = pressureOEE;
-            double num10 = (double)u.WorkingRPM / (double)fanData.MaxRPM;
+            double rpmRatio = (double)erpArgs.WorkingRPM / (double)fanData.MaxRPM;
             if (fanData.RpmCorrEfficiency > 0)
             {
-                num10 = (double)u.WorkingRPM / (double)fanData.RpmCorrEfficiency;
+                rpmRatio = (double)erpArgs.WorkingRPM / (double)fanData.RpmCorrEfficiency;
             }
-            num5 = FanCalculator.Poly6(fanData.pot000, fanData.pot001, fanData.pot002, fanData.pot003, fanData.pot004, fanData.pot005, fanData.pot006, num10);
-            num5 = FanCalculator.CorrezioneRendimentoLineare(fanData.RpmCorrEfficiency, u.WorkingRPM, num5);
-            num7 = OtherInstallationPress(args, fanData);
-            pow = (seklin / 3600.0 * pressureOEE) / (fanData.EtaMax / num5) / 1000.0;
+            rpmCorrection = FanCalculator.Poly6(fanData.pot000, fanData.pot001, fanData.pot002, fanData.pot003, fanData.pot004, fanData.pot005, fanData.pot006, rpmRatio);
+            rpmCorrection = FanCalculator.CorrezioneRendimentoLineare(fanData.RpmCorrEfficiency, erpArgs.WorkingRPM, rpmCorrection);
+            velocityPressure = OtherInstallationPress(args, fanData);
+            potenzaAlbero = (volumeOEE / 3600.0 * pressureOEE) / (fanData.EtaMax / rpmCorrection) / 1000.0;
             ret.EtaRFan = 0;
             ret.EtaTTransmission = 0;
             ret.CategoryMeasure = "A";
-            double erin;
-            if (fanData.CurvesType) erin = pressureOEE;
-            else erin = pressureOEE - num7;
-            ret.SpecificRatio = 1.0 + erin / 100000.0;
-            num3 = (seklin * pressureOEE) / 3600.0 / 1000.0;
+            double press1;
+            if (fanData.CurvesType) press1 = pressureOEE;
+            else press1 = pressureOEE - velocityPressure;
+            ret.SpecificRatio = 1.0 + press1 / 100000.0;
+            potUtilArt = (volumeOEE * pressureOEE) / 3600.0 / 1000.0;
             ret.EtaTTransmission = 1;
             ret.EtaMMotor = 1;
             ret.EtaE = 0;
             ret.Compliant = ERPCompliant.NotApplicable;
-            ret.RPM = (int)u.WorkingRPM;
+            ret.RPM = (int)erpArgs.WorkingRPM;
             // The compensation factor and target are taken on shaft power directly. ppdt must be
             // greater than 0 for the logs.
-            double ppdt = pow;
+            double ppdt = potenzaAlbero;
             if (ppdt >= 5.0)
             {
                 ret.CompensationFactor = 1.04;
@@ -1010,7 +1010,7 @@ internal sealed class FanErpCalculator
             ret.PEPower = 0;
             ret.PEDPower = ppdt;
             etaVaria = getEtaTarget(nnn, 0, fanData.TypeOfFan);
-            ret.EtaEInverter = num3 / nnn * ret.CompensationFactor;
+            ret.EtaEInverter = potUtilArt / nnn * ret.CompensationFactor;
             if (ret.EtaEInverter >= etaVaria)
             {
                 ret.CompliantInverter = ERPCompliant.IsCompliant;
