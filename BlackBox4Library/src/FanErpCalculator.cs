@@ -503,14 +503,14 @@ internal sealed class FanErpCalculator
   }
 
   /* calculate the press based on availability of absorption or discharge data */
-  private static double OtherInstallationPress(GetFansArgs a, BBDataSet.FanDataRow fanRow)
+  private static double OtherInstallationPress(GetFansArgs parIng, BBDataSet.FanDataRow fanRow)
   {
         var res = 0.0;
-        var temp = fanRow.CurvesType;
+        var curvesType = fanRow.CurvesType;
         var oh = fanRow.OutletHeight;
         var ow = fanRow.OutletWidth;
 
-        if (temp)
+        if (curvesType)
         {
             res = 0;
             
@@ -527,45 +527,45 @@ internal sealed class FanErpCalculator
                     diam = fanRow.Diameter;
                 }
                 
-                var v = (a.Volume / 3600.0 / ((double)diam / 1000.0 * Math.PI * (double)fanRow.AxialWidth / 1000.0) );
-                res = a.Density / 2 * v * v;
+                var v = (parIng.Volume / 3600.0 / ((double)diam / 1000.0 * Math.PI * (double)fanRow.AxialWidth / 1000.0) );
+                res = parIng.Density / 2 * v * v;
             }
         }
         else
         {
-            var v = FanCalculator.CalculateVelocity(a, fanRow);
-            res = a.Density / 2 * v * v;
+            var v = FanCalculator.CalculateVelocity(parIng, fanRow);
+            res = parIng.Density / 2 * v * v;
         }
 
         return res;
   }
 
   /* calculate the press from the static parameters */
-  private static double get_press(GetFansArgs a, BBDataSet.FanDataRow data, double numgiri, double phi)
+  private static double get_press(GetFansArgs parIng, BBDataSet.FanDataRow fanRow, double numgiri, double phi)
   {
-    var vv = (double)data.Diameter / 1000.0;
-    var temp = data.CurvesType;
-    var k00 = data.kpsi00;
-    var k01 = data.kpsi01;
-    var k02 = data.kpsi02;
-    var k03 = data.kpsi03;
-    var k04 = data.kpsi04;
-    var k05 = data.kpsi05;
-    var ckpsi = data.CoefficientKoe1;
+    var diameter = (double)fanRow.Diameter / 1000.0;
+    var curvesType = fanRow.CurvesType;
+    var k00 = fanRow.kpsi00;
+    var k01 = fanRow.kpsi01;
+    var k02 = fanRow.kpsi02;
+    var k03 = fanRow.kpsi03;
+    var k04 = fanRow.kpsi04;
+    var k05 = fanRow.kpsi05;
+    var ckpsi = fanRow.CoefficientKoe1;
     // Tip speed in m/s. For example, a 0.5 m wheel at 1500 rpm gives π*0.5*25 = 39.3 m/s.
-    var ptip = Math.PI * vv * numgiri / 60.00;
+    var ptip = Math.PI * diameter * numgiri / 60.00;
     // Pressure from the fan law: psi(phi) * rho/2 * u_tip² * Koe1².
-    var retValue = FanCalculator.Poly5(k00, k01, k02, k03, k04, k05, phi) * a.Density / 2.00 * Math.Pow(ptip, 2.00)
+    var retValue = FanCalculator.Poly5(k00, k01, k02, k03, k04, k05, phi) * parIng.Density / 2.00 * Math.Pow(ptip, 2.00)
                    * Math.Pow(ckpsi, 2.00);
 
-    var vel = OtherInstallationPress(a, data);
-    retValue = FanCalculator.OtherInstallationCorrection(ref a, data, retValue, vel, phi);
+    var vel = OtherInstallationPress(parIng, fanRow);
+    retValue = FanCalculator.OtherInstallationCorrection(ref parIng, fanRow, retValue, vel, phi);
 
-    /* if temp is false and the pressure type is not Static,
+    /* if curvesType is false and the pressure type is not Static,
         the velocity pressure is subtracted */
-    if (!temp)
+    if (!curvesType)
     {
-        if (a.PressureType != PressureType.Static)
+        if (parIng.PressureType != PressureType.Static)
         {
             retValue = retValue - vel;
         }
