@@ -276,7 +276,7 @@ internal sealed class FanErpCalculator
 
         try
         {
-            var diameterCubed = Math.Pow((double)fanDataRow.Diameter / 1000.0, 3.0);
+            var diameterCubed = Math.Pow(fanDataRow.Diameter / 1000.0, 3.0);
             var piSquared = Math.Pow(Math.PI, 2.0);
             FanCalculator.Poly5(fanDataRow.kpsi00, fanDataRow.kpsi01, fanDataRow.kpsi02, fanDataRow.kpsi03, fanDataRow.kpsi04, fanDataRow.kpsi05, fanDataRow.PhiMed);
             
@@ -527,7 +527,7 @@ internal sealed class FanErpCalculator
                     diam = fanRow.Diameter;
                 }
                 
-                var v = (parIng.Volume / 3600.0 / ((double)diam / 1000.0 * Math.PI * (double)fanRow.AxialWidth / 1000.0) );
+                var v = (parIng.Volume / 3600.0 / (diam / 1000.0 * Math.PI * fanRow.AxialWidth / 1000.0) );
                 res = parIng.Density / 2 * v * v;
             }
         }
@@ -543,7 +543,7 @@ internal sealed class FanErpCalculator
   /* calculate the press from the static parameters */
   private static double get_press(GetFansArgs parIng, BBDataSet.FanDataRow fanRow, double numgiri, double phi)
   {
-    var diameter = (double)fanRow.Diameter / 1000.0;
+    var diameter = fanRow.Diameter / 1000.0;
     var curvesType = fanRow.CurvesType;
     var k00 = fanRow.kpsi00;
     var k01 = fanRow.kpsi01;
@@ -698,7 +698,7 @@ internal sealed class FanErpCalculator
 
         if (numgiri > 0)
         {
-            diameterCubed = Math.Pow((double)fanDataRow.Diameter / 1000.0, 3.0);
+            diameterCubed = Math.Pow(fanDataRow.Diameter / 1000.0, 3.0);
             double piSquared = Math.Pow(Math.PI, 2.00);
 
             if (xypoint_index == 0)
@@ -952,7 +952,7 @@ internal sealed class FanErpCalculator
     {
         if (erpArgs.WorkingRPM > 0)
         {
-            diameterCubed = Math.Pow((double)fanData.Diameter / 1000.0, 3.0);
+            diameterCubed = Math.Pow(fanData.Diameter / 1000.0, 3.0);
             piSquared = Math.Pow(3.1415926535897931, 2.0);
             volumeOEE = (30.0 * erpArgs.WorkingRPM) * piSquared * diameterCubed * fanData.CoefficientKoe1 * fanData.PhiMed / fanData.CoefficientCurve;
             ret.VolumeOEE = volumeOEE;
@@ -973,10 +973,10 @@ internal sealed class FanErpCalculator
             args.AtexCategory = AtexCategory.No ;
             pressureOEE = get_press(args, fanData, erpArgs.WorkingRPM, fanData.PhiMed);
             ret.PressureOEE = pressureOEE;
-            double rpmRatio = (double)erpArgs.WorkingRPM / (double)fanData.MaxRPM;
+            double rpmRatio = erpArgs.WorkingRPM / fanData.MaxRPM;
             if (fanData.RpmCorrEfficiency > 0)
             {
-                rpmRatio = (double)erpArgs.WorkingRPM / (double)fanData.RpmCorrEfficiency;
+                rpmRatio = erpArgs.WorkingRPM / fanData.RpmCorrEfficiency;
             }
             rpmCorrection = FanCalculator.Poly6(fanData.pot000, fanData.pot001, fanData.pot002, fanData.pot003, fanData.pot004, fanData.pot005, fanData.pot006, rpmRatio);
             rpmCorrection = FanCalculator.CorrezioneRendimentoLineare(fanData.RpmCorrEfficiency, erpArgs.WorkingRPM, rpmCorrection);
