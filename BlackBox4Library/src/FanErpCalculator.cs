@@ -479,8 +479,7 @@ internal sealed class FanErpCalculator
                     outERPRes.CompensationFactor = -0.03 * Math.Log(ppdt) + 1.088;
                 }
 
-                var nnn = ppdt;
-                etaExtra = getEtaTarget(nnn, 1, fanDataRow.TypeOfFan);
+                etaExtra = getEtaTarget(ppdt, 1, fanDataRow.TypeOfFan);
 
                 outERPRes.EtaEInverter = outERPRes.EtaRFan * outERPRes.EtaMMotor * outERPRes.EtaTTransmission * cm * outERPRes.CompensationFactor;
                 if (outERPRes.EtaEInverter >= etaExtra)
@@ -704,12 +703,12 @@ internal sealed class FanErpCalculator
             if (xypoint_index == 0)
             {
                 volumeOEE = 30.0 * numgiri * piSquared * diameterCubed * fanDataRow.CoefficientKoe1 * fanDataRow.PhiMed / fanDataRow.CoefficientCurve;
-                var metta = FanCalculator.Poly5(fanDataRow.kpsi00, fanDataRow.kpsi01, fanDataRow.kpsi02, fanDataRow.kpsi03, fanDataRow.kpsi04, fanDataRow.kpsi05, fanDataRow.PhiMed);
+                FanCalculator.Poly5(fanDataRow.kpsi00, fanDataRow.kpsi01, fanDataRow.kpsi02, fanDataRow.kpsi03, fanDataRow.kpsi04, fanDataRow.kpsi05, fanDataRow.PhiMed);
             }
             else
             {
                 volumeOEE = 30.0 * numgiri * piSquared * diameterCubed * fanDataRow.CoefficientKoe1 * dati.WorkingPhi / fanDataRow.CoefficientCurve;
-                var metta = FanCalculator.Poly5(fanDataRow.kpsi00, fanDataRow.kpsi01, fanDataRow.kpsi02, fanDataRow.kpsi03, fanDataRow.kpsi04, fanDataRow.kpsi05, dati.WorkingPhi);
+                FanCalculator.Poly5(fanDataRow.kpsi00, fanDataRow.kpsi01, fanDataRow.kpsi02, fanDataRow.kpsi03, fanDataRow.kpsi04, fanDataRow.kpsi05, dati.WorkingPhi);
             }
 
             ret.ERPFinal.VolumeOEE = volumeOEE;
@@ -1006,11 +1005,10 @@ internal sealed class FanErpCalculator
             {
                 ret.CompensationFactor = -0.03 * Math.Log(ppdt) + 1.088;
             }
-            double nnn = ppdt;
             ret.PEPower = 0;
             ret.PEDPower = ppdt;
-            etaVaria = getEtaTarget(nnn, 0, fanData.TypeOfFan);
-            ret.EtaEInverter = potUtilArt / nnn * ret.CompensationFactor;
+            etaVaria = getEtaTarget(ppdt, 0, fanData.TypeOfFan);
+            ret.EtaEInverter = potUtilArt / ppdt * ret.CompensationFactor;
             if (ret.EtaEInverter >= etaVaria)
             {
                 ret.CompliantInverter = ERPCompliant.IsCompliant;
