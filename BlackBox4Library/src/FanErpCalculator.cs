@@ -952,7 +952,7 @@ internal sealed class FanErpCalculator
         if (erpArgs.WorkingRPM > 0)
         {
             diameterCubed = Math.Pow(fanData.Diameter / 1000.0, 3.0);
-            piSquared = Math.Pow(3.1415926535897931, 2.0);
+            piSquared = Math.Pow(Math.PI, 2.0);
             volumeOEE = (30.0 * erpArgs.WorkingRPM) * piSquared * diameterCubed * fanData.CoefficientKoe1 * fanData.PhiMed / fanData.CoefficientCurve;
             ret.VolumeOEE = volumeOEE;
             FanCalculator.Poly5(fanData.kpsi00, fanData.kpsi01, fanData.kpsi02, fanData.kpsi03, fanData.kpsi04, fanData.kpsi05, fanData.PhiMed);
