@@ -165,9 +165,9 @@ namespace BlackBox4Library {
 
 			// workingRPM is an int while effectiveRPM is a double. Both are made double so the
 			// ratio is not integer division.
-			double working_rpm = System.Convert.ToDouble(workingRPM);
+			double working_rpm = workingRPM;
 
-			double effective_rpm = System.Convert.ToDouble(effectiveRPM);
+			double effective_rpm = effectiveRPM;
 
 			// A non-positive level means no data. It returns 0 instead of a scaled value, so empty
 			// bands stay 0. Zero or negative speeds would make the logarithm undefined.
