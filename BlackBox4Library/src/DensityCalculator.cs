@@ -14,7 +14,7 @@ internal class DensityCalculator
                 return new GetDensityResponse(ErrorCode.InvalidUmidity);
             }
 
-            double d = 1.2000d; // Value for null;
+            double density = 1.2000d; // Value for null;
             double standardPressure = 101325.00; // [Pa]
             double Rdry = 287.05; // [J/Kg K]
             double Rsteam = 461.50; // [J/Kg K]
@@ -59,15 +59,15 @@ internal class DensityCalculator
             // 0.943.
             if (args.Temperature > 100)
             {
-                d = (351.78 / (273.15 + args.Temperature)) * Math.Pow(10, -1 * args.Altitude / 18400);
+                density = (351.78 / (273.15 + args.Temperature)) * Math.Pow(10, -1 * args.Altitude / 18400);
             }
             else
             {
                 // Ideal gas law with the temperature converted to kelvin by adding 273.15.
-                d = barometricPressure / (gasConstantAir * (args.Temperature + 273.15));
+                density = barometricPressure / (gasConstantAir * (args.Temperature + 273.15));
             }
 
-            return new GetDensityResponse(d);
+            return new GetDensityResponse(density);
         }
         catch (Exception ex)
         {
