@@ -24,13 +24,13 @@ internal sealed class FanErpCalculator
       // Single quotes are doubled so that a fan code containing a quote stays inside the
       // DataTable.Select string literal.
       string expression = "FanCode='" + (args.FanData.FanCode ?? "").Replace("'", "''") + "' ";
-      BBDataSet.FanDataRow[] array = (BBDataSet.FanDataRow[])data.FanData.Select(expression);
+      BBDataSet.FanDataRow[] fanRows = (BBDataSet.FanDataRow[])data.FanData.Select(expression);
       // An unknown fan code ends the check here with InvalidFanCode. When several rows match, only
       // the first is used.
-      if (array.Length == 0) return new GetERPResponse(ErrorCode.InvalidFanCode);
+      if (fanRows.Length == 0) return new GetERPResponse(ErrorCode.InvalidFanCode);
                 
 
-      BBDataSet.FanDataRow fanDataRow = array[0];
+      BBDataSet.FanDataRow fanDataRow = fanRows[0];
             
             int nWorkingRPM;
             // A negative WorkingRPM is a request to use that speed, for example -1200 gives 1200.
@@ -276,13 +276,13 @@ internal sealed class FanErpCalculator
 
         try
         {
-            var num = Math.Pow((double)fanDataRow.Diameter / 1000.0, 3.0);
-            var num2 = Math.Pow(Math.PI, 2.0);
+            var diameterCubed = Math.Pow(fanDataRow.Diameter / 1000.0, 3.0);
+            var piSquared = Math.Pow(Math.PI, 2.0);
             FanCalculator.Poly5(fanDataRow.kpsi00, fanDataRow.kpsi01, fanDataRow.kpsi02, fanDataRow.kpsi03, fanDataRow.kpsi04, fanDataRow.kpsi05, fanDataRow.PhiMed);
             
             int nWorkingRPM = numgiri;
             
-            bool flag = true;
+            bool searching = true;
             outERPRes.EtaRFan = 0;
             outERPRes.EtaTTransmission = 0;
             var potenzaAlbero = 0.0;
@@ -291,16 +291,16 @@ internal sealed class FanErpCalculator
             // The loop ends in one of two ways: the power fits, or the speed drops below MinRPM.
             // When a speed both fits and is below MinRPM, the fitting result is still kept,
             // because EtaRFan is set before the MinRPM check.
-            while (flag)
+            while (searching)
             {
                 // Flow in m³/h from 30 * n * π² * (D/1000)³ * Koe1 * phi / curve coefficient. D is
                 // in mm, so a 500 mm wheel gives a D³ term of 0.125.
-                var ering = 30.0 * nWorkingRPM * num2 * num * fanDataRow.CoefficientKoe1 * fanDataRow.PhiMed / fanDataRow.CoefficientCurve;
-                outERPRes.VolumeOEE = ering;
+                var volumeOEE = 30.0 * nWorkingRPM * piSquared * diameterCubed * fanDataRow.CoefficientKoe1 * fanDataRow.PhiMed / fanDataRow.CoefficientCurve;
+                outERPRes.VolumeOEE = volumeOEE;
                 outERPRes.RPM = nWorkingRPM;
 
                 GetFansArgs getFans;
-                getFans.Volume = ering;
+                getFans.Volume = volumeOEE;
                 getFans.Pressure = 0.0;
                 getFans.Density = 1.2;
                 getFans.DensityStart = 1.2;
@@ -325,8 +325,8 @@ internal sealed class FanErpCalculator
                 getFans.Temperature = 20;
                 getFans.AtexCategory = AtexCategory.No;
 
-                double erin = get_press(getFans, fanDataRow, nWorkingRPM, fanDataRow.PhiMed);
-                outERPRes.PressureOEE = erin;
+                double pressureOEE = get_press(getFans, fanDataRow, nWorkingRPM, fanDataRow.PhiMed);
+                outERPRes.PressureOEE = pressureOEE;
                 etaExtra = fanDataRow.EtaMax;
                 var press2 = OtherInstallationPress(getFans, fanDataRow);
 
@@ -336,36 +336,36 @@ internal sealed class FanErpCalculator
                 if (((getFans.OutletType == OutletType.Free) && (fanDataRow.LaboratoryInstallation.Equals("B"))) ||
                    ((getFans.OutletType == OutletType.Ducted) && (fanDataRow.LaboratoryInstallation.Equals("A"))))
                 {
-                    etaExtra = FanCalculator.OtherInstallationCorrection(ref getFans, fanDataRow, fanDataRow.EtaMax, fanDataRow.EtaMax * (press2 / erin), fanDataRow.PhiMed);
+                    etaExtra = FanCalculator.OtherInstallationCorrection(ref getFans, fanDataRow, fanDataRow.EtaMax, fanDataRow.EtaMax * (press2 / pressureOEE), fanDataRow.PhiMed);
                 }
 
                 double press1;
                 // With CurvesType the pressure is used as is. Otherwise the velocity pressure is
                 // taken off before the specific ratio. For example, 1000 Pa gives a ratio of 1.01.
-                if (fanDataRow.CurvesType) press1 = erin;
-                else press1 = erin - press2;
+                if (fanDataRow.CurvesType) press1 = pressureOEE;
+                else press1 = pressureOEE - press2;
 
                 outERPRes.SpecificRatio = 1.0 + press1 / 100000.0;
                 // Speed ratio used for the efficiency polynomial. It is taken against
                 // RpmCorrEfficiency when that is positive, otherwise against MaxRPM. For example,
                 // 1200 rpm against 1500 gives 0.8.
-                var jj = (double)nWorkingRPM / (double)fanDataRow.MaxRPM;
+                var rpmRatio = (double)nWorkingRPM / (double)fanDataRow.MaxRPM;
                 if (fanDataRow.RpmCorrEfficiency > 0)
                 {
-                    jj = (double)nWorkingRPM / (double)fanDataRow.RpmCorrEfficiency;
+                    rpmRatio = (double)nWorkingRPM / (double)fanDataRow.RpmCorrEfficiency;
                 }
-                var yyy = FanCalculator.Poly6(fanDataRow.pot000, fanDataRow.pot001, fanDataRow.pot002, fanDataRow.pot003, fanDataRow.pot004, fanDataRow.pot005, fanDataRow.pot006, jj);
+                var rpmCorrection = FanCalculator.Poly6(fanDataRow.pot000, fanDataRow.pot001, fanDataRow.pot002, fanDataRow.pot003, fanDataRow.pot004, fanDataRow.pot005, fanDataRow.pot006, rpmRatio);
 
-                yyy = FanCalculator.CorrezioneRendimentoLineare(fanDataRow.RpmCorrEfficiency, nWorkingRPM, yyy);
+                rpmCorrection = FanCalculator.CorrezioneRendimentoLineare(fanDataRow.RpmCorrEfficiency, nWorkingRPM, rpmCorrection);
                 // Shaft power in kW: (m³/h / 3600) * Pa / efficiency / 1000. For example, 3600
                 // m³/h at 1000 Pa with efficiency 0.5 gives 2 kW. Efficiency here is EtaMax (or
                 // its installation-corrected value) divided by the speed polynomial.
-                potenzaAlbero = (ering / 3600.0 * erin) / (etaExtra / yyy) / 1000.0;
+                potenzaAlbero = (volumeOEE / 3600.0 * pressureOEE) / (etaExtra / rpmCorrection) / 1000.0;
                 
                 if (potenzaAlbero <= fanDataRow.MaxPower)
                 {
-                    outERPRes.EtaRFan = etaExtra / yyy;
-                    flag = false;
+                    outERPRes.EtaRFan = etaExtra / rpmCorrection;
+                    searching = false;
                 }
                 else
                 {
@@ -374,7 +374,7 @@ internal sealed class FanErpCalculator
 
                 if (nWorkingRPM < fanDataRow.MinRPM)
                 {
-                    flag = false;
+                    searching = false;
                 }
             }
 
@@ -479,8 +479,7 @@ internal sealed class FanErpCalculator
                     outERPRes.CompensationFactor = -0.03 * Math.Log(ppdt) + 1.088;
                 }
 
-                var nnn = ppdt;
-                etaExtra = getEtaTarget(nnn, 1, fanDataRow.TypeOfFan);
+                etaExtra = getEtaTarget(ppdt, 1, fanDataRow.TypeOfFan);
 
                 outERPRes.EtaEInverter = outERPRes.EtaRFan * outERPRes.EtaMMotor * outERPRes.EtaTTransmission * cm * outERPRes.CompensationFactor;
                 if (outERPRes.EtaEInverter >= etaExtra)
@@ -503,14 +502,14 @@ internal sealed class FanErpCalculator
   }
 
   /* calculate the press based on availability of absorption or discharge data */
-  private static double OtherInstallationPress(GetFansArgs a, BBDataSet.FanDataRow fanRow)
+  private static double OtherInstallationPress(GetFansArgs parIng, BBDataSet.FanDataRow fanRow)
   {
         var res = 0.0;
-        var temp = fanRow.CurvesType;
+        var curvesType = fanRow.CurvesType;
         var oh = fanRow.OutletHeight;
         var ow = fanRow.OutletWidth;
 
-        if (temp)
+        if (curvesType)
         {
             res = 0;
             
@@ -527,45 +526,45 @@ internal sealed class FanErpCalculator
                     diam = fanRow.Diameter;
                 }
                 
-                var v = (a.Volume / 3600.0 / ((double)diam / 1000.0 * Math.PI * (double)fanRow.AxialWidth / 1000.0) );
-                res = a.Density / 2 * v * v;
+                var v = (parIng.Volume / 3600.0 / (diam / 1000.0 * Math.PI * fanRow.AxialWidth / 1000.0) );
+                res = parIng.Density / 2 * v * v;
             }
         }
         else
         {
-            var v = FanCalculator.CalculateVelocity(a, fanRow);
-            res = a.Density / 2 * v * v;
+            var v = FanCalculator.CalculateVelocity(parIng, fanRow);
+            res = parIng.Density / 2 * v * v;
         }
 
         return res;
   }
 
   /* calculate the press from the static parameters */
-  private static double get_press(GetFansArgs a, BBDataSet.FanDataRow data, double numgiri, double phi)
+  private static double get_press(GetFansArgs parIng, BBDataSet.FanDataRow fanRow, double numgiri, double phi)
   {
-    var vv = (double)data.Diameter / 1000.0;
-    var temp = data.CurvesType;
-    var k00 = data.kpsi00;
-    var k01 = data.kpsi01;
-    var k02 = data.kpsi02;
-    var k03 = data.kpsi03;
-    var k04 = data.kpsi04;
-    var k05 = data.kpsi05;
-    var ckpsi = data.CoefficientKoe1;
+    var diameter = fanRow.Diameter / 1000.0;
+    var curvesType = fanRow.CurvesType;
+    var k00 = fanRow.kpsi00;
+    var k01 = fanRow.kpsi01;
+    var k02 = fanRow.kpsi02;
+    var k03 = fanRow.kpsi03;
+    var k04 = fanRow.kpsi04;
+    var k05 = fanRow.kpsi05;
+    var ckpsi = fanRow.CoefficientKoe1;
     // Tip speed in m/s. For example, a 0.5 m wheel at 1500 rpm gives π*0.5*25 = 39.3 m/s.
-    var ptip = Math.PI * vv * numgiri / 60.00;
+    var ptip = Math.PI * diameter * numgiri / 60.00;
     // Pressure from the fan law: psi(phi) * rho/2 * u_tip² * Koe1².
-    var retValue = FanCalculator.Poly5(k00, k01, k02, k03, k04, k05, phi) * a.Density / 2.00 * Math.Pow(ptip, 2.00)
+    var retValue = FanCalculator.Poly5(k00, k01, k02, k03, k04, k05, phi) * parIng.Density / 2.00 * Math.Pow(ptip, 2.00)
                    * Math.Pow(ckpsi, 2.00);
 
-    var vel = OtherInstallationPress(a, data);
-    retValue = FanCalculator.OtherInstallationCorrection(ref a, data, retValue, vel, phi);
+    var vel = OtherInstallationPress(parIng, fanRow);
+    retValue = FanCalculator.OtherInstallationCorrection(ref parIng, fanRow, retValue, vel, phi);
 
-    /* if temp is false and the pressure type is not Static,
+    /* if curvesType is false and the pressure type is not Static,
         the velocity pressure is subtracted */
-    if (!temp)
+    if (!curvesType)
     {
-        if (a.PressureType != PressureType.Static)
+        if (parIng.PressureType != PressureType.Static)
         {
             retValue = retValue - vel;
         }
@@ -688,7 +687,7 @@ internal sealed class FanErpCalculator
     double potenzaAssMot;
     double volumeOEE;
     double pressureOEE;
-    double num;
+    double diameterCubed;
 
     ErpComparison ret = new ErpComparison(0);
 
@@ -698,18 +697,18 @@ internal sealed class FanErpCalculator
 
         if (numgiri > 0)
         {
-            num = Math.Pow((double)fanDataRow.Diameter / 1000.0, 3.0);
-            double A = Math.Pow(Math.PI, 2.00);
+            diameterCubed = Math.Pow(fanDataRow.Diameter / 1000.0, 3.0);
+            double piSquared = Math.Pow(Math.PI, 2.00);
 
             if (xypoint_index == 0)
             {
-                volumeOEE = 30.0 * numgiri * A * num * fanDataRow.CoefficientKoe1 * fanDataRow.PhiMed / fanDataRow.CoefficientCurve;
-                var metta = FanCalculator.Poly5(fanDataRow.kpsi00, fanDataRow.kpsi01, fanDataRow.kpsi02, fanDataRow.kpsi03, fanDataRow.kpsi04, fanDataRow.kpsi05, fanDataRow.PhiMed);
+                volumeOEE = 30.0 * numgiri * piSquared * diameterCubed * fanDataRow.CoefficientKoe1 * fanDataRow.PhiMed / fanDataRow.CoefficientCurve;
+                FanCalculator.Poly5(fanDataRow.kpsi00, fanDataRow.kpsi01, fanDataRow.kpsi02, fanDataRow.kpsi03, fanDataRow.kpsi04, fanDataRow.kpsi05, fanDataRow.PhiMed);
             }
             else
             {
-                volumeOEE = 30.0 * numgiri * A * num * fanDataRow.CoefficientKoe1 * dati.WorkingPhi / fanDataRow.CoefficientCurve;
-                var metta = FanCalculator.Poly5(fanDataRow.kpsi00, fanDataRow.kpsi01, fanDataRow.kpsi02, fanDataRow.kpsi03, fanDataRow.kpsi04, fanDataRow.kpsi05, dati.WorkingPhi);
+                volumeOEE = 30.0 * numgiri * piSquared * diameterCubed * fanDataRow.CoefficientKoe1 * dati.WorkingPhi / fanDataRow.CoefficientCurve;
+                FanCalculator.Poly5(fanDataRow.kpsi00, fanDataRow.kpsi01, fanDataRow.kpsi02, fanDataRow.kpsi03, fanDataRow.kpsi04, fanDataRow.kpsi05, dati.WorkingPhi);
             }
 
             ret.ERPFinal.VolumeOEE = volumeOEE;
@@ -742,12 +741,12 @@ internal sealed class FanErpCalculator
             getFans.AISIDowngrade = false;
             getFans.AtexCategory = AtexCategory.No;
 
-            double tsito = (double)numgiri / (double)fanDataRow.MaxRPM;
+            double rpmRatio = (double)numgiri / (double)fanDataRow.MaxRPM;
             if (fanDataRow.RpmCorrEfficiency > 0)
             {
-                tsito = (double)numgiri / (double)fanDataRow.RpmCorrEfficiency;
+                rpmRatio = (double)numgiri / (double)fanDataRow.RpmCorrEfficiency;
             }
-            var etaVaria2 = FanCalculator.Poly6(fanDataRow.pot000, fanDataRow.pot001, fanDataRow.pot002, fanDataRow.pot003, fanDataRow.pot004, fanDataRow.pot005, fanDataRow.pot006, tsito);
+            var etaVaria2 = FanCalculator.Poly6(fanDataRow.pot000, fanDataRow.pot001, fanDataRow.pot002, fanDataRow.pot003, fanDataRow.pot004, fanDataRow.pot005, fanDataRow.pot006, rpmRatio);
 
             etaVaria2 = FanCalculator.CorrezioneRendimentoLineare(fanDataRow.RpmCorrEfficiency, numgiri, etaVaria2);
             var press2 = OtherInstallationPress(getFans, fanDataRow);
@@ -934,30 +933,30 @@ internal sealed class FanErpCalculator
     return new Response<ErpComparison>(ret);
   }
 
-  private static Response<OutERP> get_erpFEM(BBDataSet.FanDataRow fanData, GetERPArgs u)
+  private static Response<OutERP> get_erpFEM(BBDataSet.FanDataRow fanData, GetERPArgs erpArgs)
 {
-    double seklin;
+    double volumeOEE;
     double pressureOEE;
-    double pow;
-    double num3;
+    double potenzaAlbero;
+    double potUtilArt;
     double etaVaria;
-    double num5;
-    double num7;
-    double num8;
-    double num9;
+    double rpmCorrection;
+    double velocityPressure;
+    double diameterCubed;
+    double piSquared;
     GetFansArgs args;
     OutERP ret = new OutERP(0);
 
     try
     {
-        if (u.WorkingRPM > 0)
+        if (erpArgs.WorkingRPM > 0)
         {
-            num8 = Math.Pow((double)fanData.Diameter / 1000.0, 3.0);
-            num9 = Math.Pow(3.1415926535897931, 2.0);
-            seklin = (30.0 * u.WorkingRPM) * num9 * num8 * fanData.CoefficientKoe1 * fanData.PhiMed / fanData.CoefficientCurve;
-            ret.VolumeOEE = seklin;
+            diameterCubed = Math.Pow(fanData.Diameter / 1000.0, 3.0);
+            piSquared = Math.Pow(Math.PI, 2.0);
+            volumeOEE = (30.0 * erpArgs.WorkingRPM) * piSquared * diameterCubed * fanData.CoefficientKoe1 * fanData.PhiMed / fanData.CoefficientCurve;
+            ret.VolumeOEE = volumeOEE;
             FanCalculator.Poly5(fanData.kpsi00, fanData.kpsi01, fanData.kpsi02, fanData.kpsi03, fanData.kpsi04, fanData.kpsi05, fanData.PhiMed);
-            args.Volume = seklin;
+            args.Volume = volumeOEE;
             args.Pressure = 0.0;
             args.Density = 1.2;
             args.DensityStart = 1.2;
@@ -971,33 +970,33 @@ internal sealed class FanErpCalculator
             args.FanCode = fanData.FanCode;
             args.Serie = fanData.SerieCode;
             args.AtexCategory = AtexCategory.No ;
-            pressureOEE = get_press(args, fanData, u.WorkingRPM, fanData.PhiMed);
+            pressureOEE = get_press(args, fanData, erpArgs.WorkingRPM, fanData.PhiMed);
             ret.PressureOEE = pressureOEE;
-            double num10 = (double)u.WorkingRPM / (double)fanData.MaxRPM;
+            double rpmRatio = erpArgs.WorkingRPM / fanData.MaxRPM;
             if (fanData.RpmCorrEfficiency > 0)
             {
-                num10 = (double)u.WorkingRPM / (double)fanData.RpmCorrEfficiency;
+                rpmRatio = erpArgs.WorkingRPM / fanData.RpmCorrEfficiency;
             }
-            num5 = FanCalculator.Poly6(fanData.pot000, fanData.pot001, fanData.pot002, fanData.pot003, fanData.pot004, fanData.pot005, fanData.pot006, num10);
-            num5 = FanCalculator.CorrezioneRendimentoLineare(fanData.RpmCorrEfficiency, u.WorkingRPM, num5);
-            num7 = OtherInstallationPress(args, fanData);
-            pow = (seklin / 3600.0 * pressureOEE) / (fanData.EtaMax / num5) / 1000.0;
+            rpmCorrection = FanCalculator.Poly6(fanData.pot000, fanData.pot001, fanData.pot002, fanData.pot003, fanData.pot004, fanData.pot005, fanData.pot006, rpmRatio);
+            rpmCorrection = FanCalculator.CorrezioneRendimentoLineare(fanData.RpmCorrEfficiency, erpArgs.WorkingRPM, rpmCorrection);
+            velocityPressure = OtherInstallationPress(args, fanData);
+            potenzaAlbero = (volumeOEE / 3600.0 * pressureOEE) / (fanData.EtaMax / rpmCorrection) / 1000.0;
             ret.EtaRFan = 0;
             ret.EtaTTransmission = 0;
             ret.CategoryMeasure = "A";
-            double erin;
-            if (fanData.CurvesType) erin = pressureOEE;
-            else erin = pressureOEE - num7;
-            ret.SpecificRatio = 1.0 + erin / 100000.0;
-            num3 = (seklin * pressureOEE) / 3600.0 / 1000.0;
+            double press1;
+            if (fanData.CurvesType) press1 = pressureOEE;
+            else press1 = pressureOEE - velocityPressure;
+            ret.SpecificRatio = 1.0 + press1 / 100000.0;
+            potUtilArt = (volumeOEE * pressureOEE) / 3600.0 / 1000.0;
             ret.EtaTTransmission = 1;
             ret.EtaMMotor = 1;
             ret.EtaE = 0;
             ret.Compliant = ERPCompliant.NotApplicable;
-            ret.RPM = (int)u.WorkingRPM;
+            ret.RPM = (int)erpArgs.WorkingRPM;
             // The compensation factor and target are taken on shaft power directly. ppdt must be
             // greater than 0 for the logs.
-            double ppdt = pow;
+            double ppdt = potenzaAlbero;
             if (ppdt >= 5.0)
             {
                 ret.CompensationFactor = 1.04;
@@ -1006,11 +1005,10 @@ internal sealed class FanErpCalculator
             {
                 ret.CompensationFactor = -0.03 * Math.Log(ppdt) + 1.088;
             }
-            double nnn = ppdt;
             ret.PEPower = 0;
             ret.PEDPower = ppdt;
-            etaVaria = getEtaTarget(nnn, 0, fanData.TypeOfFan);
-            ret.EtaEInverter = num3 / nnn * ret.CompensationFactor;
+            etaVaria = getEtaTarget(ppdt, 0, fanData.TypeOfFan);
+            ret.EtaEInverter = potUtilArt / ppdt * ret.CompensationFactor;
             if (ret.EtaEInverter >= etaVaria)
             {
                 ret.CompliantInverter = ERPCompliant.IsCompliant;
