@@ -20,7 +20,6 @@ internal class FanCalculator
     /// </summary>
     private static double CalculateDynamicPressure(ref BlackBox4Library.GetFansArgs args, BlackBox4Library.BBDataSet.FanDataRow fan)
     {
-        double functionReturnValue = default;
         bool curvesType;
         double pressure;
         double Vac;
@@ -61,8 +60,7 @@ internal class FanCalculator
             pressure = args.Density / 2d * Dd * Dd;
         }
 
-        functionReturnValue = pressure;
-        return functionReturnValue;
+        return pressure;
     }
 
     /// <summary>
@@ -74,7 +72,6 @@ internal class FanCalculator
     /// </summary>
     private static double CalculatePressure(ref BlackBox4Library.GetFansArgs args, BlackBox4Library.BBDataSet.FanDataRow fan, double rpm, double phi, BlackBox4Library.AtexType atexType)
     {
-        double functionReturnValue = default;
         double diam;
         bool tipoCurva;
         double val0;
@@ -110,8 +107,7 @@ internal class FanCalculator
         // here, because both operands are plain bools without side effects.
         if (!tipoCurva & args.PressureType != BlackBox4Library.PressureType.Total)
             eff00 -= dynamicPressure;
-        functionReturnValue = eff00;
-        return functionReturnValue;
+        return eff00;
     }
 
     /// <summary>
@@ -121,7 +117,6 @@ internal class FanCalculator
     /// </summary>
     private static BlackBox4Library.ErrorCode CalculateMotorPower(BlackBox4Library.GetFansArgs args, BlackBox4Library.BBDataSet.FanDataRow fan, ref BlackBox4Library.GetFanOutputData output, ref BlackBox4Library.BBDataSet data)
     {
-        BlackBox4Library.ErrorCode functionReturnValue = default;
         double powerStart;
         double suggestedPower = 0d;
         double theoreticalPower;
@@ -157,8 +152,7 @@ internal class FanCalculator
         output.MinimumTheoreticalMotorPower = theoreticalPower;
         output.MinimumMotorPower = suggestedPower;
 
-        functionReturnValue = BlackBox4Library.ErrorCode.NoErrors;
-        return functionReturnValue;
+        return BlackBox4Library.ErrorCode.NoErrors;
     }
 
     /// <summary>
@@ -170,7 +164,6 @@ internal class FanCalculator
     /// </summary>
     private static BlackBox4Library.ErrorCode GetSuggestedMotorPower(string serieCode, ref BlackBox4Library.BBDataSet data, ref double safetyPower, ref double motorPower, string transmissionType, string groupPowerCoeff)
     {
-        BlackBox4Library.ErrorCode functionReturnValue = default;
         BlackBox4Library.BBDataSet.SafetyPowerRow[] safetyRows;
         // This default makes a missing safety row mean a coefficient of 1.
         safetyPower = motorPower;
@@ -221,8 +214,7 @@ internal class FanCalculator
         }
         catch (Exception)
         {
-            functionReturnValue = BlackBox4Library.ErrorCode.PowerSuggestedError;
-            return functionReturnValue;
+            return BlackBox4Library.ErrorCode.PowerSuggestedError;
         }
 
         // The ladder runs from the largest size down, and each true test overwrites the last. The
@@ -362,8 +354,7 @@ internal class FanCalculator
                 motorPower = 0.25 * cte;
         }
 
-        functionReturnValue = BlackBox4Library.ErrorCode.NoErrors;
-        return functionReturnValue;
+        return BlackBox4Library.ErrorCode.NoErrors;
     }
 
     /// <summary>
@@ -374,7 +365,6 @@ internal class FanCalculator
     /// </summary>
     public static double OtherInstallationCorrection(ref BlackBox4Library.GetFansArgs parIng, BlackBox4Library.BBDataSet.FanDataRow fan, double value, double pdin, double phi)
     {
-        double functionReturnValue = default;
         double esp;
         double kp;
         double phiMax;
@@ -405,8 +395,7 @@ internal class FanCalculator
         // && binds tighter than ||, so this reads as (Free and "B") or (Ducted and "A").
         if (parIng.OutletType == BlackBox4Library.OutletType.Free && laboratoryInstallation.Equals("B") || parIng.OutletType == BlackBox4Library.OutletType.Ducted && laboratoryInstallation.Equals("A"))
             maggiorazione = value + pdin * esp70;
-        functionReturnValue = maggiorazione;
-        return functionReturnValue;
+        return maggiorazione;
     }
 
     /// <summary>
@@ -418,7 +407,6 @@ internal class FanCalculator
     /// </summary>
     private static BlackBox4Library.ErrorCode CalculateWorkingPoint(ref BlackBox4Library.GetFansArgs args, ref BlackBox4Library.BBDataSet.FanDataRow fan, ref BlackBox4Library.GetFanOutputData output, double efficiency, ref BlackBox4Library.BBDataSet data, BlackBox4Library.AtexType atexType)
     {
-        BlackBox4Library.ErrorCode functionReturnValue;
         double coefficientCurve = fan.CoefficientCurve;
         double diameter = fan.Diameter / 1000d;
         double externalDiameter = fan.ExternalDiameter / 1000d;
@@ -703,10 +691,10 @@ internal class FanCalculator
 
             // The motor sizing must run after WorkingPower and the working pressures are set,
             // because it scales them to the start-up density.
-            functionReturnValue = CalculateMotorPower(args, fan, ref output, ref data);
-            if (!functionReturnValue.Equals(BlackBox4Library.ErrorCode.NoErrors))
+            BlackBox4Library.ErrorCode motorResult = CalculateMotorPower(args, fan, ref output, ref data);
+            if (!motorResult.Equals(BlackBox4Library.ErrorCode.NoErrors))
             {
-                return functionReturnValue;
+                return motorResult;
             }
 
             output.FanCode = fanCode;
@@ -729,8 +717,7 @@ internal class FanCalculator
         }
 
         // se il punto di lavoro non è stato individuato
-        functionReturnValue = BlackBox4Library.ErrorCode.TestNotPassed;
-        return functionReturnValue;
+        return BlackBox4Library.ErrorCode.TestNotPassed;
     }
 
     /// <summary>
@@ -741,8 +728,6 @@ internal class FanCalculator
     /// </summary>
     internal static bool IsFanApplicable(BlackBox4Library.GetFansArgs args, BlackBox4Library.BBDataSet.FanDataRow fan)
     {
-        bool functionReturnValue = true;
-
         if (!fan.IsActive)
         {
             return false;
@@ -763,7 +748,7 @@ internal class FanCalculator
             return false;
         }
 
-        return functionReturnValue;
+        return true;
     }
 
     /// <summary>
@@ -776,7 +761,6 @@ internal class FanCalculator
     /// </summary>
     private static BlackBox4Library.ErrorCode CalculateSounds(ref BlackBox4Library.GetFansArgs args, BlackBox4Library.BBDataSet.FanDataRow fan, ref BlackBox4Library.GetFanOutputData output, double efficiency, ref BlackBox4Library.BBDataSet data, BlackBox4Library.AtexType atexType)
     {
-        BlackBox4Library.ErrorCode functionReturnValue = default;
         double inletLw;
         double inletLwA;
         double lw5;
@@ -1025,8 +1009,7 @@ internal class FanCalculator
         {
             if (output.Sounds.WorkingLw3 > 0.00000000001d && output.Sounds.WorkingLwA3 > 0.00000000001d)
             {
-                functionReturnValue = BlackBox4Library.ErrorCode.Lw3Error;
-                return functionReturnValue;
+                return BlackBox4Library.ErrorCode.Lw3Error;
             }
 
             if (output.Sounds.WorkingLw3 > 0.00000000001d)
@@ -1046,8 +1029,7 @@ internal class FanCalculator
         {
             if (output.Sounds.WorkingLw7 > 0.00000000001d && output.Sounds.WorkingLwA7 > 0.00000000001d)
             {
-                functionReturnValue = BlackBox4Library.ErrorCode.Lw7Error;
-                return functionReturnValue;
+                return BlackBox4Library.ErrorCode.Lw7Error;
             }
 
             if (output.Sounds.WorkingLw7 > 0.00000000001d)
@@ -1067,8 +1049,7 @@ internal class FanCalculator
         // verifico lw4
         if (output.Sounds.WorkingLw4 > 0.00000000001d && output.Sounds.WorkingLwA4 > 0.00000000001d)
         {
-            functionReturnValue = BlackBox4Library.ErrorCode.Lw4Error;
-            return functionReturnValue;
+            return BlackBox4Library.ErrorCode.Lw4Error;
         }
 
         if (output.Sounds.WorkingLw4 > 0.00000000001d)
@@ -1571,8 +1552,7 @@ internal class FanCalculator
         // The Lw5 both-units conflict reuses Lw3Error. No separate code exists for Lw5.
         if (output.Sounds.WorkingLw5 > 0.00000000001d && output.Sounds.WorkingLwA5 > 0.00000000001d)
         {
-            functionReturnValue = BlackBox4Library.ErrorCode.Lw3Error;
-            return functionReturnValue;
+            return BlackBox4Library.ErrorCode.Lw3Error;
         }
         else if (output.Sounds.WorkingLw5 > 0.00000000001d)
         {
@@ -1685,8 +1665,7 @@ internal class FanCalculator
             output.Sounds.WorkingLwA7 = output.Sounds.WorkingLwA6;
         }
 
-        functionReturnValue = BlackBox4Library.ErrorCode.NoErrors;
-        return functionReturnValue;
+        return BlackBox4Library.ErrorCode.NoErrors;
     }
 
     /// <summary>
@@ -1696,8 +1675,6 @@ internal class FanCalculator
     /// </summary>
     private static BlackBox4Library.ErrorCode SetInstability(string etaReference, ref BlackBox4Library.BBDataSet.FanDataRow fan, ref BlackBox4Library.GetFanOutputData output, int rpm)
     {
-        BlackBox4Library.ErrorCode functionReturnValue = default;
-
         try
         {
             output.InstabilityA1 = false;
@@ -1721,13 +1698,11 @@ internal class FanCalculator
                 }
             }
 
-            functionReturnValue = BlackBox4Library.ErrorCode.NoErrors;
-            return functionReturnValue;
+            return BlackBox4Library.ErrorCode.NoErrors;
         }
         catch (Exception)
         {
-            functionReturnValue = BlackBox4Library.ErrorCode.SetInstabilityError;
-            return functionReturnValue;
+            return BlackBox4Library.ErrorCode.SetInstabilityError;
         }
     }
 
@@ -1878,7 +1853,7 @@ internal class FanCalculator
         double nFunzi = rpm;
         string baseName;
         string filter;
-        double[] functionReturnValue = new double[8];
+        double[] octaveLevels = new double[8];
         int stampoDue = 0;
         int stampoTre = 0;
         double[] spectrum1 = new double[56];
@@ -2005,14 +1980,14 @@ internal class FanCalculator
 
                 // Each octave is the energy sum of three third-octave bands, for example 50, 63
                 // and 80 Hz for the 63 Hz octave.
-                functionReturnValue[0] = 10d * Math.Log10(Math.Pow(10d, corss[0] / 10d) + Math.Pow(10d, corss[1] / 10d) + Math.Pow(10d, corss[2] / 10d));
-                functionReturnValue[1] = 10d * Math.Log10(Math.Pow(10d, corss[3] / 10d) + Math.Pow(10d, corss[4] / 10d) + Math.Pow(10d, corss[5] / 10d));
-                functionReturnValue[2] = 10d * Math.Log10(Math.Pow(10d, corss[6] / 10d) + Math.Pow(10d, corss[7] / 10d) + Math.Pow(10d, corss[8] / 10d));
-                functionReturnValue[3] = 10d * Math.Log10(Math.Pow(10d, corss[9] / 10d) + Math.Pow(10d, corss[10] / 10d) + Math.Pow(10d, corss[11] / 10d));
-                functionReturnValue[4] = 10d * Math.Log10(Math.Pow(10d, corss[12] / 10d) + Math.Pow(10d, corss[13] / 10d) + Math.Pow(10d, corss[14] / 10d));
-                functionReturnValue[5] = 10d * Math.Log10(Math.Pow(10d, corss[15] / 10d) + Math.Pow(10d, corss[16] / 10d) + Math.Pow(10d, corss[17] / 10d));
-                functionReturnValue[6] = 10d * Math.Log10(Math.Pow(10d, corss[18] / 10d) + Math.Pow(10d, corss[19] / 10d) + Math.Pow(10d, corss[20] / 10d));
-                functionReturnValue[7] = 10d * Math.Log10(Math.Pow(10d, corss[21] / 10d) + Math.Pow(10d, corss[22] / 10d) + Math.Pow(10d, corss[23] / 10d));
+                octaveLevels[0] = 10d * Math.Log10(Math.Pow(10d, corss[0] / 10d) + Math.Pow(10d, corss[1] / 10d) + Math.Pow(10d, corss[2] / 10d));
+                octaveLevels[1] = 10d * Math.Log10(Math.Pow(10d, corss[3] / 10d) + Math.Pow(10d, corss[4] / 10d) + Math.Pow(10d, corss[5] / 10d));
+                octaveLevels[2] = 10d * Math.Log10(Math.Pow(10d, corss[6] / 10d) + Math.Pow(10d, corss[7] / 10d) + Math.Pow(10d, corss[8] / 10d));
+                octaveLevels[3] = 10d * Math.Log10(Math.Pow(10d, corss[9] / 10d) + Math.Pow(10d, corss[10] / 10d) + Math.Pow(10d, corss[11] / 10d));
+                octaveLevels[4] = 10d * Math.Log10(Math.Pow(10d, corss[12] / 10d) + Math.Pow(10d, corss[13] / 10d) + Math.Pow(10d, corss[14] / 10d));
+                octaveLevels[5] = 10d * Math.Log10(Math.Pow(10d, corss[15] / 10d) + Math.Pow(10d, corss[16] / 10d) + Math.Pow(10d, corss[17] / 10d));
+                octaveLevels[6] = 10d * Math.Log10(Math.Pow(10d, corss[18] / 10d) + Math.Pow(10d, corss[19] / 10d) + Math.Pow(10d, corss[20] / 10d));
+                octaveLevels[7] = 10d * Math.Log10(Math.Pow(10d, corss[21] / 10d) + Math.Pow(10d, corss[22] / 10d) + Math.Pow(10d, corss[23] / 10d));
             }
             else
             {
@@ -2024,7 +1999,7 @@ internal class FanCalculator
             return new BlackBox4Library.Response<double[]>(BlackBox4Library.ErrorCode.FindSpectrumError);
         }
 
-        return new BlackBox4Library.Response<double[]>(functionReturnValue);
+        return new BlackBox4Library.Response<double[]>(octaveLevels);
     }
 
     /// <summary>
@@ -2038,7 +2013,6 @@ internal class FanCalculator
     {
         int rpm = spectrumRpm;
         BlackBox4Library.BBDataSet.SpectrumAmcaRow rr;
-        double[] functionReturnValue = null;
         double[] rs3 = null;
         double[] rs4 = null;
         double volGiriDB = volume / 3600d * rpm / workingRpm;
@@ -2071,8 +2045,7 @@ internal class FanCalculator
             }
         }
 
-        functionReturnValue = InterpolateSpectrum(volGiriDB, rs4, rs3);
-        return functionReturnValue;
+        return InterpolateSpectrum(volGiriDB, rs4, rs3);
     }
 
     /// <summary>
@@ -2181,20 +2154,20 @@ internal class FanCalculator
     private static double[] InterpolateSpectrum(double volume, double[] upper, double[] lower)
     {
         int n;
-        double[] functionReturnValue = new double[56];
+        double[] interpolated = new double[56];
         n = 2;
         for (; n <= 28; n++)
         {
-            functionReturnValue[n] = upper[n];
+            interpolated[n] = upper[n];
         }
 
         n = 29;
         for (; n <= 55; n++)
         {
-            functionReturnValue[n] = lower[n] + (upper[n] - lower[n]) / (upper[1] - lower[1]) * (volume - lower[1]);
+            interpolated[n] = lower[n] + (upper[n] - lower[n]) / (upper[1] - lower[1]) * (volume - lower[1]);
         }
 
-        return functionReturnValue;
+        return interpolated;
     }
 
     /// <summary>
@@ -2203,39 +2176,39 @@ internal class FanCalculator
     /// </summary>
     internal static bool HasAtexCoefficient(BlackBox4Library.BBDataSet.FanDataRow fan, BlackBox4Library.AtexType atexType)
     {
-        bool functionReturnValue = true;
+        bool hasCoefficient = true;
 
         switch (atexType)
         {
             case BlackBox4Library.AtexType.No:
                 {
-                    functionReturnValue = true;
+                    hasCoefficient = true;
                     break;
                 }
 
             case BlackBox4Library.AtexType.Type1:
                 {
                     if (fan.CoeffKBocc1 == 0d)
-                        functionReturnValue = false;
+                        hasCoefficient = false;
                     break;
                 }
 
             case BlackBox4Library.AtexType.Type2:
                 {
                     if (fan.CoeffKBocc2 == 0d)
-                        functionReturnValue = false;
+                        hasCoefficient = false;
                     break;
                 }
 
             case BlackBox4Library.AtexType.Type3:
                 {
                     if (fan.CoeffKBocc3 == 0d)
-                        functionReturnValue = false;
+                        hasCoefficient = false;
                     break;
                 }
         }
 
-        return functionReturnValue;
+        return hasCoefficient;
     }
 
     /// <summary>
@@ -2246,7 +2219,6 @@ internal class FanCalculator
     /// </summary>
     public static double CalculateAtex(BlackBox4Library.BBDataSet.FanDataRow fanDataRow, double value, double pdin, double phi, BlackBox4Library.AtexType atexType)
     {
-        double functionReturnValue = default;
         double esp;
         double basicValueK;
         double phi4;
@@ -2305,8 +2277,7 @@ internal class FanCalculator
             maggiorazioneAtex = basicValueK;
         }
 
-        functionReturnValue = value + pdin * maggiorazioneAtex;
-        return functionReturnValue;
+        return value + pdin * maggiorazioneAtex;
     }
 
     /// <summary>
@@ -2841,7 +2812,6 @@ internal class FanCalculator
         // Outlet air speed in m/s for integral curves, with the outlet size in mm. Complete curves
         // have no outlet speed and return 0. Example: 500 x 400 mm is 0.2 m², and 7200 m³/h gives
         // 10 m/s. A zero outlet dimension divides by zero.
-        double functionReturnValue = default;
         bool curvesType;
         int outletHeight, outletWidth;
         double result, vin;
@@ -2860,8 +2830,7 @@ internal class FanCalculator
             result = parIng.Volume / 3600d / vin;
         }
 
-        functionReturnValue = result;
-        return functionReturnValue;
+        return result;
     }
 
     /// <summary>
