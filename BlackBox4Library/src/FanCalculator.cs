@@ -2101,32 +2101,32 @@ internal class FanCalculator
         frequencyIndex[21] = 10d * Math.Log10(6300d / rpm) + 20d;
         frequencyIndex[22] = 10d * Math.Log10(8000d / rpm) + 20d;
         frequencyIndex[23] = 10d * Math.Log10(10000d / rpm) + 20d;
-        acousticDiameter = Convert.ToDouble(fan.AcousticDiameter);
+        acousticDiameter = fan.AcousticDiameter;
         double[] bandWidths = new double[24];
-        bandWidths[0] = Convert.ToDouble(11);
-        bandWidths[1] = Convert.ToDouble(15);
-        bandWidths[2] = Convert.ToDouble(19);
-        bandWidths[3] = Convert.ToDouble(22);
-        bandWidths[4] = Convert.ToDouble(28);
-        bandWidths[5] = Convert.ToDouble(40);
-        bandWidths[6] = Convert.ToDouble(44);
-        bandWidths[7] = Convert.ToDouble(56);
-        bandWidths[8] = Convert.ToDouble(75);
-        bandWidths[9] = Convert.ToDouble(95);
-        bandWidths[10] = Convert.ToDouble(110);
-        bandWidths[11] = Convert.ToDouble(150);
-        bandWidths[12] = Convert.ToDouble(190);
-        bandWidths[13] = Convert.ToDouble(220);
-        bandWidths[14] = Convert.ToDouble(280);
-        bandWidths[15] = Convert.ToDouble(400);
-        bandWidths[16] = Convert.ToDouble(440);
-        bandWidths[17] = Convert.ToDouble(560);
-        bandWidths[18] = Convert.ToDouble(750);
-        bandWidths[19] = Convert.ToDouble(950);
-        bandWidths[20] = Convert.ToDouble(1100);
-        bandWidths[21] = Convert.ToDouble(1500);
-        bandWidths[22] = Convert.ToDouble(1900);
-        bandWidths[23] = Convert.ToDouble(2200);
+        bandWidths[0] = 11d;
+        bandWidths[1] = 15d;
+        bandWidths[2] = 19d;
+        bandWidths[3] = 22d;
+        bandWidths[4] = 28d;
+        bandWidths[5] = 40d;
+        bandWidths[6] = 44d;
+        bandWidths[7] = 56d;
+        bandWidths[8] = 75d;
+        bandWidths[9] = 95d;
+        bandWidths[10] = 110d;
+        bandWidths[11] = 150d;
+        bandWidths[12] = 190d;
+        bandWidths[13] = 220d;
+        bandWidths[14] = 280d;
+        bandWidths[15] = 400d;
+        bandWidths[16] = 440d;
+        bandWidths[17] = 560d;
+        bandWidths[18] = 750d;
+        bandWidths[19] = 950d;
+        bandWidths[20] = 1100d;
+        bandWidths[21] = 1500d;
+        bandWidths[22] = 1900d;
+        bandWidths[23] = 2200d;
         for (n = 0; n <= 23; n++)
         {
             for (nn = 2; nn <= 27; nn++)
@@ -2653,7 +2653,7 @@ internal class FanCalculator
                         // limite giri ridotto per declassamento AISI o alta temperatura
                         if (aisiDowngrade || temperature > 100d)
                         {
-                            double correctedMaxRpm = GetCorrectedMaxRpm(Convert.ToDouble(currentFan.MaxRPM), aisiDowngrade, temperature);
+                            double correctedMaxRpm = GetCorrectedMaxRpm(currentFan.MaxRPM, aisiDowngrade, temperature);
                             if (rpm > correctedMaxRpm)
                             {
                                 continue;
@@ -2755,7 +2755,7 @@ internal class FanCalculator
                                     returnedFan.BladesType = bladesType;
                                     returnedFan.AspirationType = aspirationType;
                                     // The reported maximum speed is the derated one.
-                                    returnedFan.MaxRPM = Convert.ToInt32(GetCorrectedMaxRpm(Convert.ToDouble(maxRpm), aisiDowngrade, temperature));
+                                    returnedFan.MaxRPM = Convert.ToInt32(GetCorrectedMaxRpm(maxRpm, aisiDowngrade, temperature));
                                     returnedFan.MaxPower = maxPower;
                                     returnedFan.DynamicPressureWithSE = Math.Abs(dynamicPressure * parIng.SystemEffect);
                                     returnedFan.WorkingFlow = parIng.Volume;
