@@ -120,7 +120,6 @@ internal class FanCalculator
         double powerStart;
         double suggestedPower = 0d;
         double theoreticalPower;
-        _ = fan.SerieCode;
 
         // Power scales linearly with density at a fixed operating point. Example: density 1.2 at
         // work and 1.3 at start on 10 kW gives 10.83 kW.
