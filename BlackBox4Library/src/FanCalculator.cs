@@ -861,7 +861,7 @@ internal class FanCalculator
                 }
 
                 // sottraggo la perdita del silenziatore
-                if (inletCoefficient > 0.00000000001d)
+                if (inletCoefficient > Constants.ZERO)
                     inletLw -= correction1;
             }
             else if (SumOfAbsoluteValues(kdbA00, kdbA01, kdbA02, kdbA03, kdbA04, kdbA05) > 0.0000001d)
@@ -890,7 +890,7 @@ internal class FanCalculator
                 }
 
                 // sottraggo la perdita del silenziatore
-                if (lw5Coefficient > 0.00000000001d)
+                if (lw5Coefficient > Constants.ZERO)
                     lw5 -= correction1;
             }
             else if (SumOfAbsoluteValues(kd5A00, kd5A01, kd5A02, kd5A03, kd5A04, kd5A05) > 0.0000001d)
@@ -928,7 +928,7 @@ internal class FanCalculator
             }
 
             // sottraggo la perdita del silenziatore
-            if (lw4Coefficient > 0.00000000001d)
+            if (lw4Coefficient > Constants.ZERO)
                 lw4 -= correction2;
         }
         else if (SumOfAbsoluteValues(kdcA00, kdcA01, kdcA02, kdcA03, kdcA04, kdcA05) > 0.0000001d)
@@ -1006,16 +1006,16 @@ internal class FanCalculator
         // verifico lw7 o lw3
         if (flagLw3)
         {
-            if (output.Sounds.WorkingLw3 > 0.00000000001d && output.Sounds.WorkingLwA3 > 0.00000000001d)
+            if (output.Sounds.WorkingLw3 > Constants.ZERO && output.Sounds.WorkingLwA3 > Constants.ZERO)
             {
                 return BlackBox4Library.ErrorCode.Lw3Error;
             }
 
-            if (output.Sounds.WorkingLw3 > 0.00000000001d)
+            if (output.Sounds.WorkingLw3 > Constants.ZERO)
             {
                 inletDbType = "DB";
             }
-            else if (output.Sounds.WorkingLwA3 > 0.00000000001d)
+            else if (output.Sounds.WorkingLwA3 > Constants.ZERO)
             {
                 inletDbType = "DBA";
             }
@@ -1026,16 +1026,16 @@ internal class FanCalculator
         }
         else
         {
-            if (output.Sounds.WorkingLw7 > 0.00000000001d && output.Sounds.WorkingLwA7 > 0.00000000001d)
+            if (output.Sounds.WorkingLw7 > Constants.ZERO && output.Sounds.WorkingLwA7 > Constants.ZERO)
             {
                 return BlackBox4Library.ErrorCode.Lw7Error;
             }
 
-            if (output.Sounds.WorkingLw7 > 0.00000000001d)
+            if (output.Sounds.WorkingLw7 > Constants.ZERO)
             {
                 inletDbType = "DB";
             }
-            else if (output.Sounds.WorkingLwA7 > 0.00000000001d)
+            else if (output.Sounds.WorkingLwA7 > Constants.ZERO)
             {
                 inletDbType = "DBA";
             }
@@ -1046,16 +1046,16 @@ internal class FanCalculator
         }
 
         // verifico lw4
-        if (output.Sounds.WorkingLw4 > 0.00000000001d && output.Sounds.WorkingLwA4 > 0.00000000001d)
+        if (output.Sounds.WorkingLw4 > Constants.ZERO && output.Sounds.WorkingLwA4 > Constants.ZERO)
         {
             return BlackBox4Library.ErrorCode.Lw4Error;
         }
 
-        if (output.Sounds.WorkingLw4 > 0.00000000001d)
+        if (output.Sounds.WorkingLw4 > Constants.ZERO)
         {
             outletDbType = "DB";
         }
-        else if (output.Sounds.WorkingLwA4 > 0.00000000001d)
+        else if (output.Sounds.WorkingLwA4 > Constants.ZERO)
         {
             outletDbType = "DBA";
         }
@@ -1549,15 +1549,15 @@ internal class FanCalculator
         }
 
         // The Lw5 both-units conflict reuses Lw3Error. No separate code exists for Lw5.
-        if (output.Sounds.WorkingLw5 > 0.00000000001d && output.Sounds.WorkingLwA5 > 0.00000000001d)
+        if (output.Sounds.WorkingLw5 > Constants.ZERO && output.Sounds.WorkingLwA5 > Constants.ZERO)
         {
             return BlackBox4Library.ErrorCode.Lw3Error;
         }
-        else if (output.Sounds.WorkingLw5 > 0.00000000001d)
+        else if (output.Sounds.WorkingLw5 > Constants.ZERO)
         {
             inletDbType = "DB";
         }
-        else if (output.Sounds.WorkingLwA5 > 0.00000000001d)
+        else if (output.Sounds.WorkingLwA5 > Constants.ZERO)
         {
             inletDbType = "DBA";
         }
@@ -2265,7 +2265,7 @@ internal class FanCalculator
                 }
         }
 
-        if (esp > 0.00000000001d)
+        if (esp > Constants.ZERO)
         {
             // caso 1
             maggiorazioneAtex = basicValueK * Math.Pow((phi - phi0) / (phi4 - phi0), esp);
