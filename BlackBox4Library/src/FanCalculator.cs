@@ -849,7 +849,7 @@ internal class FanCalculator
             {
                 // Coefficient sets whose absolute sum is near zero mean no curve is stored, and
                 // the level stays 0. Later stages read a level of 0 as "not provided".
-                if (SumOfAbsoluteValues(kdb000, kdb001, kdb002, kdb003, kdb004, kdb005) > 0.0000001d)
+                if (SumOfAbsoluteValues(kdb000, kdb001, kdb002, kdb003, kdb004, kdb005) > Constants.Tolerance)
                 {
                     inletCoefficient = Poly5(kdb000, kdb001, kdb002, kdb003, kdb004, kdb005, mF);
                     inletLw = CalculateSoundPower(inletCoefficient, aPunto * n, diams, so1, so2);
@@ -864,7 +864,7 @@ internal class FanCalculator
                 if (inletCoefficient > Constants.ZERO)
                     inletLw -= correction1;
             }
-            else if (SumOfAbsoluteValues(kdbA00, kdbA01, kdbA02, kdbA03, kdbA04, kdbA05) > 0.0000001d)
+            else if (SumOfAbsoluteValues(kdbA00, kdbA01, kdbA02, kdbA03, kdbA04, kdbA05) > Constants.Tolerance)
             {
                 inletLwA = CalculateSoundPower(Poly5(kdbA00, kdbA01, kdbA02, kdbA03, kdbA04, kdbA05, mF), aPunto * n, diams, so1, so2);
             }
@@ -878,7 +878,7 @@ internal class FanCalculator
             lwA5 = 0d;
             if (!lw5DbA)
             {
-                if (SumOfAbsoluteValues(kd5000, kd5001, kd5002, kd5003, kd5004, kd5005) > 0.0000001d)
+                if (SumOfAbsoluteValues(kd5000, kd5001, kd5002, kd5003, kd5004, kd5005) > Constants.Tolerance)
                 {
                     lw5Coefficient = Poly5(kd5000, kd5001, kd5002, kd5003, kd5004, kd5005, mF);
                     lw5 = CalculateSoundPower(lw5Coefficient, aPunto * n, diams, so1, so2);
@@ -893,7 +893,7 @@ internal class FanCalculator
                 if (lw5Coefficient > Constants.ZERO)
                     lw5 -= correction1;
             }
-            else if (SumOfAbsoluteValues(kd5A00, kd5A01, kd5A02, kd5A03, kd5A04, kd5A05) > 0.0000001d)
+            else if (SumOfAbsoluteValues(kd5A00, kd5A01, kd5A02, kd5A03, kd5A04, kd5A05) > Constants.Tolerance)
             {
                 lwA5 = CalculateSoundPower(Poly5(kd5A00, kd5A01, kd5A02, kd5A03, kd5A04, kd5A05, mF), aPunto * n, diams, so1, so2);
             }
@@ -916,7 +916,7 @@ internal class FanCalculator
         lwA4 = 0d;
         if (!lw4DbA)
         {
-            if (SumOfAbsoluteValues(kdc000, kdc001, kdc002, kdc003, kdc004, kdc005) > 0.0000001d)
+            if (SumOfAbsoluteValues(kdc000, kdc001, kdc002, kdc003, kdc004, kdc005) > Constants.Tolerance)
             {
                 lw4Coefficient = Poly5(kdc000, kdc001, kdc002, kdc003, kdc004, kdc005, mF);
                 lw4 = CalculateSoundPower(lw4Coefficient, aPunto * n, diams, so1, so2);
@@ -931,7 +931,7 @@ internal class FanCalculator
             if (lw4Coefficient > Constants.ZERO)
                 lw4 -= correction2;
         }
-        else if (SumOfAbsoluteValues(kdcA00, kdcA01, kdcA02, kdcA03, kdcA04, kdcA05) > 0.0000001d)
+        else if (SumOfAbsoluteValues(kdcA00, kdcA01, kdcA02, kdcA03, kdcA04, kdcA05) > Constants.Tolerance)
         {
             lwA4 = CalculateSoundPower(Poly5(kdcA00, kdcA01, kdcA02, kdcA03, kdcA04, kdcA05, mF), aPunto * n, diams, so1, so2);
         }
