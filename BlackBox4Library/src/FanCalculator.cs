@@ -23,7 +23,7 @@ internal class FanCalculator
         bool curvesType;
         double pressure;
         double Vac;
-        double Dd;
+        double outletSpeed;
         curvesType = fan.CurvesType;
         _ = fan.OutletHeight;
         _ = fan.OutletWidth;
@@ -56,8 +56,8 @@ internal class FanCalculator
         }
         else
         {
-            Dd = CalculateVelocity(args, fan);
-            pressure = args.Density / 2d * Dd * Dd;
+            outletSpeed = CalculateVelocity(args, fan);
+            pressure = args.Density / 2d * outletSpeed * outletSpeed;
         }
 
         return pressure;
@@ -74,40 +74,40 @@ internal class FanCalculator
     {
         double diam;
         bool tipoCurva;
-        double val0;
-        double val1;
-        double val2;
-        double val3;
-        double val4;
-        double val5;
-        double kb;
+        double k00;
+        double k01;
+        double k02;
+        double k03;
+        double k04;
+        double k05;
+        double koe1;
         double uPunto;
-        double eff00;
+        double pressure;
         double dynamicPressure;
         diam = fan.Diameter / 1000d;
         tipoCurva = fan.CurvesType;
-        val0 = fan.kpsi00;
-        val1 = fan.kpsi01;
-        val2 = fan.kpsi02;
-        val3 = fan.kpsi03;
-        val4 = fan.kpsi04;
-        val5 = fan.kpsi05;
-        kb = fan.CoefficientKoe1;
+        k00 = fan.kpsi00;
+        k01 = fan.kpsi01;
+        k02 = fan.kpsi02;
+        k03 = fan.kpsi03;
+        k04 = fan.kpsi04;
+        k05 = fan.kpsi05;
+        koe1 = fan.CoefficientKoe1;
 
         // Blade tip speed in m/s from the diameter in m and rpm. Example: 0.5 m at 1450 rpm gives
         // pi * 0.5 * 1450 / 60 = 37.96 m/s.
         uPunto = Math.PI * diam * rpm / 60d;
         // psi(phi) * rho/2 * u² * koe1². The same formula is used inside the bisection, so the two
         // must change together.
-        eff00 = Poly5(val0, val1, val2, val3, val4, val5, phi) * args.Density / 2d * Math.Pow(uPunto, 2d) * Math.Pow(kb, 2d);
+        pressure = Poly5(k00, k01, k02, k03, k04, k05, phi) * args.Density / 2d * Math.Pow(uPunto, 2d) * Math.Pow(koe1, 2d);
         dynamicPressure = CalculateDynamicPressure(ref args, fan);
-        eff00 = CalculateAtex(fan, eff00, dynamicPressure, phi, atexType);
-        eff00 = OtherInstallationCorrection(ref args, fan, eff00, dynamicPressure, phi);
+        pressure = CalculateAtex(fan, pressure, dynamicPressure, phi, atexType);
+        pressure = OtherInstallationCorrection(ref args, fan, pressure, dynamicPressure, phi);
         // The non-short-circuit & evaluates both operands. Either operator gives the same result
         // here, because both operands are plain bools without side effects.
         if (!tipoCurva & args.PressureType != BlackBox4Library.PressureType.Total)
-            eff00 -= dynamicPressure;
-        return eff00;
+            pressure -= dynamicPressure;
+        return pressure;
     }
 
     /// <summary>
