@@ -374,26 +374,26 @@ internal class FanCalculator
         phiMax = fan.PhiMax;
         phiMin = fan.PhiMin;
         laboratoryInstallation = fan.LaboratoryInstallation;
-        double esp70;
+        double installationCoefficient;
         // With a positive exponent the coefficient grows from 0 at PhiMin to kp at PhiMax.
         // Example: kp 0.4, exponent 2 and phi halfway gives 0.4 * 0.25 = 0.1. PhiMax equal to
         // PhiMin divides by zero here.
         if (esp > 0d)
         {
             // caso 1
-            esp70 = kp * Math.Pow((phi - phiMin) / (phiMax - phiMin), esp);
+            installationCoefficient = kp * Math.Pow((phi - phiMin) / (phiMax - phiMin), esp);
         }
         else
         {
             // caso 2
-            esp70 = kp;
+            installationCoefficient = kp;
         }
 
         double maggiorazione;
         maggiorazione = value;
         // && binds tighter than ||, so this reads as (Free and "B") or (Ducted and "A").
         if (parIng.OutletType == BlackBox4Library.OutletType.Free && laboratoryInstallation.Equals("B") || parIng.OutletType == BlackBox4Library.OutletType.Ducted && laboratoryInstallation.Equals("A"))
-            maggiorazione = value + pdin * esp70;
+            maggiorazione = value + pdin * installationCoefficient;
         return maggiorazione;
     }
 
@@ -2220,13 +2220,13 @@ internal class FanCalculator
     {
         double esp;
         double basicValueK;
-        double phi4;
-        double phi0;
+        double phiMax;
+        double phiMinAtex;
         double maggiorazioneAtex;
         esp = 0d;
         basicValueK = 0d;
-        phi4 = 0d;
-        phi0 = 0d;
+        phiMax = 0d;
+        phiMinAtex = 0d;
         maggiorazioneAtex = 0d;
         switch (atexType)
         {
@@ -2241,8 +2241,8 @@ internal class FanCalculator
                 {
                     esp = fanDataRow.ExponBocc1;
                     basicValueK = fanDataRow.CoeffKBocc1;
-                    phi4 = fanDataRow.PhiMax;
-                    phi0 = fanDataRow.PhiMinAtex;
+                    phiMax = fanDataRow.PhiMax;
+                    phiMinAtex = fanDataRow.PhiMinAtex;
                     break;
                 }
 
@@ -2250,8 +2250,8 @@ internal class FanCalculator
                 {
                     esp = fanDataRow.ExponBocc2;
                     basicValueK = fanDataRow.CoeffKBocc2;
-                    phi4 = fanDataRow.PhiMax;
-                    phi0 = fanDataRow.PhiMinAtex;
+                    phiMax = fanDataRow.PhiMax;
+                    phiMinAtex = fanDataRow.PhiMinAtex;
                     break;
                 }
 
@@ -2259,8 +2259,8 @@ internal class FanCalculator
                 {
                     esp = fanDataRow.ExponBocc3;
                     basicValueK = fanDataRow.CoeffKBocc3;
-                    phi4 = fanDataRow.PhiMax;
-                    phi0 = fanDataRow.PhiMinAtex;
+                    phiMax = fanDataRow.PhiMax;
+                    phiMinAtex = fanDataRow.PhiMinAtex;
                     break;
                 }
         }
@@ -2268,7 +2268,7 @@ internal class FanCalculator
         if (esp > Constants.ZERO)
         {
             // caso 1
-            maggiorazioneAtex = basicValueK * Math.Pow((phi - phi0) / (phi4 - phi0), esp);
+            maggiorazioneAtex = basicValueK * Math.Pow((phi - phiMinAtex) / (phiMax - phiMinAtex), esp);
         }
         else
         {
