@@ -457,14 +457,14 @@ internal class FanCalculator
         bool calculateFictitious = fan.CalculateFictitiusPressure;
 
         double aPunto = Math.PI * diameter / 60d;
-        double ppt = Math.Pow(diameter, 2d);
-        double pt = Math.Pow(diameter, 3d);
-        double pp2 = Math.Pow(Math.PI, 2d);
-        // 5654.8667764616275 equals 1800 * pi. With tipSpeed = pi * D * n / 60 this makes mF =
+        double diameterSquared = Math.Pow(diameter, 2d);
+        double diameterCubed = Math.Pow(diameter, 3d);
+        double piSquared = Math.Pow(Math.PI, 2d);
+        // 5654.8667764616275 equals 1800 * pi. With tipSpeed = pi * D * n / 60 this makes workingPhi =
         // volume / (30 * pi² * D³ * n * koe1), the same expression used for phiStart. The loop and
         // the bracket therefore agree on phi. Volume stays in m³/h, which the constant absorbs.
-        double kns = 5654.8667764616275 * ppt * koe1;
-        double qq = Math.Pow(koe1, 2d);
+        double kns = 5654.8667764616275 * diameterSquared * koe1;
+        double koe1Squared = Math.Pow(koe1, 2d);
 
         // Se non è definito il diametro esterno viene impostato uguale al diametro
         if (externalDiameter <= 0d)
@@ -475,7 +475,7 @@ internal class FanCalculator
         double volume = args.Volume * coefficientCurve;
         // Phi at maximum rpm, the smallest phi reachable at this flow. Phi falls as the speed
         // rises.
-        double phiStart = volume / (maxRpm * 30 * pp2 * pt * koe1);
+        double phiStart = volume / (maxRpm * 30 * piSquared * diameterCubed * koe1);
         double rpmLow = 0d;
         double rpmHigh = 0d;
         double phiAtRpmHigh = 0d;
@@ -484,7 +484,7 @@ internal class FanCalculator
         // MaxRPM.
         if (phiStart <= phiMax && phiMin <= phiStart)
         {
-            rpmLow = volume / (phiMax * 30d * pp2 * pt * koe1);
+            rpmLow = volume / (phiMax * 30d * piSquared * diameterCubed * koe1);
             rpmHigh = maxRpm;
             phiAtRpmHigh = phiStart;
             phiAtRpmLow = phiMax;
@@ -494,8 +494,8 @@ internal class FanCalculator
         // so the search never leaves the curve.
         if (phiStart < phiMin)
         {
-            rpmLow = volume / (phiMax * 30d * pp2 * pt * koe1);
-            rpmHigh = volume / (phiMin * 30d * pp2 * pt * koe1);
+            rpmLow = volume / (phiMax * 30d * piSquared * diameterCubed * koe1);
+            rpmHigh = volume / (phiMin * 30d * piSquared * diameterCubed * koe1);
             phiAtRpmHigh = phiMin;
             phiAtRpmLow = phiMax;
         }
@@ -517,11 +517,11 @@ internal class FanCalculator
 
         double dynamicPressure = CalculateDynamicPressure(ref args, fan);
         // The bracket is widened to whole rpm: the lower end is floored and the upper end rounded.
-        double n1 = Math.Floor(rpmLow);
-        double n2 = Math.Floor(rpmHigh + 0.5);
+        double bracketLow = Math.Floor(rpmLow);
+        double bracketHigh = Math.Floor(rpmHigh + 0.5);
         double rpm;
         double tipSpeed;
-        double mF;
+        double workingPhi;
         double psi;
         double pressure;
         double basePressure;
@@ -532,21 +532,21 @@ internal class FanCalculator
         do
         {
             // Bisection on rpm assumes the compared pressure rises with speed. It stops when the
-            // bracket is under 0.1 rpm. rpm, mF, psi and pressure keep the values of the last
+            // bracket is under 0.1 rpm. rpm, workingPhi, psi and pressure keep the values of the last
             // midpoint tried, and all later results use them.
-            rpm = (n2 + n1) / 2d;
+            rpm = (bracketHigh + bracketLow) / 2d;
             tipSpeed = aPunto * rpm;
-            mF = volume / (kns * tipSpeed);
-            psi = Poly5(k00, k01, k02, k03, k04, k05, mF);
-            pressure = psi * args.Density / 2d * Math.Pow(tipSpeed, 2d) * qq;
+            workingPhi = volume / (kns * tipSpeed);
+            psi = Poly5(k00, k01, k02, k03, k04, k05, workingPhi);
+            pressure = psi * args.Density / 2d * Math.Pow(tipSpeed, 2d) * koe1Squared;
             basePressure = pressure;
 
             // se presente aggiungo le perdite dovute all'effetto impianto
             pressure += args.SystemEffect * dynamicPressure;
             // The same correction order as CalculatePressure: system effect, then ATEX, then
             // installation.
-            pressure = CalculateAtex(fan, pressure, dynamicPressure, mF, atexType);
-            pressure = OtherInstallationCorrection(ref args, fan, pressure, dynamicPressure, mF);
+            pressure = CalculateAtex(fan, pressure, dynamicPressure, workingPhi, atexType);
+            pressure = OtherInstallationCorrection(ref args, fan, pressure, dynamicPressure, workingPhi);
 
             // Complete curves already give the pressure to compare. Otherwise the static pressure
             // is the total minus the dynamic pressure, and the user's PressureType picks which of
@@ -572,22 +572,22 @@ internal class FanCalculator
 
             if (comparedPressure < args.Pressure)
             {
-                n1 = rpm;
+                bracketLow = rpm;
             }
             else
             {
-                n2 = rpm;
+                bracketHigh = rpm;
             }
         }
-        while (Math.Abs(n2 - n1) >= 0.1);
+        while (Math.Abs(bracketHigh - bracketLow) >= 0.1);
 
         // Curve efficiency in %. The corrections get pdin scaled to efficiency units: the dynamic
         // pressure as a fraction of the uncorrected pressure, times the base efficiency. A
         // basePressure of 0 makes that scale infinite or NaN.
-        double efficiencyValue = 100d * koe2 * Poly5(k00t, k01t, k02t, k03t, k04t, k05t, mF);
+        double efficiencyValue = 100d * koe2 * Poly5(k00t, k01t, k02t, k03t, k04t, k05t, workingPhi);
         double baseEfficiency = efficiencyValue;
-        efficiencyValue = CalculateAtex(fan, efficiencyValue, baseEfficiency * (dynamicPressure / basePressure), mF, atexType);
-        efficiencyValue = OtherInstallationCorrection(ref args, fan, efficiencyValue, baseEfficiency * (dynamicPressure / basePressure), mF);
+        efficiencyValue = CalculateAtex(fan, efficiencyValue, baseEfficiency * (dynamicPressure / basePressure), workingPhi, atexType);
+        efficiencyValue = OtherInstallationCorrection(ref args, fan, efficiencyValue, baseEfficiency * (dynamicPressure / basePressure), workingPhi);
 
         // correzione rendimento con i giri
         double rpmRatio = rpm / maxRpm;
@@ -658,7 +658,7 @@ internal class FanCalculator
             // The cast truncates, so 1450.97 rpm is reported as 1450.
             output.WorkingRPM = (int)rpm;
             output.BladeTipSpeed = tipSpeed;
-            output.WorkingPhi = mF;
+            output.WorkingPhi = workingPhi;
             output.WorkingPsi = psi;
             if (curvesType)
             {
@@ -2411,11 +2411,11 @@ internal class FanCalculator
         bool calculateFictitious = currentFan.CalculateFictitiusPressure;
 
         double aPunto = Math.PI * diameter / 60d;
-        double ppt = Math.Pow(diameter, 2d);
-        double pt = Math.Pow(diameter, 3d);
-        double pp2 = Math.Pow(Math.PI, 2d);
-        double kns = 5654.8667764616275 * ppt * koe1;
-        double qq = Math.Pow(koe1, 2d);
+        double diameterSquared = Math.Pow(diameter, 2d);
+        double diameterCubed = Math.Pow(diameter, 3d);
+        double piSquared = Math.Pow(Math.PI, 2d);
+        double kns = 5654.8667764616275 * diameterSquared * koe1;
+        double koe1Squared = Math.Pow(koe1, 2d);
 
         // Se non è definito il diametro esterno viene impostato uguale al diametro
         if (externalDiameter <= 0d)
@@ -2480,14 +2480,14 @@ internal class FanCalculator
                 double volume = parIng.Volume * coefficientCurve;
 
                 // calcolo di primo tentativo
-                double phiStart = volume / (maxRpm * 30 * pp2 * pt * koe1);
+                double phiStart = volume / (maxRpm * 30 * piSquared * diameterCubed * koe1);
                 double rpmLow = 0d;
                 double rpmHigh = 0d;
                 double phiAtRpmHigh = 0d;
                 double phiAtRpmLow = 0d;
                 if (phiStart <= phiMax && phiMin <= phiStart)
                 {
-                    rpmLow = volume / (phiMax * 30d * pp2 * pt * koe1);
+                    rpmLow = volume / (phiMax * 30d * piSquared * diameterCubed * koe1);
                     rpmHigh = maxRpm;
                     phiAtRpmHigh = phiStart;
                     phiAtRpmLow = phiMax;
@@ -2495,8 +2495,8 @@ internal class FanCalculator
 
                 if (phiStart < phiMin)
                 {
-                    rpmLow = volume / (phiMax * 30d * pp2 * pt * koe1);
-                    rpmHigh = volume / (phiMin * 30d * pp2 * pt * koe1);
+                    rpmLow = volume / (phiMax * 30d * piSquared * diameterCubed * koe1);
+                    rpmHigh = volume / (phiMin * 30d * piSquared * diameterCubed * koe1);
                     phiAtRpmHigh = phiMin;
                     phiAtRpmLow = phiMax;
                 }
@@ -2505,16 +2505,16 @@ internal class FanCalculator
                 // step, because GetEtaReference relies on the other one.
                 if (!(phiStart > phiMax))
                 {
-                    double pressDin1 = CalculatePressure(ref parIng, currentFan, rpmLow, phiAtRpmLow, atexType);
-                    double pressDin2 = CalculatePressure(ref parIng, currentFan, rpmHigh, phiAtRpmHigh, atexType);
-                    if (parIng.Pressure <= pressDin2 && pressDin1 <= parIng.Pressure)
+                    double pressureLow = CalculatePressure(ref parIng, currentFan, rpmLow, phiAtRpmLow, atexType);
+                    double pressureHigh = CalculatePressure(ref parIng, currentFan, rpmHigh, phiAtRpmHigh, atexType);
+                    if (parIng.Pressure <= pressureHigh && pressureLow <= parIng.Pressure)
                     {
                         double dynamicPressure = CalculateDynamicPressure(ref parIng, currentFan);
-                        double n1 = Math.Floor(rpmLow);
-                        double n2 = Math.Floor(rpmHigh + 0.5);
+                        double bracketLow = Math.Floor(rpmLow);
+                        double bracketHigh = Math.Floor(rpmHigh + 0.5);
                         double rpm;
                         double tipSpeed;
-                        double mF;
+                        double workingPhi;
                         double psi;
                         double pressure;
                         double basePressure;
@@ -2524,17 +2524,17 @@ internal class FanCalculator
                         // ricerca per bisezione dei giri del punto di lavoro
                         do
                         {
-                            rpm = (n2 + n1) / 2d;
+                            rpm = (bracketHigh + bracketLow) / 2d;
                             tipSpeed = aPunto * rpm;
-                            mF = volume / (kns * tipSpeed);
-                            psi = Poly5(k00, k01, k02, k03, k04, k05, mF);
-                            pressure = psi * parIng.Density / 2d * Math.Pow(tipSpeed, 2d) * qq;
+                            workingPhi = volume / (kns * tipSpeed);
+                            psi = Poly5(k00, k01, k02, k03, k04, k05, workingPhi);
+                            pressure = psi * parIng.Density / 2d * Math.Pow(tipSpeed, 2d) * koe1Squared;
                             basePressure = pressure;
 
                             // se presente aggiungo le perdite dovute all'effetto impianto
                             pressure += parIng.SystemEffect * dynamicPressure;
-                            pressure = CalculateAtex(currentFan, pressure, dynamicPressure, mF, atexType);
-                            pressure = OtherInstallationCorrection(ref parIng, currentFan, pressure, dynamicPressure, mF);
+                            pressure = CalculateAtex(currentFan, pressure, dynamicPressure, workingPhi, atexType);
+                            pressure = OtherInstallationCorrection(ref parIng, currentFan, pressure, dynamicPressure, workingPhi);
 
                             if (curvesType)
                             {
@@ -2558,18 +2558,18 @@ internal class FanCalculator
 
                             if (comparedPressure < parIng.Pressure)
                             {
-                                n1 = rpm;
+                                bracketLow = rpm;
                             }
                             else
                             {
-                                n2 = rpm;
+                                bracketHigh = rpm;
                             }
                         }
-                        while (Math.Abs(n2 - n1) >= 0.1);
+                        while (Math.Abs(bracketHigh - bracketLow) >= 0.1);
 
                         // pressione statica minima al phi minimo con la stessa velocità periferica
                         double phiAtMin = phiMin;
-                        double minStaticPressure = Poly5(k00, k01, k02, k03, k04, k05, phiAtMin) * parIng.Density / 2d * Math.Pow(tipSpeed, 2d) * qq;
+                        double minStaticPressure = Poly5(k00, k01, k02, k03, k04, k05, phiAtMin) * parIng.Density / 2d * Math.Pow(tipSpeed, 2d) * koe1Squared;
                         double volumeAtMin = phiAtMin * (kns * tipSpeed) / coefficientCurve;
                         minPressureArgs.Volume = volumeAtMin;
                         minPressureArgs.Pressure = parIng.Pressure;
@@ -2590,10 +2590,10 @@ internal class FanCalculator
                             minStaticPressure -= minDynamicPressure;
                         }
 
-                        double efficiencyValue = 100d * koe2 * Poly5(k00t, k01t, k02t, k03t, k04t, k05t, mF);
+                        double efficiencyValue = 100d * koe2 * Poly5(k00t, k01t, k02t, k03t, k04t, k05t, workingPhi);
                         double baseEfficiency = efficiencyValue;
-                        efficiencyValue = CalculateAtex(currentFan, efficiencyValue, baseEfficiency * (dynamicPressure / basePressure), mF, atexType);
-                        efficiencyValue = OtherInstallationCorrection(ref parIng, currentFan, efficiencyValue, baseEfficiency * (dynamicPressure / basePressure), mF);
+                        efficiencyValue = CalculateAtex(currentFan, efficiencyValue, baseEfficiency * (dynamicPressure / basePressure), workingPhi, atexType);
+                        efficiencyValue = OtherInstallationCorrection(ref parIng, currentFan, efficiencyValue, baseEfficiency * (dynamicPressure / basePressure), workingPhi);
 
                         // correzione rendimento con i giri
                         double rpmRatio;
@@ -2701,7 +2701,7 @@ internal class FanCalculator
                                 returnedFan.WorkingDynamicPressure = dynamicPressure;
                                 returnedFan.WorkingRPM = (int)rpm;
                                 returnedFan.BladeTipSpeed = tipSpeed;
-                                returnedFan.WorkingPhi = mF;
+                                returnedFan.WorkingPhi = workingPhi;
                                 returnedFan.WorkingPsi = psi;
                                 if (curvesType)
                                 {
@@ -2763,7 +2763,7 @@ internal class FanCalculator
                                     returnedFan.Diameter = currentFan.Diameter;
                                     // Phi at or below PhiMed places the working point on the left
                                     // side of the peak efficiency.
-                                    if (mF <= currentFan.PhiMed)
+                                    if (workingPhi <= currentFan.PhiMed)
                                     {
                                         returnedFan.EtaMaxLeftSide = true;
                                     }
