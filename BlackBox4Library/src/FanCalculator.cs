@@ -816,7 +816,7 @@ internal class FanCalculator
         double kd5A03 = fan.kd5A03;
         double kd5A04 = fan.kd5A04;
         double kd5A05 = fan.kd5A05;
-        double diams = fan.Diameter / 1000d;
+        double diameter = fan.Diameter / 1000d;
         bool lw4DbA = fan.Lw4PolydBA;
         _ = fan.EtaMax;
         _ = fan.PhiMed;
@@ -825,18 +825,18 @@ internal class FanCalculator
         string baseName = fan.BaseName;
         _ = fan.LaboratoryInstallation;
         bool flagLw3 = fan.Lw3Lw7Flag;
-        double correction1 = fan.CorrectionInletSound;
-        double correction2 = fan.CorrectionOutletSound;
+        double inletCorrection = fan.CorrectionInletSound;
+        double outletCorrection = fan.CorrectionOutletSound;
         _ = fan.LeftLimit;
         _ = fan.RightLimit;
-        int so1 = fan.SoundCoefficient1;
-        int so2 = fan.SoundCoefficient2;
+        int speedExponent = fan.SoundCoefficient1;
+        int diameterExponent = fan.SoundCoefficient2;
         bool useEraFlag = fan.UseEraFlag;
         // The efficiency arrives in % and GetEtaReference compares it as a fraction.
         double efficiencyRatio = efficiency / 100d;
-        double mF = output.WorkingPhi;
+        double workingPhi = output.WorkingPhi;
         int n = output.WorkingRPM;
-        // Multiplied by n this gives pi * n / 60. The diameter enters separately through diams in
+        // Multiplied by n this gives pi * n / 60. The diameter in m enters separately as an argument of
         // CalculateSoundPower.
         double aPunto = Math.PI / 60d;
         inletLw = 0d;
@@ -851,8 +851,8 @@ internal class FanCalculator
                 // the level stays 0. Later stages read a level of 0 as "not provided".
                 if (SumOfAbsoluteValues(kdb000, kdb001, kdb002, kdb003, kdb004, kdb005) > Constants.Tolerance)
                 {
-                    inletCoefficient = Poly5(kdb000, kdb001, kdb002, kdb003, kdb004, kdb005, mF);
-                    inletLw = CalculateSoundPower(inletCoefficient, aPunto * n, diams, so1, so2);
+                    inletCoefficient = Poly5(kdb000, kdb001, kdb002, kdb003, kdb004, kdb005, workingPhi);
+                    inletLw = CalculateSoundPower(inletCoefficient, aPunto * n, diameter, speedExponent, diameterExponent);
                 }
                 else
                 {
@@ -862,11 +862,11 @@ internal class FanCalculator
 
                 // sottraggo la perdita del silenziatore
                 if (inletCoefficient > Constants.ZERO)
-                    inletLw -= correction1;
+                    inletLw -= inletCorrection;
             }
             else if (SumOfAbsoluteValues(kdbA00, kdbA01, kdbA02, kdbA03, kdbA04, kdbA05) > Constants.Tolerance)
             {
-                inletLwA = CalculateSoundPower(Poly5(kdbA00, kdbA01, kdbA02, kdbA03, kdbA04, kdbA05, mF), aPunto * n, diams, so1, so2);
+                inletLwA = CalculateSoundPower(Poly5(kdbA00, kdbA01, kdbA02, kdbA03, kdbA04, kdbA05, workingPhi), aPunto * n, diameter, speedExponent, diameterExponent);
             }
             else
             {
@@ -880,8 +880,8 @@ internal class FanCalculator
             {
                 if (SumOfAbsoluteValues(kd5000, kd5001, kd5002, kd5003, kd5004, kd5005) > Constants.Tolerance)
                 {
-                    lw5Coefficient = Poly5(kd5000, kd5001, kd5002, kd5003, kd5004, kd5005, mF);
-                    lw5 = CalculateSoundPower(lw5Coefficient, aPunto * n, diams, so1, so2);
+                    lw5Coefficient = Poly5(kd5000, kd5001, kd5002, kd5003, kd5004, kd5005, workingPhi);
+                    lw5 = CalculateSoundPower(lw5Coefficient, aPunto * n, diameter, speedExponent, diameterExponent);
                 }
                 else
                 {
@@ -891,11 +891,11 @@ internal class FanCalculator
 
                 // sottraggo la perdita del silenziatore
                 if (lw5Coefficient > Constants.ZERO)
-                    lw5 -= correction1;
+                    lw5 -= inletCorrection;
             }
             else if (SumOfAbsoluteValues(kd5A00, kd5A01, kd5A02, kd5A03, kd5A04, kd5A05) > Constants.Tolerance)
             {
-                lwA5 = CalculateSoundPower(Poly5(kd5A00, kd5A01, kd5A02, kd5A03, kd5A04, kd5A05, mF), aPunto * n, diams, so1, so2);
+                lwA5 = CalculateSoundPower(Poly5(kd5A00, kd5A01, kd5A02, kd5A03, kd5A04, kd5A05, workingPhi), aPunto * n, diameter, speedExponent, diameterExponent);
             }
             else
             {
@@ -918,8 +918,8 @@ internal class FanCalculator
         {
             if (SumOfAbsoluteValues(kdc000, kdc001, kdc002, kdc003, kdc004, kdc005) > Constants.Tolerance)
             {
-                lw4Coefficient = Poly5(kdc000, kdc001, kdc002, kdc003, kdc004, kdc005, mF);
-                lw4 = CalculateSoundPower(lw4Coefficient, aPunto * n, diams, so1, so2);
+                lw4Coefficient = Poly5(kdc000, kdc001, kdc002, kdc003, kdc004, kdc005, workingPhi);
+                lw4 = CalculateSoundPower(lw4Coefficient, aPunto * n, diameter, speedExponent, diameterExponent);
             }
             else
             {
@@ -929,11 +929,11 @@ internal class FanCalculator
 
             // sottraggo la perdita del silenziatore
             if (lw4Coefficient > Constants.ZERO)
-                lw4 -= correction2;
+                lw4 -= outletCorrection;
         }
         else if (SumOfAbsoluteValues(kdcA00, kdcA01, kdcA02, kdcA03, kdcA04, kdcA05) > Constants.Tolerance)
         {
-            lwA4 = CalculateSoundPower(Poly5(kdcA00, kdcA01, kdcA02, kdcA03, kdcA04, kdcA05, mF), aPunto * n, diams, so1, so2);
+            lwA4 = CalculateSoundPower(Poly5(kdcA00, kdcA01, kdcA02, kdcA03, kdcA04, kdcA05, workingPhi), aPunto * n, diameter, speedExponent, diameterExponent);
         }
         else
         {
