@@ -836,7 +836,7 @@ internal class FanCalculator
         double efficiencyRatio = efficiency / 100d;
         double workingPhi = output.WorkingPhi;
         int n = output.WorkingRPM;
-        // Multiplied by n this gives pi * n / 60. The diameter in m enters separately as an argument of
+        // Multiplied by n this gives pi * n / 60. The diameter in m is passed separately to
         // CalculateSoundPower.
         double aPunto = Math.PI / 60d;
         inletLw = 0d;
