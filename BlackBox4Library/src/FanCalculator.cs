@@ -1866,12 +1866,12 @@ internal class FanCalculator
             filter = string.Format("BaseName = '{0}' AND SoundType = '{1}'", baseName, soundType);
             // Rows are sorted by RPM then Volume. InterpolateAmcaSpectrum depends on that order
             // when it takes the first, last or neighbouring rows.
-            BlackBox4Library.BBDataSet.SpectrumAmcaRow[] rr = (BlackBox4Library.BBDataSet.SpectrumAmcaRow[])data.SpectrumAmca.Select(filter, "SerieCode, BaseName, SoundType, RPM, Volume");
+            BlackBox4Library.BBDataSet.SpectrumAmcaRow[] spectrumRows = (BlackBox4Library.BBDataSet.SpectrumAmcaRow[])data.SpectrumAmca.Select(filter, "SerieCode, BaseName, SoundType, RPM, Volume");
             filter = string.Format("BaseName = '{0}' AND EraType = 'ASP'", baseName);
-            BlackBox4Library.BBDataSet.EraAmcaRow[] qq = (BlackBox4Library.BBDataSet.EraAmcaRow[])data.EraAmca.Select(filter);
-            if (rr.Length != 0)
+            BlackBox4Library.BBDataSet.EraAmcaRow[] eraRows = (BlackBox4Library.BBDataSet.EraAmcaRow[])data.EraAmca.Select(filter);
+            if (spectrumRows.Length != 0)
             {
-                stampoDue = System.Linq.Enumerable.Max(rr, x => x.RPM);
+                stampoDue = System.Linq.Enumerable.Max(spectrumRows, x => x.RPM);
 
                 // At or above the highest catalogue rpm only that row is used, and stampoDue 0
                 // marks "no upper neighbour". The same holds at or below the lowest rpm.
@@ -1882,7 +1882,7 @@ internal class FanCalculator
                 }
                 else
                 {
-                    stampoTre = System.Linq.Enumerable.Min(rr, x => x.RPM);
+                    stampoTre = System.Linq.Enumerable.Min(spectrumRows, x => x.RPM);
                     if (nFunzi <= stampoTre)
                     {
                         stampoDue = 0;
@@ -1892,15 +1892,15 @@ internal class FanCalculator
                         // Otherwise the nearest rpm at or below and at or above the speed. An
                         // exact match gives the same value for both, which the loop below treats
                         // as a single row.
-                        stampoTre = System.Linq.Enumerable.Max(System.Linq.Enumerable.Where(rr, x => x.RPM <= nFunzi), x => x.RPM);
-                        stampoDue = System.Linq.Enumerable.Min(System.Linq.Enumerable.Where(rr, x => x.RPM >= nFunzi), x => x.RPM);
+                        stampoTre = System.Linq.Enumerable.Max(System.Linq.Enumerable.Where(spectrumRows, x => x.RPM <= nFunzi), x => x.RPM);
+                        stampoDue = System.Linq.Enumerable.Min(System.Linq.Enumerable.Where(spectrumRows, x => x.RPM >= nFunzi), x => x.RPM);
                     }
                 }
 
-                spectrum3 = InterpolateAmcaSpectrum(volume, stampoTre, nFunzi, ref rr);
+                spectrum3 = InterpolateAmcaSpectrum(volume, stampoTre, nFunzi, ref spectrumRows);
                 if (stampoDue > 0)
                 {
-                    spectrum1 = InterpolateAmcaSpectrum(volume, stampoDue, nFunzi, ref rr);
+                    spectrum1 = InterpolateAmcaSpectrum(volume, stampoDue, nFunzi, ref spectrumRows);
                     cor2 = CalculateThirdOctaveLevels(nFunzi, spectrum1, ref fan);
                 }
 
@@ -1908,58 +1908,58 @@ internal class FanCalculator
 
                 // Only the first Era row is used. The 24 corrections line up with the third-octave
                 // bands from 50 Hz to 10 kHz.
-                if (qq.Length != 0)
+                if (eraRows.Length != 0)
                 {
-                    cor1[0] = cor1[0] - qq[0].cor005;
-                    cor1[1] = cor1[1] - qq[0].cor006;
-                    cor1[2] = cor1[2] - qq[0].cor008;
-                    cor1[3] = cor1[3] - qq[0].cor010;
-                    cor1[4] = cor1[4] - qq[0].cor012;
-                    cor1[5] = cor1[5] - qq[0].cor016;
-                    cor1[6] = cor1[6] - qq[0].cor020;
-                    cor1[7] = cor1[7] - qq[0].cor025;
-                    cor1[8] = cor1[8] - qq[0].cor031;
-                    cor1[9] = cor1[9] - qq[0].cor040;
-                    cor1[10] = cor1[10] - qq[0].cor050;
-                    cor1[11] = cor1[11] - qq[0].cor063;
-                    cor1[12] = cor1[12] - qq[0].cor080;
-                    cor1[13] = cor1[13] - qq[0].cor100;
-                    cor1[14] = cor1[14] - qq[0].cor125;
-                    cor1[15] = cor1[15] - qq[0].cor160;
-                    cor1[16] = cor1[16] - qq[0].cor200;
-                    cor1[17] = cor1[17] - qq[0].cor250;
-                    cor1[18] = cor1[18] - qq[0].cor315;
-                    cor1[19] = cor1[19] - qq[0].cor400;
-                    cor1[20] = cor1[20] - qq[0].cor500;
-                    cor1[21] = cor1[21] - qq[0].cor630;
-                    cor1[22] = cor1[22] - qq[0].cor800;
-                    cor1[23] = cor1[23] - qq[0].cor10k;
+                    cor1[0] = cor1[0] - eraRows[0].cor005;
+                    cor1[1] = cor1[1] - eraRows[0].cor006;
+                    cor1[2] = cor1[2] - eraRows[0].cor008;
+                    cor1[3] = cor1[3] - eraRows[0].cor010;
+                    cor1[4] = cor1[4] - eraRows[0].cor012;
+                    cor1[5] = cor1[5] - eraRows[0].cor016;
+                    cor1[6] = cor1[6] - eraRows[0].cor020;
+                    cor1[7] = cor1[7] - eraRows[0].cor025;
+                    cor1[8] = cor1[8] - eraRows[0].cor031;
+                    cor1[9] = cor1[9] - eraRows[0].cor040;
+                    cor1[10] = cor1[10] - eraRows[0].cor050;
+                    cor1[11] = cor1[11] - eraRows[0].cor063;
+                    cor1[12] = cor1[12] - eraRows[0].cor080;
+                    cor1[13] = cor1[13] - eraRows[0].cor100;
+                    cor1[14] = cor1[14] - eraRows[0].cor125;
+                    cor1[15] = cor1[15] - eraRows[0].cor160;
+                    cor1[16] = cor1[16] - eraRows[0].cor200;
+                    cor1[17] = cor1[17] - eraRows[0].cor250;
+                    cor1[18] = cor1[18] - eraRows[0].cor315;
+                    cor1[19] = cor1[19] - eraRows[0].cor400;
+                    cor1[20] = cor1[20] - eraRows[0].cor500;
+                    cor1[21] = cor1[21] - eraRows[0].cor630;
+                    cor1[22] = cor1[22] - eraRows[0].cor800;
+                    cor1[23] = cor1[23] - eraRows[0].cor10k;
                     if (stampoDue > 0)
                     {
-                        cor2[0] = cor2[0] - qq[0].cor005;
-                        cor2[1] = cor2[1] - qq[0].cor006;
-                        cor2[2] = cor2[2] - qq[0].cor008;
-                        cor2[3] = cor2[3] - qq[0].cor010;
-                        cor2[4] = cor2[4] - qq[0].cor012;
-                        cor2[5] = cor2[5] - qq[0].cor016;
-                        cor2[6] = cor2[6] - qq[0].cor020;
-                        cor2[7] = cor2[7] - qq[0].cor025;
-                        cor2[8] = cor2[8] - qq[0].cor031;
-                        cor2[9] = cor2[9] - qq[0].cor040;
-                        cor2[10] = cor2[10] - qq[0].cor050;
-                        cor2[11] = cor2[11] - qq[0].cor063;
-                        cor2[12] = cor2[12] - qq[0].cor080;
-                        cor2[13] = cor2[13] - qq[0].cor100;
-                        cor2[14] = cor2[14] - qq[0].cor125;
-                        cor2[15] = cor2[15] - qq[0].cor160;
-                        cor2[16] = cor2[16] - qq[0].cor200;
-                        cor2[17] = cor2[17] - qq[0].cor250;
-                        cor2[18] = cor2[18] - qq[0].cor315;
-                        cor2[19] = cor2[19] - qq[0].cor400;
-                        cor2[20] = cor2[20] - qq[0].cor500;
-                        cor2[21] = cor2[21] - qq[0].cor630;
-                        cor2[22] = cor2[22] - qq[0].cor800;
-                        cor2[23] = cor2[23] - qq[0].cor10k;
+                        cor2[0] = cor2[0] - eraRows[0].cor005;
+                        cor2[1] = cor2[1] - eraRows[0].cor006;
+                        cor2[2] = cor2[2] - eraRows[0].cor008;
+                        cor2[3] = cor2[3] - eraRows[0].cor010;
+                        cor2[4] = cor2[4] - eraRows[0].cor012;
+                        cor2[5] = cor2[5] - eraRows[0].cor016;
+                        cor2[6] = cor2[6] - eraRows[0].cor020;
+                        cor2[7] = cor2[7] - eraRows[0].cor025;
+                        cor2[8] = cor2[8] - eraRows[0].cor031;
+                        cor2[9] = cor2[9] - eraRows[0].cor040;
+                        cor2[10] = cor2[10] - eraRows[0].cor050;
+                        cor2[11] = cor2[11] - eraRows[0].cor063;
+                        cor2[12] = cor2[12] - eraRows[0].cor080;
+                        cor2[13] = cor2[13] - eraRows[0].cor100;
+                        cor2[14] = cor2[14] - eraRows[0].cor125;
+                        cor2[15] = cor2[15] - eraRows[0].cor160;
+                        cor2[16] = cor2[16] - eraRows[0].cor200;
+                        cor2[17] = cor2[17] - eraRows[0].cor250;
+                        cor2[18] = cor2[18] - eraRows[0].cor315;
+                        cor2[19] = cor2[19] - eraRows[0].cor400;
+                        cor2[20] = cor2[20] - eraRows[0].cor500;
+                        cor2[21] = cor2[21] - eraRows[0].cor630;
+                        cor2[22] = cor2[22] - eraRows[0].cor800;
+                        cor2[23] = cor2[23] - eraRows[0].cor10k;
                     }
                 }
 
@@ -2011,40 +2011,40 @@ internal class FanCalculator
     private static double[] InterpolateAmcaSpectrum(double volume, int spectrumRpm, double workingRpm, ref BlackBox4Library.BBDataSet.SpectrumAmcaRow[] rows)
     {
         int rpm = spectrumRpm;
-        BlackBox4Library.BBDataSet.SpectrumAmcaRow rr;
-        double[] rs3 = null;
-        double[] rs4 = null;
+        BlackBox4Library.BBDataSet.SpectrumAmcaRow matchingRow;
+        double[] lowerSpectrum = null;
+        double[] upperSpectrum = null;
         double volGiriDB = volume / 3600d * rpm / workingRpm;
-        rr = System.Linq.Enumerable.LastOrDefault(System.Linq.Enumerable.Where(rows, x => x.RPM == rpm && x.Volume <= volGiriDB));
-        if (rr == null)
+        matchingRow = System.Linq.Enumerable.LastOrDefault(System.Linq.Enumerable.Where(rows, x => x.RPM == rpm && x.Volume <= volGiriDB));
+        if (matchingRow == null)
         {
-            rs3 = ToSpectrumArray(System.Linq.Enumerable.ElementAt(System.Linq.Enumerable.Where(rows, x => x.RPM == rpm), 0));
-            rs4 = ToSpectrumArray(System.Linq.Enumerable.ElementAt(System.Linq.Enumerable.Where(rows, x => x.RPM == rpm), 1));
+            lowerSpectrum = ToSpectrumArray(System.Linq.Enumerable.ElementAt(System.Linq.Enumerable.Where(rows, x => x.RPM == rpm), 0));
+            upperSpectrum = ToSpectrumArray(System.Linq.Enumerable.ElementAt(System.Linq.Enumerable.Where(rows, x => x.RPM == rpm), 1));
         }
         else
         {
-            rs3 = ToSpectrumArray(rr);
+            lowerSpectrum = ToSpectrumArray(matchingRow);
         }
 
-        rr = System.Linq.Enumerable.FirstOrDefault(System.Linq.Enumerable.Where(rows, x => x.RPM == rpm && x.Volume >= volGiriDB));
-        if (rr == null)
+        matchingRow = System.Linq.Enumerable.FirstOrDefault(System.Linq.Enumerable.Where(rows, x => x.RPM == rpm && x.Volume >= volGiriDB));
+        if (matchingRow == null)
         {
             int count = System.Linq.Enumerable.Count(System.Linq.Enumerable.Where(rows, x => x.RPM == rpm));
-            rs3 = ToSpectrumArray(System.Linq.Enumerable.ElementAt(System.Linq.Enumerable.Where(rows, x => x.RPM == rpm), count - 2));
-            rs4 = ToSpectrumArray(System.Linq.Enumerable.ElementAt(System.Linq.Enumerable.Where(rows, x => x.RPM == rpm), count - 1));
+            lowerSpectrum = ToSpectrumArray(System.Linq.Enumerable.ElementAt(System.Linq.Enumerable.Where(rows, x => x.RPM == rpm), count - 2));
+            upperSpectrum = ToSpectrumArray(System.Linq.Enumerable.ElementAt(System.Linq.Enumerable.Where(rows, x => x.RPM == rpm), count - 1));
         }
         else
         {
-            double[] app1 = ToSpectrumArray(rr);
+            double[] aboveSpectrum = ToSpectrumArray(matchingRow);
             // When the rows below and above are the same row, no second row is set, and
             // InterpolateSpectrum then receives a null upper row.
-            if (rs3[0] != app1[0] || rs3[1] != app1[1])
+            if (lowerSpectrum[0] != aboveSpectrum[0] || lowerSpectrum[1] != aboveSpectrum[1])
             {
-                rs4 = app1;
+                upperSpectrum = aboveSpectrum;
             }
         }
 
-        return InterpolateSpectrum(volGiriDB, rs4, rs3);
+        return InterpolateSpectrum(volGiriDB, upperSpectrum, lowerSpectrum);
     }
 
     /// <summary>
