@@ -2306,27 +2306,27 @@ internal class FanCalculator
             return new BlackBox4Library.GetFansResponse(BlackBox4Library.ErrorCode.InvalidPressure);
         }
 
-        string test;
-        test = string.Format("SerieCode='{0}'", EscapeFilterValue(args.Serie));
+        string filter;
+        filter = string.Format("SerieCode='{0}'", EscapeFilterValue(args.Serie));
         // A code and a diameter together select fans matching either one, and that replaces the
         // series filter. A code or a diameter alone also replaces the series.
         if (!string.IsNullOrEmpty(args.FanCode) & args.Diameter > 0)
         {
-            test = string.Format("(FanCode='{0}' or Diameter={1})", EscapeFilterValue(args.FanCode), args.Diameter);
+            filter = string.Format("(FanCode='{0}' or Diameter={1})", EscapeFilterValue(args.FanCode), args.Diameter);
         }
         else if (!string.IsNullOrEmpty(args.FanCode))
         {
-            test = string.Format("FanCode='{0}'", EscapeFilterValue(args.FanCode));
+            filter = string.Format("FanCode='{0}'", EscapeFilterValue(args.FanCode));
         }
         else if (args.Diameter > 0)
         {
-            test = string.Format("Diameter={0}", args.Diameter);
+            filter = string.Format("Diameter={0}", args.Diameter);
         }
 
         // The temperature is formatted with the invariant culture so the filter always gets a
         // point decimal separator. The range is inclusive at both ends.
-        test += string.Format(CultureInfo.InvariantCulture, " and (MaxTemperature >= {0} and {0} >= MinTemperature)", args.Temperature);
-        BlackBox4Library.BBDataSet.FanDataRow[] arrFanDataRow = (BlackBox4Library.BBDataSet.FanDataRow[])data.FanData.Select(test, "SerieCode, Diameter, FanCode");
+        filter += string.Format(CultureInfo.InvariantCulture, " and (MaxTemperature >= {0} and {0} >= MinTemperature)", args.Temperature);
+        BlackBox4Library.BBDataSet.FanDataRow[] arrFanDataRow = (BlackBox4Library.BBDataSet.FanDataRow[])data.FanData.Select(filter, "SerieCode, Diameter, FanCode");
         if (arrFanDataRow.Length == 0)
         {
             return new BlackBox4Library.GetFansResponse(BlackBox4Library.ErrorCode.InvalidInputParameters);
@@ -2813,7 +2813,7 @@ internal class FanCalculator
         // 10 m/s. A zero outlet dimension divides by zero.
         bool curvesType;
         int outletHeight, outletWidth;
-        double result, vin;
+        double result, outletArea;
         curvesType = fan.CurvesType;
         outletHeight = fan.OutletHeight;
         outletWidth = fan.OutletWidth;
@@ -2825,8 +2825,8 @@ internal class FanCalculator
         else
         {
             // curva INTERA
-            vin = outletHeight * outletWidth / 1000000d;
-            result = parIng.Volume / 3600d / vin;
+            outletArea = outletHeight * outletWidth / 1000000d;
+            result = parIng.Volume / 3600d / outletArea;
         }
 
         return result;
@@ -3110,18 +3110,18 @@ internal class FanCalculator
     /// </summary>
     internal static double GetCorrectedMaxRpm(double maxRpm, bool aisiDowngrade, double temperature)
     {
-        double app1 = 1d;
+        double aisiFactor = 1d;
         if (aisiDowngrade)
         {
-            app1 = 0.85d;
+            aisiFactor = 0.85d;
         }
 
-        double app2 = 1d;
+        double temperatureFactor = 1d;
         if (temperature > 100d)
         {
-            app2 = 1d - 1.167d * (temperature - 100d) / 1000d;
+            temperatureFactor = 1d - 1.167d * (temperature - 100d) / 1000d;
         }
 
-        return maxRpm * app1 * app2;
+        return maxRpm * aisiFactor * temperatureFactor;
     }
 }
