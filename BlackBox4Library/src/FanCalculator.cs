@@ -1712,16 +1712,10 @@ internal class FanCalculator
     /// </summary>
     private static BlackBox4Library.Response<BlackBox4Library.BBDataSet.SpectrumRow[]> FindSpectrum(string baseName, string dbType, string dbSide, string etaReference, double rpm, ref BlackBox4Library.BBDataSet data)
     {
-        string fanBaseName = baseName;
-        string dBType = dbType;
-        string dBSide = dbSide;
-        string EtaRef = etaReference;
-        double nFunzi = rpm;
         BlackBox4Library.BBDataSet.SpectrumRow[] rows = null;
         try
         {
-            // The parameters are copied into locals before the lambda captures them.
-            rows = System.Linq.Enumerable.ToArray(System.Linq.Enumerable.Where(data.Spectrum, row => row.BaseName.Equals(fanBaseName) && row.DbType.Equals(dBType) && row.EraType.Equals(dBSide) && row.EtaReference.Equals(EtaRef) && row.MinLimit <= nFunzi && row.MaxLimit >= nFunzi));
+            rows = System.Linq.Enumerable.ToArray(System.Linq.Enumerable.Where(data.Spectrum, row => row.BaseName.Equals(baseName) && row.DbType.Equals(dbType) && row.EraType.Equals(dbSide) && row.EtaReference.Equals(etaReference) && row.MinLimit <= rpm && row.MaxLimit >= rpm));
             if (rows.Length != 0)
             {
                 return new BlackBox4Library.Response<BlackBox4Library.BBDataSet.SpectrumRow[]>(rows);
