@@ -20,11 +20,10 @@ internal class FanCalculator
     /// </summary>
     private static double CalculateDynamicPressure(ref BlackBox4Library.GetFansArgs args, BlackBox4Library.BBDataSet.FanDataRow fan)
     {
-        double functionReturnValue = default;
         bool curvesType;
         double pressure;
         double Vac;
-        double Dd;
+        double outletSpeed;
         curvesType = fan.CurvesType;
         _ = fan.OutletHeight;
         _ = fan.OutletWidth;
@@ -57,12 +56,11 @@ internal class FanCalculator
         }
         else
         {
-            Dd = CalculateVelocity(args, fan);
-            pressure = args.Density / 2d * Dd * Dd;
+            outletSpeed = CalculateVelocity(args, fan);
+            pressure = args.Density / 2d * outletSpeed * outletSpeed;
         }
 
-        functionReturnValue = pressure;
-        return functionReturnValue;
+        return pressure;
     }
 
     /// <summary>
@@ -74,44 +72,42 @@ internal class FanCalculator
     /// </summary>
     private static double CalculatePressure(ref BlackBox4Library.GetFansArgs args, BlackBox4Library.BBDataSet.FanDataRow fan, double rpm, double phi, BlackBox4Library.AtexType atexType)
     {
-        double functionReturnValue = default;
         double diam;
         bool tipoCurva;
-        double val0;
-        double val1;
-        double val2;
-        double val3;
-        double val4;
-        double val5;
-        double kb;
+        double k00;
+        double k01;
+        double k02;
+        double k03;
+        double k04;
+        double k05;
+        double koe1;
         double uPunto;
-        double eff00;
+        double pressure;
         double dynamicPressure;
         diam = fan.Diameter / 1000d;
         tipoCurva = fan.CurvesType;
-        val0 = fan.kpsi00;
-        val1 = fan.kpsi01;
-        val2 = fan.kpsi02;
-        val3 = fan.kpsi03;
-        val4 = fan.kpsi04;
-        val5 = fan.kpsi05;
-        kb = fan.CoefficientKoe1;
+        k00 = fan.kpsi00;
+        k01 = fan.kpsi01;
+        k02 = fan.kpsi02;
+        k03 = fan.kpsi03;
+        k04 = fan.kpsi04;
+        k05 = fan.kpsi05;
+        koe1 = fan.CoefficientKoe1;
 
         // Blade tip speed in m/s from the diameter in m and rpm. Example: 0.5 m at 1450 rpm gives
         // pi * 0.5 * 1450 / 60 = 37.96 m/s.
         uPunto = Math.PI * diam * rpm / 60d;
         // psi(phi) * rho/2 * u² * koe1². The same formula is used inside the bisection, so the two
         // must change together.
-        eff00 = Poly5(val0, val1, val2, val3, val4, val5, phi) * args.Density / 2d * Math.Pow(uPunto, 2d) * Math.Pow(kb, 2d);
+        pressure = Poly5(k00, k01, k02, k03, k04, k05, phi) * args.Density / 2d * Math.Pow(uPunto, 2d) * Math.Pow(koe1, 2d);
         dynamicPressure = CalculateDynamicPressure(ref args, fan);
-        eff00 = CalculateAtex(fan, eff00, dynamicPressure, phi, atexType);
-        eff00 = OtherInstallationCorrection(ref args, fan, eff00, dynamicPressure, phi);
+        pressure = CalculateAtex(fan, pressure, dynamicPressure, phi, atexType);
+        pressure = OtherInstallationCorrection(ref args, fan, pressure, dynamicPressure, phi);
         // The non-short-circuit & evaluates both operands. Either operator gives the same result
         // here, because both operands are plain bools without side effects.
         if (!tipoCurva & args.PressureType != BlackBox4Library.PressureType.Total)
-            eff00 -= dynamicPressure;
-        functionReturnValue = eff00;
-        return functionReturnValue;
+            pressure -= dynamicPressure;
+        return pressure;
     }
 
     /// <summary>
@@ -121,11 +117,9 @@ internal class FanCalculator
     /// </summary>
     private static BlackBox4Library.ErrorCode CalculateMotorPower(BlackBox4Library.GetFansArgs args, BlackBox4Library.BBDataSet.FanDataRow fan, ref BlackBox4Library.GetFanOutputData output, ref BlackBox4Library.BBDataSet data)
     {
-        BlackBox4Library.ErrorCode functionReturnValue = default;
         double powerStart;
         double suggestedPower = 0d;
         double theoreticalPower;
-        _ = fan.SerieCode;
 
         // Power scales linearly with density at a fixed operating point. Example: density 1.2 at
         // work and 1.3 at start on 10 kW gives 10.83 kW.
@@ -157,8 +151,7 @@ internal class FanCalculator
         output.MinimumTheoreticalMotorPower = theoreticalPower;
         output.MinimumMotorPower = suggestedPower;
 
-        functionReturnValue = BlackBox4Library.ErrorCode.NoErrors;
-        return functionReturnValue;
+        return BlackBox4Library.ErrorCode.NoErrors;
     }
 
     /// <summary>
@@ -170,7 +163,6 @@ internal class FanCalculator
     /// </summary>
     private static BlackBox4Library.ErrorCode GetSuggestedMotorPower(string serieCode, ref BlackBox4Library.BBDataSet data, ref double safetyPower, ref double motorPower, string transmissionType, string groupPowerCoeff)
     {
-        BlackBox4Library.ErrorCode functionReturnValue = default;
         BlackBox4Library.BBDataSet.SafetyPowerRow[] safetyRows;
         // This default makes a missing safety row mean a coefficient of 1.
         safetyPower = motorPower;
@@ -221,8 +213,7 @@ internal class FanCalculator
         }
         catch (Exception)
         {
-            functionReturnValue = BlackBox4Library.ErrorCode.PowerSuggestedError;
-            return functionReturnValue;
+            return BlackBox4Library.ErrorCode.PowerSuggestedError;
         }
 
         // The ladder runs from the largest size down, and each true test overwrites the last. The
@@ -362,8 +353,7 @@ internal class FanCalculator
                 motorPower = 0.25 * cte;
         }
 
-        functionReturnValue = BlackBox4Library.ErrorCode.NoErrors;
-        return functionReturnValue;
+        return BlackBox4Library.ErrorCode.NoErrors;
     }
 
     /// <summary>
@@ -374,7 +364,6 @@ internal class FanCalculator
     /// </summary>
     public static double OtherInstallationCorrection(ref BlackBox4Library.GetFansArgs parIng, BlackBox4Library.BBDataSet.FanDataRow fan, double value, double pdin, double phi)
     {
-        double functionReturnValue = default;
         double esp;
         double kp;
         double phiMax;
@@ -385,28 +374,27 @@ internal class FanCalculator
         phiMax = fan.PhiMax;
         phiMin = fan.PhiMin;
         laboratoryInstallation = fan.LaboratoryInstallation;
-        double esp70;
+        double installationCoefficient;
         // With a positive exponent the coefficient grows from 0 at PhiMin to kp at PhiMax.
         // Example: kp 0.4, exponent 2 and phi halfway gives 0.4 * 0.25 = 0.1. PhiMax equal to
         // PhiMin divides by zero here.
         if (esp > 0d)
         {
             // caso 1
-            esp70 = kp * Math.Pow((phi - phiMin) / (phiMax - phiMin), esp);
+            installationCoefficient = kp * Math.Pow((phi - phiMin) / (phiMax - phiMin), esp);
         }
         else
         {
             // caso 2
-            esp70 = kp;
+            installationCoefficient = kp;
         }
 
         double maggiorazione;
         maggiorazione = value;
         // && binds tighter than ||, so this reads as (Free and "B") or (Ducted and "A").
         if (parIng.OutletType == BlackBox4Library.OutletType.Free && laboratoryInstallation.Equals("B") || parIng.OutletType == BlackBox4Library.OutletType.Ducted && laboratoryInstallation.Equals("A"))
-            maggiorazione = value + pdin * esp70;
-        functionReturnValue = maggiorazione;
-        return functionReturnValue;
+            maggiorazione = value + pdin * installationCoefficient;
+        return maggiorazione;
     }
 
     /// <summary>
@@ -418,7 +406,6 @@ internal class FanCalculator
     /// </summary>
     private static BlackBox4Library.ErrorCode CalculateWorkingPoint(ref BlackBox4Library.GetFansArgs args, ref BlackBox4Library.BBDataSet.FanDataRow fan, ref BlackBox4Library.GetFanOutputData output, double efficiency, ref BlackBox4Library.BBDataSet data, BlackBox4Library.AtexType atexType)
     {
-        BlackBox4Library.ErrorCode functionReturnValue;
         double coefficientCurve = fan.CoefficientCurve;
         double diameter = fan.Diameter / 1000d;
         double externalDiameter = fan.ExternalDiameter / 1000d;
@@ -470,14 +457,14 @@ internal class FanCalculator
         bool calculateFictitious = fan.CalculateFictitiusPressure;
 
         double aPunto = Math.PI * diameter / 60d;
-        double ppt = Math.Pow(diameter, 2d);
-        double pt = Math.Pow(diameter, 3d);
-        double pp2 = Math.Pow(Math.PI, 2d);
-        // 5654.8667764616275 equals 1800 * pi. With tipSpeed = pi * D * n / 60 this makes mF =
+        double diameterSquared = Math.Pow(diameter, 2d);
+        double diameterCubed = Math.Pow(diameter, 3d);
+        double piSquared = Math.Pow(Math.PI, 2d);
+        // 5654.8667764616275 equals 1800 * pi. With tipSpeed = pi * D * n / 60 this makes workingPhi =
         // volume / (30 * pi² * D³ * n * koe1), the same expression used for phiStart. The loop and
         // the bracket therefore agree on phi. Volume stays in m³/h, which the constant absorbs.
-        double kns = 5654.8667764616275 * ppt * koe1;
-        double qq = Math.Pow(koe1, 2d);
+        double kns = 5654.8667764616275 * diameterSquared * koe1;
+        double koe1Squared = Math.Pow(koe1, 2d);
 
         // Se non è definito il diametro esterno viene impostato uguale al diametro
         if (externalDiameter <= 0d)
@@ -488,7 +475,7 @@ internal class FanCalculator
         double volume = args.Volume * coefficientCurve;
         // Phi at maximum rpm, the smallest phi reachable at this flow. Phi falls as the speed
         // rises.
-        double phiStart = volume / (maxRpm * 30 * pp2 * pt * koe1);
+        double phiStart = volume / (maxRpm * 30 * piSquared * diameterCubed * koe1);
         double rpmLow = 0d;
         double rpmHigh = 0d;
         double phiAtRpmHigh = 0d;
@@ -497,7 +484,7 @@ internal class FanCalculator
         // MaxRPM.
         if (phiStart <= phiMax && phiMin <= phiStart)
         {
-            rpmLow = volume / (phiMax * 30d * pp2 * pt * koe1);
+            rpmLow = volume / (phiMax * 30d * piSquared * diameterCubed * koe1);
             rpmHigh = maxRpm;
             phiAtRpmHigh = phiStart;
             phiAtRpmLow = phiMax;
@@ -507,8 +494,8 @@ internal class FanCalculator
         // so the search never leaves the curve.
         if (phiStart < phiMin)
         {
-            rpmLow = volume / (phiMax * 30d * pp2 * pt * koe1);
-            rpmHigh = volume / (phiMin * 30d * pp2 * pt * koe1);
+            rpmLow = volume / (phiMax * 30d * piSquared * diameterCubed * koe1);
+            rpmHigh = volume / (phiMin * 30d * piSquared * diameterCubed * koe1);
             phiAtRpmHigh = phiMin;
             phiAtRpmLow = phiMax;
         }
@@ -530,11 +517,11 @@ internal class FanCalculator
 
         double dynamicPressure = CalculateDynamicPressure(ref args, fan);
         // The bracket is widened to whole rpm: the lower end is floored and the upper end rounded.
-        double n1 = Math.Floor(rpmLow);
-        double n2 = Math.Floor(rpmHigh + 0.5);
+        double bracketLow = Math.Floor(rpmLow);
+        double bracketHigh = Math.Floor(rpmHigh + 0.5);
         double rpm;
         double tipSpeed;
-        double mF;
+        double workingPhi;
         double psi;
         double pressure;
         double basePressure;
@@ -545,21 +532,21 @@ internal class FanCalculator
         do
         {
             // Bisection on rpm assumes the compared pressure rises with speed. It stops when the
-            // bracket is under 0.1 rpm. rpm, mF, psi and pressure keep the values of the last
+            // bracket is under 0.1 rpm. rpm, workingPhi, psi and pressure keep the values of the last
             // midpoint tried, and all later results use them.
-            rpm = (n2 + n1) / 2d;
+            rpm = (bracketHigh + bracketLow) / 2d;
             tipSpeed = aPunto * rpm;
-            mF = volume / (kns * tipSpeed);
-            psi = Poly5(k00, k01, k02, k03, k04, k05, mF);
-            pressure = psi * args.Density / 2d * Math.Pow(tipSpeed, 2d) * qq;
+            workingPhi = volume / (kns * tipSpeed);
+            psi = Poly5(k00, k01, k02, k03, k04, k05, workingPhi);
+            pressure = psi * args.Density / 2d * Math.Pow(tipSpeed, 2d) * koe1Squared;
             basePressure = pressure;
 
             // se presente aggiungo le perdite dovute all'effetto impianto
             pressure += args.SystemEffect * dynamicPressure;
             // The same correction order as CalculatePressure: system effect, then ATEX, then
             // installation.
-            pressure = CalculateAtex(fan, pressure, dynamicPressure, mF, atexType);
-            pressure = OtherInstallationCorrection(ref args, fan, pressure, dynamicPressure, mF);
+            pressure = CalculateAtex(fan, pressure, dynamicPressure, workingPhi, atexType);
+            pressure = OtherInstallationCorrection(ref args, fan, pressure, dynamicPressure, workingPhi);
 
             // Complete curves already give the pressure to compare. Otherwise the static pressure
             // is the total minus the dynamic pressure, and the user's PressureType picks which of
@@ -585,22 +572,22 @@ internal class FanCalculator
 
             if (comparedPressure < args.Pressure)
             {
-                n1 = rpm;
+                bracketLow = rpm;
             }
             else
             {
-                n2 = rpm;
+                bracketHigh = rpm;
             }
         }
-        while (Math.Abs(n2 - n1) >= 0.1);
+        while (Math.Abs(bracketHigh - bracketLow) >= 0.1);
 
         // Curve efficiency in %. The corrections get pdin scaled to efficiency units: the dynamic
         // pressure as a fraction of the uncorrected pressure, times the base efficiency. A
         // basePressure of 0 makes that scale infinite or NaN.
-        double efficiencyValue = 100d * koe2 * Poly5(k00t, k01t, k02t, k03t, k04t, k05t, mF);
+        double efficiencyValue = 100d * koe2 * Poly5(k00t, k01t, k02t, k03t, k04t, k05t, workingPhi);
         double baseEfficiency = efficiencyValue;
-        efficiencyValue = CalculateAtex(fan, efficiencyValue, baseEfficiency * (dynamicPressure / basePressure), mF, atexType);
-        efficiencyValue = OtherInstallationCorrection(ref args, fan, efficiencyValue, baseEfficiency * (dynamicPressure / basePressure), mF);
+        efficiencyValue = CalculateAtex(fan, efficiencyValue, baseEfficiency * (dynamicPressure / basePressure), workingPhi, atexType);
+        efficiencyValue = OtherInstallationCorrection(ref args, fan, efficiencyValue, baseEfficiency * (dynamicPressure / basePressure), workingPhi);
 
         // correzione rendimento con i giri
         double rpmRatio = rpm / maxRpm;
@@ -671,7 +658,7 @@ internal class FanCalculator
             // The cast truncates, so 1450.97 rpm is reported as 1450.
             output.WorkingRPM = (int)rpm;
             output.BladeTipSpeed = tipSpeed;
-            output.WorkingPhi = mF;
+            output.WorkingPhi = workingPhi;
             output.WorkingPsi = psi;
             if (curvesType)
             {
@@ -703,10 +690,10 @@ internal class FanCalculator
 
             // The motor sizing must run after WorkingPower and the working pressures are set,
             // because it scales them to the start-up density.
-            functionReturnValue = CalculateMotorPower(args, fan, ref output, ref data);
-            if (!functionReturnValue.Equals(BlackBox4Library.ErrorCode.NoErrors))
+            BlackBox4Library.ErrorCode motorResult = CalculateMotorPower(args, fan, ref output, ref data);
+            if (!motorResult.Equals(BlackBox4Library.ErrorCode.NoErrors))
             {
-                return functionReturnValue;
+                return motorResult;
             }
 
             output.FanCode = fanCode;
@@ -729,8 +716,7 @@ internal class FanCalculator
         }
 
         // se il punto di lavoro non è stato individuato
-        functionReturnValue = BlackBox4Library.ErrorCode.TestNotPassed;
-        return functionReturnValue;
+        return BlackBox4Library.ErrorCode.TestNotPassed;
     }
 
     /// <summary>
@@ -741,8 +727,6 @@ internal class FanCalculator
     /// </summary>
     internal static bool IsFanApplicable(BlackBox4Library.GetFansArgs args, BlackBox4Library.BBDataSet.FanDataRow fan)
     {
-        bool functionReturnValue = true;
-
         if (!fan.IsActive)
         {
             return false;
@@ -763,7 +747,7 @@ internal class FanCalculator
             return false;
         }
 
-        return functionReturnValue;
+        return true;
     }
 
     /// <summary>
@@ -776,7 +760,6 @@ internal class FanCalculator
     /// </summary>
     private static BlackBox4Library.ErrorCode CalculateSounds(ref BlackBox4Library.GetFansArgs args, BlackBox4Library.BBDataSet.FanDataRow fan, ref BlackBox4Library.GetFanOutputData output, double efficiency, ref BlackBox4Library.BBDataSet data, BlackBox4Library.AtexType atexType)
     {
-        BlackBox4Library.ErrorCode functionReturnValue = default;
         double inletLw;
         double inletLwA;
         double lw5;
@@ -833,7 +816,7 @@ internal class FanCalculator
         double kd5A03 = fan.kd5A03;
         double kd5A04 = fan.kd5A04;
         double kd5A05 = fan.kd5A05;
-        double diams = fan.Diameter / 1000d;
+        double diameter = fan.Diameter / 1000d;
         bool lw4DbA = fan.Lw4PolydBA;
         _ = fan.EtaMax;
         _ = fan.PhiMed;
@@ -842,18 +825,18 @@ internal class FanCalculator
         string baseName = fan.BaseName;
         _ = fan.LaboratoryInstallation;
         bool flagLw3 = fan.Lw3Lw7Flag;
-        double correction1 = fan.CorrectionInletSound;
-        double correction2 = fan.CorrectionOutletSound;
+        double inletCorrection = fan.CorrectionInletSound;
+        double outletCorrection = fan.CorrectionOutletSound;
         _ = fan.LeftLimit;
         _ = fan.RightLimit;
-        int so1 = fan.SoundCoefficient1;
-        int so2 = fan.SoundCoefficient2;
+        int speedExponent = fan.SoundCoefficient1;
+        int diameterExponent = fan.SoundCoefficient2;
         bool useEraFlag = fan.UseEraFlag;
         // The efficiency arrives in % and GetEtaReference compares it as a fraction.
         double efficiencyRatio = efficiency / 100d;
-        double mF = output.WorkingPhi;
+        double workingPhi = output.WorkingPhi;
         int n = output.WorkingRPM;
-        // Multiplied by n this gives pi * n / 60. The diameter enters separately through diams in
+        // Multiplied by n this gives pi * n / 60. The diameter in m is passed separately to
         // CalculateSoundPower.
         double aPunto = Math.PI / 60d;
         inletLw = 0d;
@@ -866,10 +849,10 @@ internal class FanCalculator
             {
                 // Coefficient sets whose absolute sum is near zero mean no curve is stored, and
                 // the level stays 0. Later stages read a level of 0 as "not provided".
-                if (SumOfAbsoluteValues(kdb000, kdb001, kdb002, kdb003, kdb004, kdb005) > 0.0000001d)
+                if (SumOfAbsoluteValues(kdb000, kdb001, kdb002, kdb003, kdb004, kdb005) > Constants.Tolerance)
                 {
-                    inletCoefficient = Poly5(kdb000, kdb001, kdb002, kdb003, kdb004, kdb005, mF);
-                    inletLw = CalculateSoundPower(inletCoefficient, aPunto * n, diams, so1, so2);
+                    inletCoefficient = Poly5(kdb000, kdb001, kdb002, kdb003, kdb004, kdb005, workingPhi);
+                    inletLw = CalculateSoundPower(inletCoefficient, aPunto * n, diameter, speedExponent, diameterExponent);
                 }
                 else
                 {
@@ -878,12 +861,12 @@ internal class FanCalculator
                 }
 
                 // sottraggo la perdita del silenziatore
-                if (inletCoefficient > 0.00000000001d)
-                    inletLw -= correction1;
+                if (inletCoefficient > Constants.ZERO)
+                    inletLw -= inletCorrection;
             }
-            else if (SumOfAbsoluteValues(kdbA00, kdbA01, kdbA02, kdbA03, kdbA04, kdbA05) > 0.0000001d)
+            else if (SumOfAbsoluteValues(kdbA00, kdbA01, kdbA02, kdbA03, kdbA04, kdbA05) > Constants.Tolerance)
             {
-                inletLwA = CalculateSoundPower(Poly5(kdbA00, kdbA01, kdbA02, kdbA03, kdbA04, kdbA05, mF), aPunto * n, diams, so1, so2);
+                inletLwA = CalculateSoundPower(Poly5(kdbA00, kdbA01, kdbA02, kdbA03, kdbA04, kdbA05, workingPhi), aPunto * n, diameter, speedExponent, diameterExponent);
             }
             else
             {
@@ -895,10 +878,10 @@ internal class FanCalculator
             lwA5 = 0d;
             if (!lw5DbA)
             {
-                if (SumOfAbsoluteValues(kd5000, kd5001, kd5002, kd5003, kd5004, kd5005) > 0.0000001d)
+                if (SumOfAbsoluteValues(kd5000, kd5001, kd5002, kd5003, kd5004, kd5005) > Constants.Tolerance)
                 {
-                    lw5Coefficient = Poly5(kd5000, kd5001, kd5002, kd5003, kd5004, kd5005, mF);
-                    lw5 = CalculateSoundPower(lw5Coefficient, aPunto * n, diams, so1, so2);
+                    lw5Coefficient = Poly5(kd5000, kd5001, kd5002, kd5003, kd5004, kd5005, workingPhi);
+                    lw5 = CalculateSoundPower(lw5Coefficient, aPunto * n, diameter, speedExponent, diameterExponent);
                 }
                 else
                 {
@@ -907,12 +890,12 @@ internal class FanCalculator
                 }
 
                 // sottraggo la perdita del silenziatore
-                if (lw5Coefficient > 0.00000000001d)
-                    lw5 -= correction1;
+                if (lw5Coefficient > Constants.ZERO)
+                    lw5 -= inletCorrection;
             }
-            else if (SumOfAbsoluteValues(kd5A00, kd5A01, kd5A02, kd5A03, kd5A04, kd5A05) > 0.0000001d)
+            else if (SumOfAbsoluteValues(kd5A00, kd5A01, kd5A02, kd5A03, kd5A04, kd5A05) > Constants.Tolerance)
             {
-                lwA5 = CalculateSoundPower(Poly5(kd5A00, kd5A01, kd5A02, kd5A03, kd5A04, kd5A05, mF), aPunto * n, diams, so1, so2);
+                lwA5 = CalculateSoundPower(Poly5(kd5A00, kd5A01, kd5A02, kd5A03, kd5A04, kd5A05, workingPhi), aPunto * n, diameter, speedExponent, diameterExponent);
             }
             else
             {
@@ -933,10 +916,10 @@ internal class FanCalculator
         lwA4 = 0d;
         if (!lw4DbA)
         {
-            if (SumOfAbsoluteValues(kdc000, kdc001, kdc002, kdc003, kdc004, kdc005) > 0.0000001d)
+            if (SumOfAbsoluteValues(kdc000, kdc001, kdc002, kdc003, kdc004, kdc005) > Constants.Tolerance)
             {
-                lw4Coefficient = Poly5(kdc000, kdc001, kdc002, kdc003, kdc004, kdc005, mF);
-                lw4 = CalculateSoundPower(lw4Coefficient, aPunto * n, diams, so1, so2);
+                lw4Coefficient = Poly5(kdc000, kdc001, kdc002, kdc003, kdc004, kdc005, workingPhi);
+                lw4 = CalculateSoundPower(lw4Coefficient, aPunto * n, diameter, speedExponent, diameterExponent);
             }
             else
             {
@@ -945,12 +928,12 @@ internal class FanCalculator
             }
 
             // sottraggo la perdita del silenziatore
-            if (lw4Coefficient > 0.00000000001d)
-                lw4 -= correction2;
+            if (lw4Coefficient > Constants.ZERO)
+                lw4 -= outletCorrection;
         }
-        else if (SumOfAbsoluteValues(kdcA00, kdcA01, kdcA02, kdcA03, kdcA04, kdcA05) > 0.0000001d)
+        else if (SumOfAbsoluteValues(kdcA00, kdcA01, kdcA02, kdcA03, kdcA04, kdcA05) > Constants.Tolerance)
         {
-            lwA4 = CalculateSoundPower(Poly5(kdcA00, kdcA01, kdcA02, kdcA03, kdcA04, kdcA05, mF), aPunto * n, diams, so1, so2);
+            lwA4 = CalculateSoundPower(Poly5(kdcA00, kdcA01, kdcA02, kdcA03, kdcA04, kdcA05, workingPhi), aPunto * n, diameter, speedExponent, diameterExponent);
         }
         else
         {
@@ -1023,17 +1006,16 @@ internal class FanCalculator
         // verifico lw7 o lw3
         if (flagLw3)
         {
-            if (output.Sounds.WorkingLw3 > 0.00000000001d && output.Sounds.WorkingLwA3 > 0.00000000001d)
+            if (output.Sounds.WorkingLw3 > Constants.ZERO && output.Sounds.WorkingLwA3 > Constants.ZERO)
             {
-                functionReturnValue = BlackBox4Library.ErrorCode.Lw3Error;
-                return functionReturnValue;
+                return BlackBox4Library.ErrorCode.Lw3Error;
             }
 
-            if (output.Sounds.WorkingLw3 > 0.00000000001d)
+            if (output.Sounds.WorkingLw3 > Constants.ZERO)
             {
                 inletDbType = "DB";
             }
-            else if (output.Sounds.WorkingLwA3 > 0.00000000001d)
+            else if (output.Sounds.WorkingLwA3 > Constants.ZERO)
             {
                 inletDbType = "DBA";
             }
@@ -1044,17 +1026,16 @@ internal class FanCalculator
         }
         else
         {
-            if (output.Sounds.WorkingLw7 > 0.00000000001d && output.Sounds.WorkingLwA7 > 0.00000000001d)
+            if (output.Sounds.WorkingLw7 > Constants.ZERO && output.Sounds.WorkingLwA7 > Constants.ZERO)
             {
-                functionReturnValue = BlackBox4Library.ErrorCode.Lw7Error;
-                return functionReturnValue;
+                return BlackBox4Library.ErrorCode.Lw7Error;
             }
 
-            if (output.Sounds.WorkingLw7 > 0.00000000001d)
+            if (output.Sounds.WorkingLw7 > Constants.ZERO)
             {
                 inletDbType = "DB";
             }
-            else if (output.Sounds.WorkingLwA7 > 0.00000000001d)
+            else if (output.Sounds.WorkingLwA7 > Constants.ZERO)
             {
                 inletDbType = "DBA";
             }
@@ -1065,17 +1046,16 @@ internal class FanCalculator
         }
 
         // verifico lw4
-        if (output.Sounds.WorkingLw4 > 0.00000000001d && output.Sounds.WorkingLwA4 > 0.00000000001d)
+        if (output.Sounds.WorkingLw4 > Constants.ZERO && output.Sounds.WorkingLwA4 > Constants.ZERO)
         {
-            functionReturnValue = BlackBox4Library.ErrorCode.Lw4Error;
-            return functionReturnValue;
+            return BlackBox4Library.ErrorCode.Lw4Error;
         }
 
-        if (output.Sounds.WorkingLw4 > 0.00000000001d)
+        if (output.Sounds.WorkingLw4 > Constants.ZERO)
         {
             outletDbType = "DB";
         }
-        else if (output.Sounds.WorkingLwA4 > 0.00000000001d)
+        else if (output.Sounds.WorkingLwA4 > Constants.ZERO)
         {
             outletDbType = "DBA";
         }
@@ -1569,16 +1549,15 @@ internal class FanCalculator
         }
 
         // The Lw5 both-units conflict reuses Lw3Error. No separate code exists for Lw5.
-        if (output.Sounds.WorkingLw5 > 0.00000000001d && output.Sounds.WorkingLwA5 > 0.00000000001d)
+        if (output.Sounds.WorkingLw5 > Constants.ZERO && output.Sounds.WorkingLwA5 > Constants.ZERO)
         {
-            functionReturnValue = BlackBox4Library.ErrorCode.Lw3Error;
-            return functionReturnValue;
+            return BlackBox4Library.ErrorCode.Lw3Error;
         }
-        else if (output.Sounds.WorkingLw5 > 0.00000000001d)
+        else if (output.Sounds.WorkingLw5 > Constants.ZERO)
         {
             inletDbType = "DB";
         }
-        else if (output.Sounds.WorkingLwA5 > 0.00000000001d)
+        else if (output.Sounds.WorkingLwA5 > Constants.ZERO)
         {
             inletDbType = "DBA";
         }
@@ -1685,8 +1664,7 @@ internal class FanCalculator
             output.Sounds.WorkingLwA7 = output.Sounds.WorkingLwA6;
         }
 
-        functionReturnValue = BlackBox4Library.ErrorCode.NoErrors;
-        return functionReturnValue;
+        return BlackBox4Library.ErrorCode.NoErrors;
     }
 
     /// <summary>
@@ -1696,8 +1674,6 @@ internal class FanCalculator
     /// </summary>
     private static BlackBox4Library.ErrorCode SetInstability(string etaReference, ref BlackBox4Library.BBDataSet.FanDataRow fan, ref BlackBox4Library.GetFanOutputData output, int rpm)
     {
-        BlackBox4Library.ErrorCode functionReturnValue = default;
-
         try
         {
             output.InstabilityA1 = false;
@@ -1721,13 +1697,11 @@ internal class FanCalculator
                 }
             }
 
-            functionReturnValue = BlackBox4Library.ErrorCode.NoErrors;
-            return functionReturnValue;
+            return BlackBox4Library.ErrorCode.NoErrors;
         }
         catch (Exception)
         {
-            functionReturnValue = BlackBox4Library.ErrorCode.SetInstabilityError;
-            return functionReturnValue;
+            return BlackBox4Library.ErrorCode.SetInstabilityError;
         }
     }
 
@@ -1738,16 +1712,10 @@ internal class FanCalculator
     /// </summary>
     private static BlackBox4Library.Response<BlackBox4Library.BBDataSet.SpectrumRow[]> FindSpectrum(string baseName, string dbType, string dbSide, string etaReference, double rpm, ref BlackBox4Library.BBDataSet data)
     {
-        string fanBaseName = baseName;
-        string dBType = dbType;
-        string dBSide = dbSide;
-        string EtaRef = etaReference;
-        double nFunzi = rpm;
         BlackBox4Library.BBDataSet.SpectrumRow[] rows = null;
         try
         {
-            // The parameters are copied into locals before the lambda captures them.
-            rows = System.Linq.Enumerable.ToArray(System.Linq.Enumerable.Where(data.Spectrum, row => row.BaseName.Equals(fanBaseName) && row.DbType.Equals(dBType) && row.EraType.Equals(dBSide) && row.EtaReference.Equals(EtaRef) && row.MinLimit <= nFunzi && row.MaxLimit >= nFunzi));
+            rows = System.Linq.Enumerable.ToArray(System.Linq.Enumerable.Where(data.Spectrum, row => row.BaseName.Equals(baseName) && row.DbType.Equals(dbType) && row.EraType.Equals(dbSide) && row.EtaReference.Equals(etaReference) && row.MinLimit <= rpm && row.MaxLimit >= rpm));
             if (rows.Length != 0)
             {
                 return new BlackBox4Library.Response<BlackBox4Library.BBDataSet.SpectrumRow[]>(rows);
@@ -1878,7 +1846,7 @@ internal class FanCalculator
         double nFunzi = rpm;
         string baseName;
         string filter;
-        double[] functionReturnValue = new double[8];
+        double[] octaveLevels = new double[8];
         int stampoDue = 0;
         int stampoTre = 0;
         double[] spectrum1 = new double[56];
@@ -1892,12 +1860,12 @@ internal class FanCalculator
             filter = string.Format("BaseName = '{0}' AND SoundType = '{1}'", baseName, soundType);
             // Rows are sorted by RPM then Volume. InterpolateAmcaSpectrum depends on that order
             // when it takes the first, last or neighbouring rows.
-            BlackBox4Library.BBDataSet.SpectrumAmcaRow[] rr = (BlackBox4Library.BBDataSet.SpectrumAmcaRow[])data.SpectrumAmca.Select(filter, "SerieCode, BaseName, SoundType, RPM, Volume");
+            BlackBox4Library.BBDataSet.SpectrumAmcaRow[] spectrumRows = (BlackBox4Library.BBDataSet.SpectrumAmcaRow[])data.SpectrumAmca.Select(filter, "SerieCode, BaseName, SoundType, RPM, Volume");
             filter = string.Format("BaseName = '{0}' AND EraType = 'ASP'", baseName);
-            BlackBox4Library.BBDataSet.EraAmcaRow[] qq = (BlackBox4Library.BBDataSet.EraAmcaRow[])data.EraAmca.Select(filter);
-            if (rr.Length != 0)
+            BlackBox4Library.BBDataSet.EraAmcaRow[] eraRows = (BlackBox4Library.BBDataSet.EraAmcaRow[])data.EraAmca.Select(filter);
+            if (spectrumRows.Length != 0)
             {
-                stampoDue = System.Linq.Enumerable.Max(rr, x => x.RPM);
+                stampoDue = System.Linq.Enumerable.Max(spectrumRows, x => x.RPM);
 
                 // At or above the highest catalogue rpm only that row is used, and stampoDue 0
                 // marks "no upper neighbour". The same holds at or below the lowest rpm.
@@ -1908,7 +1876,7 @@ internal class FanCalculator
                 }
                 else
                 {
-                    stampoTre = System.Linq.Enumerable.Min(rr, x => x.RPM);
+                    stampoTre = System.Linq.Enumerable.Min(spectrumRows, x => x.RPM);
                     if (nFunzi <= stampoTre)
                     {
                         stampoDue = 0;
@@ -1918,15 +1886,15 @@ internal class FanCalculator
                         // Otherwise the nearest rpm at or below and at or above the speed. An
                         // exact match gives the same value for both, which the loop below treats
                         // as a single row.
-                        stampoTre = System.Linq.Enumerable.Max(System.Linq.Enumerable.Where(rr, x => x.RPM <= nFunzi), x => x.RPM);
-                        stampoDue = System.Linq.Enumerable.Min(System.Linq.Enumerable.Where(rr, x => x.RPM >= nFunzi), x => x.RPM);
+                        stampoTre = System.Linq.Enumerable.Max(System.Linq.Enumerable.Where(spectrumRows, x => x.RPM <= nFunzi), x => x.RPM);
+                        stampoDue = System.Linq.Enumerable.Min(System.Linq.Enumerable.Where(spectrumRows, x => x.RPM >= nFunzi), x => x.RPM);
                     }
                 }
 
-                spectrum3 = InterpolateAmcaSpectrum(volume, stampoTre, nFunzi, ref rr);
+                spectrum3 = InterpolateAmcaSpectrum(volume, stampoTre, nFunzi, ref spectrumRows);
                 if (stampoDue > 0)
                 {
-                    spectrum1 = InterpolateAmcaSpectrum(volume, stampoDue, nFunzi, ref rr);
+                    spectrum1 = InterpolateAmcaSpectrum(volume, stampoDue, nFunzi, ref spectrumRows);
                     cor2 = CalculateThirdOctaveLevels(nFunzi, spectrum1, ref fan);
                 }
 
@@ -1934,58 +1902,58 @@ internal class FanCalculator
 
                 // Only the first Era row is used. The 24 corrections line up with the third-octave
                 // bands from 50 Hz to 10 kHz.
-                if (qq.Length != 0)
+                if (eraRows.Length != 0)
                 {
-                    cor1[0] = cor1[0] - qq[0].cor005;
-                    cor1[1] = cor1[1] - qq[0].cor006;
-                    cor1[2] = cor1[2] - qq[0].cor008;
-                    cor1[3] = cor1[3] - qq[0].cor010;
-                    cor1[4] = cor1[4] - qq[0].cor012;
-                    cor1[5] = cor1[5] - qq[0].cor016;
-                    cor1[6] = cor1[6] - qq[0].cor020;
-                    cor1[7] = cor1[7] - qq[0].cor025;
-                    cor1[8] = cor1[8] - qq[0].cor031;
-                    cor1[9] = cor1[9] - qq[0].cor040;
-                    cor1[10] = cor1[10] - qq[0].cor050;
-                    cor1[11] = cor1[11] - qq[0].cor063;
-                    cor1[12] = cor1[12] - qq[0].cor080;
-                    cor1[13] = cor1[13] - qq[0].cor100;
-                    cor1[14] = cor1[14] - qq[0].cor125;
-                    cor1[15] = cor1[15] - qq[0].cor160;
-                    cor1[16] = cor1[16] - qq[0].cor200;
-                    cor1[17] = cor1[17] - qq[0].cor250;
-                    cor1[18] = cor1[18] - qq[0].cor315;
-                    cor1[19] = cor1[19] - qq[0].cor400;
-                    cor1[20] = cor1[20] - qq[0].cor500;
-                    cor1[21] = cor1[21] - qq[0].cor630;
-                    cor1[22] = cor1[22] - qq[0].cor800;
-                    cor1[23] = cor1[23] - qq[0].cor10k;
+                    cor1[0] = cor1[0] - eraRows[0].cor005;
+                    cor1[1] = cor1[1] - eraRows[0].cor006;
+                    cor1[2] = cor1[2] - eraRows[0].cor008;
+                    cor1[3] = cor1[3] - eraRows[0].cor010;
+                    cor1[4] = cor1[4] - eraRows[0].cor012;
+                    cor1[5] = cor1[5] - eraRows[0].cor016;
+                    cor1[6] = cor1[6] - eraRows[0].cor020;
+                    cor1[7] = cor1[7] - eraRows[0].cor025;
+                    cor1[8] = cor1[8] - eraRows[0].cor031;
+                    cor1[9] = cor1[9] - eraRows[0].cor040;
+                    cor1[10] = cor1[10] - eraRows[0].cor050;
+                    cor1[11] = cor1[11] - eraRows[0].cor063;
+                    cor1[12] = cor1[12] - eraRows[0].cor080;
+                    cor1[13] = cor1[13] - eraRows[0].cor100;
+                    cor1[14] = cor1[14] - eraRows[0].cor125;
+                    cor1[15] = cor1[15] - eraRows[0].cor160;
+                    cor1[16] = cor1[16] - eraRows[0].cor200;
+                    cor1[17] = cor1[17] - eraRows[0].cor250;
+                    cor1[18] = cor1[18] - eraRows[0].cor315;
+                    cor1[19] = cor1[19] - eraRows[0].cor400;
+                    cor1[20] = cor1[20] - eraRows[0].cor500;
+                    cor1[21] = cor1[21] - eraRows[0].cor630;
+                    cor1[22] = cor1[22] - eraRows[0].cor800;
+                    cor1[23] = cor1[23] - eraRows[0].cor10k;
                     if (stampoDue > 0)
                     {
-                        cor2[0] = cor2[0] - qq[0].cor005;
-                        cor2[1] = cor2[1] - qq[0].cor006;
-                        cor2[2] = cor2[2] - qq[0].cor008;
-                        cor2[3] = cor2[3] - qq[0].cor010;
-                        cor2[4] = cor2[4] - qq[0].cor012;
-                        cor2[5] = cor2[5] - qq[0].cor016;
-                        cor2[6] = cor2[6] - qq[0].cor020;
-                        cor2[7] = cor2[7] - qq[0].cor025;
-                        cor2[8] = cor2[8] - qq[0].cor031;
-                        cor2[9] = cor2[9] - qq[0].cor040;
-                        cor2[10] = cor2[10] - qq[0].cor050;
-                        cor2[11] = cor2[11] - qq[0].cor063;
-                        cor2[12] = cor2[12] - qq[0].cor080;
-                        cor2[13] = cor2[13] - qq[0].cor100;
-                        cor2[14] = cor2[14] - qq[0].cor125;
-                        cor2[15] = cor2[15] - qq[0].cor160;
-                        cor2[16] = cor2[16] - qq[0].cor200;
-                        cor2[17] = cor2[17] - qq[0].cor250;
-                        cor2[18] = cor2[18] - qq[0].cor315;
-                        cor2[19] = cor2[19] - qq[0].cor400;
-                        cor2[20] = cor2[20] - qq[0].cor500;
-                        cor2[21] = cor2[21] - qq[0].cor630;
-                        cor2[22] = cor2[22] - qq[0].cor800;
-                        cor2[23] = cor2[23] - qq[0].cor10k;
+                        cor2[0] = cor2[0] - eraRows[0].cor005;
+                        cor2[1] = cor2[1] - eraRows[0].cor006;
+                        cor2[2] = cor2[2] - eraRows[0].cor008;
+                        cor2[3] = cor2[3] - eraRows[0].cor010;
+                        cor2[4] = cor2[4] - eraRows[0].cor012;
+                        cor2[5] = cor2[5] - eraRows[0].cor016;
+                        cor2[6] = cor2[6] - eraRows[0].cor020;
+                        cor2[7] = cor2[7] - eraRows[0].cor025;
+                        cor2[8] = cor2[8] - eraRows[0].cor031;
+                        cor2[9] = cor2[9] - eraRows[0].cor040;
+                        cor2[10] = cor2[10] - eraRows[0].cor050;
+                        cor2[11] = cor2[11] - eraRows[0].cor063;
+                        cor2[12] = cor2[12] - eraRows[0].cor080;
+                        cor2[13] = cor2[13] - eraRows[0].cor100;
+                        cor2[14] = cor2[14] - eraRows[0].cor125;
+                        cor2[15] = cor2[15] - eraRows[0].cor160;
+                        cor2[16] = cor2[16] - eraRows[0].cor200;
+                        cor2[17] = cor2[17] - eraRows[0].cor250;
+                        cor2[18] = cor2[18] - eraRows[0].cor315;
+                        cor2[19] = cor2[19] - eraRows[0].cor400;
+                        cor2[20] = cor2[20] - eraRows[0].cor500;
+                        cor2[21] = cor2[21] - eraRows[0].cor630;
+                        cor2[22] = cor2[22] - eraRows[0].cor800;
+                        cor2[23] = cor2[23] - eraRows[0].cor10k;
                     }
                 }
 
@@ -2005,14 +1973,14 @@ internal class FanCalculator
 
                 // Each octave is the energy sum of three third-octave bands, for example 50, 63
                 // and 80 Hz for the 63 Hz octave.
-                functionReturnValue[0] = 10d * Math.Log10(Math.Pow(10d, corss[0] / 10d) + Math.Pow(10d, corss[1] / 10d) + Math.Pow(10d, corss[2] / 10d));
-                functionReturnValue[1] = 10d * Math.Log10(Math.Pow(10d, corss[3] / 10d) + Math.Pow(10d, corss[4] / 10d) + Math.Pow(10d, corss[5] / 10d));
-                functionReturnValue[2] = 10d * Math.Log10(Math.Pow(10d, corss[6] / 10d) + Math.Pow(10d, corss[7] / 10d) + Math.Pow(10d, corss[8] / 10d));
-                functionReturnValue[3] = 10d * Math.Log10(Math.Pow(10d, corss[9] / 10d) + Math.Pow(10d, corss[10] / 10d) + Math.Pow(10d, corss[11] / 10d));
-                functionReturnValue[4] = 10d * Math.Log10(Math.Pow(10d, corss[12] / 10d) + Math.Pow(10d, corss[13] / 10d) + Math.Pow(10d, corss[14] / 10d));
-                functionReturnValue[5] = 10d * Math.Log10(Math.Pow(10d, corss[15] / 10d) + Math.Pow(10d, corss[16] / 10d) + Math.Pow(10d, corss[17] / 10d));
-                functionReturnValue[6] = 10d * Math.Log10(Math.Pow(10d, corss[18] / 10d) + Math.Pow(10d, corss[19] / 10d) + Math.Pow(10d, corss[20] / 10d));
-                functionReturnValue[7] = 10d * Math.Log10(Math.Pow(10d, corss[21] / 10d) + Math.Pow(10d, corss[22] / 10d) + Math.Pow(10d, corss[23] / 10d));
+                octaveLevels[0] = 10d * Math.Log10(Math.Pow(10d, corss[0] / 10d) + Math.Pow(10d, corss[1] / 10d) + Math.Pow(10d, corss[2] / 10d));
+                octaveLevels[1] = 10d * Math.Log10(Math.Pow(10d, corss[3] / 10d) + Math.Pow(10d, corss[4] / 10d) + Math.Pow(10d, corss[5] / 10d));
+                octaveLevels[2] = 10d * Math.Log10(Math.Pow(10d, corss[6] / 10d) + Math.Pow(10d, corss[7] / 10d) + Math.Pow(10d, corss[8] / 10d));
+                octaveLevels[3] = 10d * Math.Log10(Math.Pow(10d, corss[9] / 10d) + Math.Pow(10d, corss[10] / 10d) + Math.Pow(10d, corss[11] / 10d));
+                octaveLevels[4] = 10d * Math.Log10(Math.Pow(10d, corss[12] / 10d) + Math.Pow(10d, corss[13] / 10d) + Math.Pow(10d, corss[14] / 10d));
+                octaveLevels[5] = 10d * Math.Log10(Math.Pow(10d, corss[15] / 10d) + Math.Pow(10d, corss[16] / 10d) + Math.Pow(10d, corss[17] / 10d));
+                octaveLevels[6] = 10d * Math.Log10(Math.Pow(10d, corss[18] / 10d) + Math.Pow(10d, corss[19] / 10d) + Math.Pow(10d, corss[20] / 10d));
+                octaveLevels[7] = 10d * Math.Log10(Math.Pow(10d, corss[21] / 10d) + Math.Pow(10d, corss[22] / 10d) + Math.Pow(10d, corss[23] / 10d));
             }
             else
             {
@@ -2024,7 +1992,7 @@ internal class FanCalculator
             return new BlackBox4Library.Response<double[]>(BlackBox4Library.ErrorCode.FindSpectrumError);
         }
 
-        return new BlackBox4Library.Response<double[]>(functionReturnValue);
+        return new BlackBox4Library.Response<double[]>(octaveLevels);
     }
 
     /// <summary>
@@ -2037,42 +2005,40 @@ internal class FanCalculator
     private static double[] InterpolateAmcaSpectrum(double volume, int spectrumRpm, double workingRpm, ref BlackBox4Library.BBDataSet.SpectrumAmcaRow[] rows)
     {
         int rpm = spectrumRpm;
-        BlackBox4Library.BBDataSet.SpectrumAmcaRow rr;
-        double[] functionReturnValue = null;
-        double[] rs3 = null;
-        double[] rs4 = null;
+        BlackBox4Library.BBDataSet.SpectrumAmcaRow matchingRow;
+        double[] lowerSpectrum = null;
+        double[] upperSpectrum = null;
         double volGiriDB = volume / 3600d * rpm / workingRpm;
-        rr = System.Linq.Enumerable.LastOrDefault(System.Linq.Enumerable.Where(rows, x => x.RPM == rpm && x.Volume <= volGiriDB));
-        if (rr == null)
+        matchingRow = System.Linq.Enumerable.LastOrDefault(System.Linq.Enumerable.Where(rows, x => x.RPM == rpm && x.Volume <= volGiriDB));
+        if (matchingRow == null)
         {
-            rs3 = ToSpectrumArray(System.Linq.Enumerable.ElementAt(System.Linq.Enumerable.Where(rows, x => x.RPM == rpm), 0));
-            rs4 = ToSpectrumArray(System.Linq.Enumerable.ElementAt(System.Linq.Enumerable.Where(rows, x => x.RPM == rpm), 1));
+            lowerSpectrum = ToSpectrumArray(System.Linq.Enumerable.ElementAt(System.Linq.Enumerable.Where(rows, x => x.RPM == rpm), 0));
+            upperSpectrum = ToSpectrumArray(System.Linq.Enumerable.ElementAt(System.Linq.Enumerable.Where(rows, x => x.RPM == rpm), 1));
         }
         else
         {
-            rs3 = ToSpectrumArray(rr);
+            lowerSpectrum = ToSpectrumArray(matchingRow);
         }
 
-        rr = System.Linq.Enumerable.FirstOrDefault(System.Linq.Enumerable.Where(rows, x => x.RPM == rpm && x.Volume >= volGiriDB));
-        if (rr == null)
+        matchingRow = System.Linq.Enumerable.FirstOrDefault(System.Linq.Enumerable.Where(rows, x => x.RPM == rpm && x.Volume >= volGiriDB));
+        if (matchingRow == null)
         {
             int count = System.Linq.Enumerable.Count(System.Linq.Enumerable.Where(rows, x => x.RPM == rpm));
-            rs3 = ToSpectrumArray(System.Linq.Enumerable.ElementAt(System.Linq.Enumerable.Where(rows, x => x.RPM == rpm), count - 2));
-            rs4 = ToSpectrumArray(System.Linq.Enumerable.ElementAt(System.Linq.Enumerable.Where(rows, x => x.RPM == rpm), count - 1));
+            lowerSpectrum = ToSpectrumArray(System.Linq.Enumerable.ElementAt(System.Linq.Enumerable.Where(rows, x => x.RPM == rpm), count - 2));
+            upperSpectrum = ToSpectrumArray(System.Linq.Enumerable.ElementAt(System.Linq.Enumerable.Where(rows, x => x.RPM == rpm), count - 1));
         }
         else
         {
-            double[] app1 = ToSpectrumArray(rr);
+            double[] aboveSpectrum = ToSpectrumArray(matchingRow);
             // When the rows below and above are the same row, no second row is set, and
             // InterpolateSpectrum then receives a null upper row.
-            if (rs3[0] != app1[0] || rs3[1] != app1[1])
+            if (lowerSpectrum[0] != aboveSpectrum[0] || lowerSpectrum[1] != aboveSpectrum[1])
             {
-                rs4 = app1;
+                upperSpectrum = aboveSpectrum;
             }
         }
 
-        functionReturnValue = InterpolateSpectrum(volGiriDB, rs4, rs3);
-        return functionReturnValue;
+        return InterpolateSpectrum(volGiriDB, upperSpectrum, lowerSpectrum);
     }
 
     /// <summary>
@@ -2128,32 +2094,32 @@ internal class FanCalculator
         frequencyIndex[21] = 10d * Math.Log10(6300d / rpm) + 20d;
         frequencyIndex[22] = 10d * Math.Log10(8000d / rpm) + 20d;
         frequencyIndex[23] = 10d * Math.Log10(10000d / rpm) + 20d;
-        acousticDiameter = Convert.ToDouble(fan.AcousticDiameter);
+        acousticDiameter = fan.AcousticDiameter;
         double[] bandWidths = new double[24];
-        bandWidths[0] = Convert.ToDouble(11);
-        bandWidths[1] = Convert.ToDouble(15);
-        bandWidths[2] = Convert.ToDouble(19);
-        bandWidths[3] = Convert.ToDouble(22);
-        bandWidths[4] = Convert.ToDouble(28);
-        bandWidths[5] = Convert.ToDouble(40);
-        bandWidths[6] = Convert.ToDouble(44);
-        bandWidths[7] = Convert.ToDouble(56);
-        bandWidths[8] = Convert.ToDouble(75);
-        bandWidths[9] = Convert.ToDouble(95);
-        bandWidths[10] = Convert.ToDouble(110);
-        bandWidths[11] = Convert.ToDouble(150);
-        bandWidths[12] = Convert.ToDouble(190);
-        bandWidths[13] = Convert.ToDouble(220);
-        bandWidths[14] = Convert.ToDouble(280);
-        bandWidths[15] = Convert.ToDouble(400);
-        bandWidths[16] = Convert.ToDouble(440);
-        bandWidths[17] = Convert.ToDouble(560);
-        bandWidths[18] = Convert.ToDouble(750);
-        bandWidths[19] = Convert.ToDouble(950);
-        bandWidths[20] = Convert.ToDouble(1100);
-        bandWidths[21] = Convert.ToDouble(1500);
-        bandWidths[22] = Convert.ToDouble(1900);
-        bandWidths[23] = Convert.ToDouble(2200);
+        bandWidths[0] = 11d;
+        bandWidths[1] = 15d;
+        bandWidths[2] = 19d;
+        bandWidths[3] = 22d;
+        bandWidths[4] = 28d;
+        bandWidths[5] = 40d;
+        bandWidths[6] = 44d;
+        bandWidths[7] = 56d;
+        bandWidths[8] = 75d;
+        bandWidths[9] = 95d;
+        bandWidths[10] = 110d;
+        bandWidths[11] = 150d;
+        bandWidths[12] = 190d;
+        bandWidths[13] = 220d;
+        bandWidths[14] = 280d;
+        bandWidths[15] = 400d;
+        bandWidths[16] = 440d;
+        bandWidths[17] = 560d;
+        bandWidths[18] = 750d;
+        bandWidths[19] = 950d;
+        bandWidths[20] = 1100d;
+        bandWidths[21] = 1500d;
+        bandWidths[22] = 1900d;
+        bandWidths[23] = 2200d;
         for (n = 0; n <= 23; n++)
         {
             for (nn = 2; nn <= 27; nn++)
@@ -2181,20 +2147,20 @@ internal class FanCalculator
     private static double[] InterpolateSpectrum(double volume, double[] upper, double[] lower)
     {
         int n;
-        double[] functionReturnValue = new double[56];
+        double[] interpolated = new double[56];
         n = 2;
         for (; n <= 28; n++)
         {
-            functionReturnValue[n] = upper[n];
+            interpolated[n] = upper[n];
         }
 
         n = 29;
         for (; n <= 55; n++)
         {
-            functionReturnValue[n] = lower[n] + (upper[n] - lower[n]) / (upper[1] - lower[1]) * (volume - lower[1]);
+            interpolated[n] = lower[n] + (upper[n] - lower[n]) / (upper[1] - lower[1]) * (volume - lower[1]);
         }
 
-        return functionReturnValue;
+        return interpolated;
     }
 
     /// <summary>
@@ -2203,39 +2169,39 @@ internal class FanCalculator
     /// </summary>
     internal static bool HasAtexCoefficient(BlackBox4Library.BBDataSet.FanDataRow fan, BlackBox4Library.AtexType atexType)
     {
-        bool functionReturnValue = true;
+        bool hasCoefficient = true;
 
         switch (atexType)
         {
             case BlackBox4Library.AtexType.No:
                 {
-                    functionReturnValue = true;
+                    hasCoefficient = true;
                     break;
                 }
 
             case BlackBox4Library.AtexType.Type1:
                 {
                     if (fan.CoeffKBocc1 == 0d)
-                        functionReturnValue = false;
+                        hasCoefficient = false;
                     break;
                 }
 
             case BlackBox4Library.AtexType.Type2:
                 {
                     if (fan.CoeffKBocc2 == 0d)
-                        functionReturnValue = false;
+                        hasCoefficient = false;
                     break;
                 }
 
             case BlackBox4Library.AtexType.Type3:
                 {
                     if (fan.CoeffKBocc3 == 0d)
-                        functionReturnValue = false;
+                        hasCoefficient = false;
                     break;
                 }
         }
 
-        return functionReturnValue;
+        return hasCoefficient;
     }
 
     /// <summary>
@@ -2246,16 +2212,15 @@ internal class FanCalculator
     /// </summary>
     public static double CalculateAtex(BlackBox4Library.BBDataSet.FanDataRow fanDataRow, double value, double pdin, double phi, BlackBox4Library.AtexType atexType)
     {
-        double functionReturnValue = default;
         double esp;
         double basicValueK;
-        double phi4;
-        double phi0;
+        double phiMax;
+        double phiMinAtex;
         double maggiorazioneAtex;
         esp = 0d;
         basicValueK = 0d;
-        phi4 = 0d;
-        phi0 = 0d;
+        phiMax = 0d;
+        phiMinAtex = 0d;
         maggiorazioneAtex = 0d;
         switch (atexType)
         {
@@ -2270,8 +2235,8 @@ internal class FanCalculator
                 {
                     esp = fanDataRow.ExponBocc1;
                     basicValueK = fanDataRow.CoeffKBocc1;
-                    phi4 = fanDataRow.PhiMax;
-                    phi0 = fanDataRow.PhiMinAtex;
+                    phiMax = fanDataRow.PhiMax;
+                    phiMinAtex = fanDataRow.PhiMinAtex;
                     break;
                 }
 
@@ -2279,8 +2244,8 @@ internal class FanCalculator
                 {
                     esp = fanDataRow.ExponBocc2;
                     basicValueK = fanDataRow.CoeffKBocc2;
-                    phi4 = fanDataRow.PhiMax;
-                    phi0 = fanDataRow.PhiMinAtex;
+                    phiMax = fanDataRow.PhiMax;
+                    phiMinAtex = fanDataRow.PhiMinAtex;
                     break;
                 }
 
@@ -2288,16 +2253,16 @@ internal class FanCalculator
                 {
                     esp = fanDataRow.ExponBocc3;
                     basicValueK = fanDataRow.CoeffKBocc3;
-                    phi4 = fanDataRow.PhiMax;
-                    phi0 = fanDataRow.PhiMinAtex;
+                    phiMax = fanDataRow.PhiMax;
+                    phiMinAtex = fanDataRow.PhiMinAtex;
                     break;
                 }
         }
 
-        if (esp > 0.00000000001d)
+        if (esp > Constants.ZERO)
         {
             // caso 1
-            maggiorazioneAtex = basicValueK * Math.Pow((phi - phi0) / (phi4 - phi0), esp);
+            maggiorazioneAtex = basicValueK * Math.Pow((phi - phiMinAtex) / (phiMax - phiMinAtex), esp);
         }
         else
         {
@@ -2305,8 +2270,7 @@ internal class FanCalculator
             maggiorazioneAtex = basicValueK;
         }
 
-        functionReturnValue = value + pdin * maggiorazioneAtex;
-        return functionReturnValue;
+        return value + pdin * maggiorazioneAtex;
     }
 
     /// <summary>
@@ -2336,27 +2300,27 @@ internal class FanCalculator
             return new BlackBox4Library.GetFansResponse(BlackBox4Library.ErrorCode.InvalidPressure);
         }
 
-        string test;
-        test = string.Format("SerieCode='{0}'", EscapeFilterValue(args.Serie));
+        string filter;
+        filter = string.Format("SerieCode='{0}'", EscapeFilterValue(args.Serie));
         // A code and a diameter together select fans matching either one, and that replaces the
         // series filter. A code or a diameter alone also replaces the series.
         if (!string.IsNullOrEmpty(args.FanCode) & args.Diameter > 0)
         {
-            test = string.Format("(FanCode='{0}' or Diameter={1})", EscapeFilterValue(args.FanCode), args.Diameter);
+            filter = string.Format("(FanCode='{0}' or Diameter={1})", EscapeFilterValue(args.FanCode), args.Diameter);
         }
         else if (!string.IsNullOrEmpty(args.FanCode))
         {
-            test = string.Format("FanCode='{0}'", EscapeFilterValue(args.FanCode));
+            filter = string.Format("FanCode='{0}'", EscapeFilterValue(args.FanCode));
         }
         else if (args.Diameter > 0)
         {
-            test = string.Format("Diameter={0}", args.Diameter);
+            filter = string.Format("Diameter={0}", args.Diameter);
         }
 
         // The temperature is formatted with the invariant culture so the filter always gets a
         // point decimal separator. The range is inclusive at both ends.
-        test += string.Format(CultureInfo.InvariantCulture, " and (MaxTemperature >= {0} and {0} >= MinTemperature)", args.Temperature);
-        BlackBox4Library.BBDataSet.FanDataRow[] arrFanDataRow = (BlackBox4Library.BBDataSet.FanDataRow[])data.FanData.Select(test, "SerieCode, Diameter, FanCode");
+        filter += string.Format(CultureInfo.InvariantCulture, " and (MaxTemperature >= {0} and {0} >= MinTemperature)", args.Temperature);
+        BlackBox4Library.BBDataSet.FanDataRow[] arrFanDataRow = (BlackBox4Library.BBDataSet.FanDataRow[])data.FanData.Select(filter, "SerieCode, Diameter, FanCode");
         if (arrFanDataRow.Length == 0)
         {
             return new BlackBox4Library.GetFansResponse(BlackBox4Library.ErrorCode.InvalidInputParameters);
@@ -2441,11 +2405,11 @@ internal class FanCalculator
         bool calculateFictitious = currentFan.CalculateFictitiusPressure;
 
         double aPunto = Math.PI * diameter / 60d;
-        double ppt = Math.Pow(diameter, 2d);
-        double pt = Math.Pow(diameter, 3d);
-        double pp2 = Math.Pow(Math.PI, 2d);
-        double kns = 5654.8667764616275 * ppt * koe1;
-        double qq = Math.Pow(koe1, 2d);
+        double diameterSquared = Math.Pow(diameter, 2d);
+        double diameterCubed = Math.Pow(diameter, 3d);
+        double piSquared = Math.Pow(Math.PI, 2d);
+        double kns = 5654.8667764616275 * diameterSquared * koe1;
+        double koe1Squared = Math.Pow(koe1, 2d);
 
         // Se non è definito il diametro esterno viene impostato uguale al diametro
         if (externalDiameter <= 0d)
@@ -2510,14 +2474,14 @@ internal class FanCalculator
                 double volume = parIng.Volume * coefficientCurve;
 
                 // calcolo di primo tentativo
-                double phiStart = volume / (maxRpm * 30 * pp2 * pt * koe1);
+                double phiStart = volume / (maxRpm * 30 * piSquared * diameterCubed * koe1);
                 double rpmLow = 0d;
                 double rpmHigh = 0d;
                 double phiAtRpmHigh = 0d;
                 double phiAtRpmLow = 0d;
                 if (phiStart <= phiMax && phiMin <= phiStart)
                 {
-                    rpmLow = volume / (phiMax * 30d * pp2 * pt * koe1);
+                    rpmLow = volume / (phiMax * 30d * piSquared * diameterCubed * koe1);
                     rpmHigh = maxRpm;
                     phiAtRpmHigh = phiStart;
                     phiAtRpmLow = phiMax;
@@ -2525,8 +2489,8 @@ internal class FanCalculator
 
                 if (phiStart < phiMin)
                 {
-                    rpmLow = volume / (phiMax * 30d * pp2 * pt * koe1);
-                    rpmHigh = volume / (phiMin * 30d * pp2 * pt * koe1);
+                    rpmLow = volume / (phiMax * 30d * piSquared * diameterCubed * koe1);
+                    rpmHigh = volume / (phiMin * 30d * piSquared * diameterCubed * koe1);
                     phiAtRpmHigh = phiMin;
                     phiAtRpmLow = phiMax;
                 }
@@ -2535,16 +2499,16 @@ internal class FanCalculator
                 // step, because GetEtaReference relies on the other one.
                 if (!(phiStart > phiMax))
                 {
-                    double pressDin1 = CalculatePressure(ref parIng, currentFan, rpmLow, phiAtRpmLow, atexType);
-                    double pressDin2 = CalculatePressure(ref parIng, currentFan, rpmHigh, phiAtRpmHigh, atexType);
-                    if (parIng.Pressure <= pressDin2 && pressDin1 <= parIng.Pressure)
+                    double pressureLow = CalculatePressure(ref parIng, currentFan, rpmLow, phiAtRpmLow, atexType);
+                    double pressureHigh = CalculatePressure(ref parIng, currentFan, rpmHigh, phiAtRpmHigh, atexType);
+                    if (parIng.Pressure <= pressureHigh && pressureLow <= parIng.Pressure)
                     {
                         double dynamicPressure = CalculateDynamicPressure(ref parIng, currentFan);
-                        double n1 = Math.Floor(rpmLow);
-                        double n2 = Math.Floor(rpmHigh + 0.5);
+                        double bracketLow = Math.Floor(rpmLow);
+                        double bracketHigh = Math.Floor(rpmHigh + 0.5);
                         double rpm;
                         double tipSpeed;
-                        double mF;
+                        double workingPhi;
                         double psi;
                         double pressure;
                         double basePressure;
@@ -2554,17 +2518,17 @@ internal class FanCalculator
                         // ricerca per bisezione dei giri del punto di lavoro
                         do
                         {
-                            rpm = (n2 + n1) / 2d;
+                            rpm = (bracketHigh + bracketLow) / 2d;
                             tipSpeed = aPunto * rpm;
-                            mF = volume / (kns * tipSpeed);
-                            psi = Poly5(k00, k01, k02, k03, k04, k05, mF);
-                            pressure = psi * parIng.Density / 2d * Math.Pow(tipSpeed, 2d) * qq;
+                            workingPhi = volume / (kns * tipSpeed);
+                            psi = Poly5(k00, k01, k02, k03, k04, k05, workingPhi);
+                            pressure = psi * parIng.Density / 2d * Math.Pow(tipSpeed, 2d) * koe1Squared;
                             basePressure = pressure;
 
                             // se presente aggiungo le perdite dovute all'effetto impianto
                             pressure += parIng.SystemEffect * dynamicPressure;
-                            pressure = CalculateAtex(currentFan, pressure, dynamicPressure, mF, atexType);
-                            pressure = OtherInstallationCorrection(ref parIng, currentFan, pressure, dynamicPressure, mF);
+                            pressure = CalculateAtex(currentFan, pressure, dynamicPressure, workingPhi, atexType);
+                            pressure = OtherInstallationCorrection(ref parIng, currentFan, pressure, dynamicPressure, workingPhi);
 
                             if (curvesType)
                             {
@@ -2588,18 +2552,18 @@ internal class FanCalculator
 
                             if (comparedPressure < parIng.Pressure)
                             {
-                                n1 = rpm;
+                                bracketLow = rpm;
                             }
                             else
                             {
-                                n2 = rpm;
+                                bracketHigh = rpm;
                             }
                         }
-                        while (Math.Abs(n2 - n1) >= 0.1);
+                        while (Math.Abs(bracketHigh - bracketLow) >= 0.1);
 
                         // pressione statica minima al phi minimo con la stessa velocità periferica
                         double phiAtMin = phiMin;
-                        double minStaticPressure = Poly5(k00, k01, k02, k03, k04, k05, phiAtMin) * parIng.Density / 2d * Math.Pow(tipSpeed, 2d) * qq;
+                        double minStaticPressure = Poly5(k00, k01, k02, k03, k04, k05, phiAtMin) * parIng.Density / 2d * Math.Pow(tipSpeed, 2d) * koe1Squared;
                         double volumeAtMin = phiAtMin * (kns * tipSpeed) / coefficientCurve;
                         minPressureArgs.Volume = volumeAtMin;
                         minPressureArgs.Pressure = parIng.Pressure;
@@ -2620,10 +2584,10 @@ internal class FanCalculator
                             minStaticPressure -= minDynamicPressure;
                         }
 
-                        double efficiencyValue = 100d * koe2 * Poly5(k00t, k01t, k02t, k03t, k04t, k05t, mF);
+                        double efficiencyValue = 100d * koe2 * Poly5(k00t, k01t, k02t, k03t, k04t, k05t, workingPhi);
                         double baseEfficiency = efficiencyValue;
-                        efficiencyValue = CalculateAtex(currentFan, efficiencyValue, baseEfficiency * (dynamicPressure / basePressure), mF, atexType);
-                        efficiencyValue = OtherInstallationCorrection(ref parIng, currentFan, efficiencyValue, baseEfficiency * (dynamicPressure / basePressure), mF);
+                        efficiencyValue = CalculateAtex(currentFan, efficiencyValue, baseEfficiency * (dynamicPressure / basePressure), workingPhi, atexType);
+                        efficiencyValue = OtherInstallationCorrection(ref parIng, currentFan, efficiencyValue, baseEfficiency * (dynamicPressure / basePressure), workingPhi);
 
                         // correzione rendimento con i giri
                         double rpmRatio;
@@ -2682,7 +2646,7 @@ internal class FanCalculator
                         // limite giri ridotto per declassamento AISI o alta temperatura
                         if (aisiDowngrade || temperature > 100d)
                         {
-                            double correctedMaxRpm = GetCorrectedMaxRpm(Convert.ToDouble(currentFan.MaxRPM), aisiDowngrade, temperature);
+                            double correctedMaxRpm = GetCorrectedMaxRpm(currentFan.MaxRPM, aisiDowngrade, temperature);
                             if (rpm > correctedMaxRpm)
                             {
                                 continue;
@@ -2731,7 +2695,7 @@ internal class FanCalculator
                                 returnedFan.WorkingDynamicPressure = dynamicPressure;
                                 returnedFan.WorkingRPM = (int)rpm;
                                 returnedFan.BladeTipSpeed = tipSpeed;
-                                returnedFan.WorkingPhi = mF;
+                                returnedFan.WorkingPhi = workingPhi;
                                 returnedFan.WorkingPsi = psi;
                                 if (curvesType)
                                 {
@@ -2784,7 +2748,7 @@ internal class FanCalculator
                                     returnedFan.BladesType = bladesType;
                                     returnedFan.AspirationType = aspirationType;
                                     // The reported maximum speed is the derated one.
-                                    returnedFan.MaxRPM = Convert.ToInt32(GetCorrectedMaxRpm(Convert.ToDouble(maxRpm), aisiDowngrade, temperature));
+                                    returnedFan.MaxRPM = Convert.ToInt32(GetCorrectedMaxRpm(maxRpm, aisiDowngrade, temperature));
                                     returnedFan.MaxPower = maxPower;
                                     returnedFan.DynamicPressureWithSE = Math.Abs(dynamicPressure * parIng.SystemEffect);
                                     returnedFan.WorkingFlow = parIng.Volume;
@@ -2793,7 +2757,7 @@ internal class FanCalculator
                                     returnedFan.Diameter = currentFan.Diameter;
                                     // Phi at or below PhiMed places the working point on the left
                                     // side of the peak efficiency.
-                                    if (mF <= currentFan.PhiMed)
+                                    if (workingPhi <= currentFan.PhiMed)
                                     {
                                         returnedFan.EtaMaxLeftSide = true;
                                     }
@@ -2841,10 +2805,9 @@ internal class FanCalculator
         // Outlet air speed in m/s for integral curves, with the outlet size in mm. Complete curves
         // have no outlet speed and return 0. Example: 500 x 400 mm is 0.2 m², and 7200 m³/h gives
         // 10 m/s. A zero outlet dimension divides by zero.
-        double functionReturnValue = default;
         bool curvesType;
         int outletHeight, outletWidth;
-        double result, vin;
+        double result, outletArea;
         curvesType = fan.CurvesType;
         outletHeight = fan.OutletHeight;
         outletWidth = fan.OutletWidth;
@@ -2856,12 +2819,11 @@ internal class FanCalculator
         else
         {
             // curva INTERA
-            vin = outletHeight * outletWidth / 1000000d;
-            result = parIng.Volume / 3600d / vin;
+            outletArea = outletHeight * outletWidth / 1000000d;
+            result = parIng.Volume / 3600d / outletArea;
         }
 
-        functionReturnValue = result;
-        return functionReturnValue;
+        return result;
     }
 
     /// <summary>
@@ -3142,18 +3104,18 @@ internal class FanCalculator
     /// </summary>
     internal static double GetCorrectedMaxRpm(double maxRpm, bool aisiDowngrade, double temperature)
     {
-        double app1 = 1d;
+        double aisiFactor = 1d;
         if (aisiDowngrade)
         {
-            app1 = 0.85d;
+            aisiFactor = 0.85d;
         }
 
-        double app2 = 1d;
+        double temperatureFactor = 1d;
         if (temperature > 100d)
         {
-            app2 = 1d - 1.167d * (temperature - 100d) / 1000d;
+            temperatureFactor = 1d - 1.167d * (temperature - 100d) / 1000d;
         }
 
-        return maxRpm * app1 * app2;
+        return maxRpm * aisiFactor * temperatureFactor;
     }
 }
