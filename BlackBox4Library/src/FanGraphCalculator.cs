@@ -427,30 +427,30 @@ public static double[] CalcolaPunto(ref BBDataSet.FanDataRow fanDataRow, double 
 long lRpm,
 lContaCurva,
 j;
-int sttd = 0;
-// The first entry is the base fan code and the rest are RPM values, so sttd counts the speeds; a
-// code ending in "|" leaves an empty last entry and Convert.ToInt32 throws, which the catch turns
-// into GetGraphDataRPMError.
+int speedCount = 0;
+// The first entry is the base fan code and the rest are RPM values, so speedCount counts the
+// speeds; a code ending in "|" leaves an empty last entry and Convert.ToInt32 throws, which the
+// catch turns into GetGraphDataRPMError.
 string[] rpmList = args.FanCode.Split('|');
 // The code is replaced on args before the lookup; args is a struct passed by value, so the caller's
 // copy still holds the list after this call.
 args.FanCode = rpmList[0];
- sttd = rpmList.Length-1;
+ speedCount = rpmList.Length-1;
 double[] Q_curvestore = new double[10404];
 long lNA;
-double[] rpm_array = new double[sttd]; // array con i RPM delle curve
+double[] rpm_array = new double[speedCount]; // array con i RPM delle curve
 
 int rpm;
 int nurpm;
 int nDelta;
 double x0, dNXPoint, density, dynamicPressure, outletCorrection;
-SafeArrayCollection fanChart = new SafeArrayCollection(sttd);
+SafeArrayCollection fanChart = new SafeArrayCollection(speedCount);
 
 			double[] unmin = new double[102];
 			double[] dmax = new double[102];
-			double[] curveRpms = new double[sttd+2];
+			double[] curveRpms = new double[speedCount+2];
 			FanCoefficients[] fan_drag = new FanCoefficients[102]; // Array temporaneo ventilatore
-			CurveData[] diag_vent = new CurveData[sttd+2];
+			CurveData[] diag_vent = new CurveData[speedCount+2];
 
 			double[] P_curvestore = new double[10404]; // Array delle pressioni (Y) dell'intera famiglia di curve 
 
@@ -534,17 +534,17 @@ SafeArrayCollection fanChart = new SafeArrayCollection(sttd);
     }
 
 			// The nearest-speed search starts from the distance to the last listed speed.
-			rpm = Convert.ToInt32(rpmList[sttd]);
+			rpm = Convert.ToInt32(rpmList[speedCount]);
 			nDelta = rpm;
 			// Qui inseriamo direttamente la lista ordinata dei possibili RPM
 			// e troviamo la curva piu` vicina al punto di lavoro richiesto (nurpm)
 			lRpm = 1;
 			// Starts from the last listed speed and walks backwards, filling rpm_array from
 			// the top down; every stored speed is compared with the working RPM.
-			for (lContaCurva = 1; lContaCurva <= sttd; lContaCurva++)
+			for (lContaCurva = 1; lContaCurva <= speedCount; lContaCurva++)
 			{
 			    // Listed speeds are clamped into MinRPM..MaxRPM before being stored.
-			    rpm = Convert.ToInt32(rpmList[sttd + 1 - lContaCurva]);
+			    rpm = Convert.ToInt32(rpmList[speedCount + 1 - lContaCurva]);
 			    if (rpm < fd.MinRPM)
 			    {
 			        rpm = fd.MinRPM;
@@ -553,7 +553,7 @@ SafeArrayCollection fanChart = new SafeArrayCollection(sttd);
 			    {
 			        rpm = fd.MaxRPM;
 			    }
-			    rpm_array[sttd - lContaCurva] = rpm;
+			    rpm_array[speedCount - lContaCurva] = rpm;
 			    if (nurpm > 0 && Math.Abs(nDelta) > Math.Abs(rpm - nurpm))
 			    {
 			        lRpm = lContaCurva;
@@ -565,12 +565,12 @@ SafeArrayCollection fanChart = new SafeArrayCollection(sttd);
 			// The working RPM takes the slot of the listed speed nearest to it.
 			if (nurpm > 0)
 			{
-			    rpm_array[sttd - lRpm] = nurpm;
+			    rpm_array[speedCount - lRpm] = nurpm;
 			}
 
-			for (lContaCurva = 1; lContaCurva <= sttd; lContaCurva++)
+			for (lContaCurva = 1; lContaCurva <= speedCount; lContaCurva++)
 			{
-			    if (lContaCurva <= sttd)
+			    if (lContaCurva <= speedCount)
 			    {
 			        calcola_unacurva(rpm_array[lContaCurva - 1], lContaCurva, ref fd, fan_drag, args.Density, ref curveRpms[lContaCurva], ref unmin[lContaCurva], ref dmax[lContaCurva], ref diag_vent);
 			    }
