@@ -122,7 +122,7 @@ using BlackBox4Library;
                 BBDataSet.MotorRow[] motorRows = (BBDataSet.MotorRow[])data.Motor.Select(sb.ToString(), "Poles, Power, Frequency, Voltage");
                 if (motorRows.Length == 0)
                 {
-                    return new GetMotorsResponse(new IMotor[0]); ;
+                    return new GetMotorsResponse(new IMotor[0]);
                 }
 
                 filterExpression = string.Format("FanCode = '{0}'", fanDataRow.FanCode);
@@ -180,10 +180,6 @@ inverterArgs.Temperature = temperature;
                                 accepted = 0;
                             }
                             if (inverterData.Data.WorkingRPM < motorRow.RPMmin)
-                            {
-                                accepted = 0;
-                            }
-                            if (!inverterData.Data.PowerIsSufficient)
                             {
                                 accepted = 0;
                             }
@@ -371,7 +367,6 @@ inverterArgs.Temperature = temperature;
 
             try
             {             
-                availableMotorsList = new List<MotorCombination>();
                 availableMotorsList = data.Motor
                     .GroupBy(m => new { m.Brand, m.Voltage, m.Frequency })
                     .Select(gm => new MotorCombination
