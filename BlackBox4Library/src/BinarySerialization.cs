@@ -42,10 +42,6 @@ internal sealed class BinarySerialization
             bf.Binder = new RepositoryBinder();
             repositoryInfo = (RepositoryInfo)bf.Deserialize(fs);               
         }
-        catch (Exception)
-        {
-            throw;
-        }
         finally
         {
             if (fs != null)
