@@ -4,7 +4,7 @@ using System.Data;
 using BlackBox4Library;
 
 /// <summary>
-/// Implements the handler of the <see cref="GetInteraxRequest"/>.
+/// Implements the handler of <see cref="IBlackBox.GetInteraxData"/>.
 /// </summary>
 internal class InteraxQuery
 {
