@@ -1,6 +1,5 @@
 using System;
 using System.Data;
-using System.Xml.Schema;
 using BlackBox4Library;
 
 #pragma warning disable

@@ -1,6 +1,5 @@
 using System;
 using System.Runtime.InteropServices;
-using System.Data.SqlClient;
 namespace BlackBox4Library
 {
     /// <summary>

@@ -3,7 +3,6 @@ using System.IO;
 using System.Xml.Serialization;
 using System.Security.Cryptography;
 using System.Data.Sql;
-using System.Data.SqlClient;
 using System.Runtime.InteropServices;
 
 namespace BlackBox4Library

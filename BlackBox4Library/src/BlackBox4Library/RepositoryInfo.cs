@@ -1,6 +1,5 @@
 using System;
 using System.Xml.Serialization;
-using System.Data.SqlClient;
 using System.Data.SqlTypes;
 
 namespace BlackBox4Library
