@@ -4,7 +4,7 @@ using Xunit;
 
 namespace BlackBox4Library.Tests
 {
-    // Issue 7: catalogo (GetCatalogueFanList, GetConfigurationData, GetCatalogueExtension)
+    // Catalogo (GetCatalogueFanList, GetConfigurationData, GetCatalogueExtension)
     public class CatalogueTests
     {
         [Fact]

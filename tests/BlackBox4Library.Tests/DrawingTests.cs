@@ -4,7 +4,7 @@ using Xunit;
 
 namespace BlackBox4Library.Tests
 {
-    // Issue 7: disegni (GetDrawing, GetDrawingCatalogue) e cometer (GetFanCometerData)
+    // Disegni (GetDrawing, GetDrawingCatalogue) e cometer (GetFanCometerData)
     public class DrawingTests
     {
         private static GetDrawingArgs Args(string fanCode, string unit, string catalogSize)
