@@ -293,7 +293,7 @@ SafeArrayCollection fanChart = new SafeArrayCollection(CurveNum.RPM);
   }
   
  } // end try
- catch(Exception ex)
+ catch(Exception)
   {
   return new GetGraphDataRPMResponse(ErrorCode.GetGraphDataRPMError); 
   }
@@ -637,7 +637,7 @@ SafeArrayCollection fanChart = new SafeArrayCollection(speedCount);
 			    }
 			}
   } // end try
- catch(Exception ex)
+ catch(Exception)
   {
   return new GetGraphDataRPMResponse(ErrorCode.GetGraphDataRPMError); 
   }
